@@ -1,0 +1,34 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Asset for the click chat table. Rows with id 0 are skipped, and ReadData appends to the rows
+/// already there.
+/// </summary>
+[System.Serializable]
+public class ClickChatData : ScriptableObject
+{
+    [SerializeField]
+    public List<OneChatData> allClickChatData = new List<OneChatData>(); 
+
+    public ClickChatData()
+    {
+
+    }
+
+    public void ReadData(System.Data.DataTable dtData)
+    {
+        for (int i = 0; i < dtData.Rows.Count; i++)
+        {
+            System.Data.DataRow dr = dtData.Rows[i];
+
+            OneChatData ocd = new OneChatData();
+            ocd.SetData(dr.ItemArray);
+            if (ocd.id == 0)
+            {
+                continue;
+            }
+            allClickChatData.Add(ocd);
+        }
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class FightShield : MonoBehaviour {
+    public string ID;
+    public bool Open;
+}
