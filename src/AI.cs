@@ -107,7 +107,7 @@ public class AI {
     // 跟随主角
     public void FollowMajor()
     {
-        if (actor.attrCtrl.GetCharacterType() != FightCharacterType.Major)
+        if (actor.attrCtrl.GetCharacterType() != FightCharacterType.MajorPlayer)
         {
             moveAI.SetFollowActor(Main.actorMgr.GetCurControlActor());
         }
@@ -116,7 +116,7 @@ public class AI {
     // 取消跟随主角
     public void CancelFollowMajor()
     {
-        if (actor.attrCtrl.GetCharacterType() != FightCharacterType.Major)
+        if (actor.attrCtrl.GetCharacterType() != FightCharacterType.MajorPlayer)
         {
             moveAI.SetFollowActor(null);
         }

@@ -186,8 +186,8 @@ public class AICondition
     {
         if (result.eType == AIResultType.UseSkill)
         {
-            TipType tip = actor.fighter.IsValidTarget(result.skill.nID, i_target);
-            if (tip != TipType.Null)
+            CantUseSkillReason tip = actor.fighter.IsValidTarget(result.skill.nID, i_target);
+            if (tip != CantUseSkillReason.None)
             {
                 return false;
             }
@@ -207,10 +207,10 @@ public class AICondition
         if (result.eType == AIResultType.UseSkill)
         {
             int skillID = result.skill.nID;
-            // Others is the value meaning no blocking reason, so the skill is usable. On a
+            // None means no blocking reason, so the skill is usable. On a
             // cooldown block the skill's next usable time is recorded for the idle logic.
             result.reason = actor.fighter.CanUseSkill(ref skillID, null);
-            if (result.reason == CantUseSkillReason.Others)
+            if (result.reason == CantUseSkillReason.None)
                 return true;
 
             if (result.reason == CantUseSkillReason.CDTime)

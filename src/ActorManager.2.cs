@@ -879,7 +879,7 @@ public class ActorManager
             return;
         // Only a major or minor on the player team starts party chatter. Every player-team party
         // member hears it, the speaker included.
-        if (i_actor.attrCtrl.GetCharacterType() != FightCharacterType.Major && i_actor.attrCtrl.GetCharacterType() != FightCharacterType.Minor)
+        if (i_actor.attrCtrl.GetCharacterType() != FightCharacterType.MajorPlayer && i_actor.attrCtrl.GetCharacterType() != FightCharacterType.Minor)
             return;
         if (i_actor.attrCtrl.GetTeam() != TeamFlag.Player)
             return;
@@ -1317,7 +1317,7 @@ public class ActorManager
 			
 			arrAllActor.Add(actor);
 			
-			if (actor.attrCtrl.GetCharacterType() == FightCharacterType.Major)
+			if (actor.attrCtrl.GetCharacterType() == FightCharacterType.MajorPlayer)
 			{
 				major = actor;
 				SetActorControlled(major);

@@ -36,7 +36,7 @@ public class ActorMoveTask : Task
 
             // While the plot is being broken out of, actors snap straight to their target, and a
             // zero Pos or Angle means that part is left as it is.
-            if (Main.taskMgr.breakTaskCs.getBreakType() != BreakType.Null)
+            if (Main.taskMgr.breakTaskCs.getBreakType() != BreakTaskType.none)
             {
                 if (task.Pos != Vector3.zero)
                 {
@@ -80,7 +80,7 @@ public class ActorMoveTask : Task
         }
         // In the break case nothing is added to curMoveList, so the node has to finish here or it
         // never would.
-        if (Main.taskMgr.breakTaskCs.getBreakType() != BreakType.Null)
+        if (Main.taskMgr.breakTaskCs.getBreakType() != BreakTaskType.none)
         {
             FinishMove(id);
         }
@@ -101,7 +101,7 @@ public class ActorMoveTask : Task
                 return;
             }
 
-            if (Main.taskMgr.breakTaskCs.getBreakType() != BreakType.Null)
+            if (Main.taskMgr.breakTaskCs.getBreakType() != BreakTaskType.none)
             {
                 if (task.mudiPos != Vector3.zero)
                 {

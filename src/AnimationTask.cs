@@ -14,7 +14,7 @@ public class AnimationTask : Task
         //1当关闭剧情 直接完成节点
         //2开始剧情 和剧情回退 播放直接
         //4播放动作
-        if (Main.taskMgr.breakTaskCs.getBreakType() != BreakType.Null)
+        if (Main.taskMgr.breakTaskCs.getBreakType() != BreakTaskType.none)
         {
             Finish(taskNode.id, string.Empty, false);
             return;

@@ -89,8 +89,9 @@ public class AssetManager : MonoBehaviour {
 		WWW config = new WWW( AssetBaseUrl + "SceneConfig/" + name + "Config.ABdata" );
 		yield return config;
 			
-		// Null when the config bundle's main asset is not a ScenePackData.
-		ScenePackData data=config.assetBundle.mainAsset as ScenePackData;
+		// The shipped config is ScenePackData as JSON text; null when it is neither.
+		TextAsset text=config.assetBundle.mainAsset as TextAsset;
+		ScenePackData data=text!=null?DataManager.ReadScenePack(text.text):config.assetBundle.mainAsset as ScenePackData;
 		SceneConfigFinish(name,data);
 	}
 	

@@ -405,7 +405,7 @@ public class AttributeController
 				// A buff counts only when it is a percent-of-another-attribute buff with no target
 				// or source object, and the source attribute exists here. Other buff kinds are
 				// ignored.
-				if (buff.buffInfo.eAttributeType == i_eType && buff.buffInfo.eType3 == global::BuffTargetType.None && buff.buffInfo.eActionType == global::BuffActionType.AttributePercent && buff.buffInfo.eSrcObjectType == global::BuffTargetType.None && this.htAttribute.Contains(buff.buffInfo.eSrcAttributeType))
+				if (buff.buffInfo.eAttributeType == i_eType && buff.buffInfo.eType3 == BuffType3.None && buff.buffInfo.eActionType == global::BuffActionType.AttributePercent && buff.buffInfo.eSrcObjectType == BuffEffectSrcObjectType.None && this.htAttribute.Contains(buff.buffInfo.eSrcAttributeType))
 				{
 					Attribute attribute2 = (Attribute)this.htAttribute[buff.buffInfo.eSrcAttributeType];
 					// The bonus is a percentage of the source attribute's stored value, truncated

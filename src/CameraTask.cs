@@ -6,7 +6,7 @@ public class CameraTask : Task
 
     public override void Exec(MainTaskNode taskNode)
     {
-        if (Main.taskMgr.breakTaskCs.getBreakType() != BreakType.Null)
+        if (Main.taskMgr.breakTaskCs.getBreakType() != BreakTaskType.none)
         {	// 剧情打断需要直接过掉
             // Skipped through GoNext rather than Finish. Otherwise the node is expected to
             // complete from the camera animation, which receives its id.

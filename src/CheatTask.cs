@@ -39,10 +39,10 @@ public class CheatTask : MonoBehaviour
 				tips = "添加任务成功!";
 			}
 
-			FightUIInterface.ShowPromptText(tips, TextPromptType.Normal, 2.0f);
+			FightUIInterface.ShowPromptText(tips, (int)PromptTextType.Normal, 2.0f);
 		}
 		else if (taskInput.text != string.Empty)
-			FightUIInterface.ShowPromptText("编辑任务ID错误", TextPromptType.Normal, 2.0f);
+			FightUIInterface.ShowPromptText("编辑任务ID错误", (int)PromptTextType.Normal, 2.0f);
 	}
 
 	public void InitData()

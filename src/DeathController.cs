@@ -114,7 +114,7 @@ public class DeathController
 
         Main.actorMgr.Talk(i_srcActor, TalkAIType.AttackEnemyToDeath, actor.GetID(), 0);
 
-        if (actor.attrCtrl.GetCharacterType() == FightCharacterType.Hero)
+        if (actor.attrCtrl.GetCharacterType() == FightCharacterType.MajorPlayer)
         {
             FightUIInterface.HeroDeadOpenWindow(false);
         }

@@ -427,7 +427,7 @@ public class Fighter
 		// 更新UI
 		Main.bUpdateUI = true;
 		
-		if( actor.attrCtrl.GetCharacterType() == CharacterType.Player )
+		if( actor.attrCtrl.GetCharacterType() == FightCharacterType.MajorPlayer )
 		{
 			// 更新主角的技能CD时间
 			FightUIInterface.UpdataPlayMsg(UIUpdateDataType.SkillCDTime, i_nSkillID);
@@ -768,7 +768,7 @@ public class Fighter
 		// 处理技能效果
 		foreach( SkillEffectInfo effect in i_fightSkill.skill.arrEffect )
 		{ // 技能作用于目标的效果
-			if( effect.eTargetType == TargetType.Self )
+			if( effect.eTargetType == SkillEffectTargetType.Self )
 			{
 				continue;
 			}
@@ -1240,7 +1240,7 @@ public class Fighter
 		// 只有造成伤害技能判断闪避、击飞、控制等
 		foreach( SkillEffectInfo effect in i_fightSkill.skill.arrEffect)
 		{
-			if (effect.eTargetType == TargetType.Self) {
+			if (effect.eTargetType == SkillEffectTargetType.Self) {
 				// 作用于自身的效果不判断闪避
 			} else if( effect.effectType == SkillEffectType.DecHP && fightAttr.MingZhong(i_fightSkill.srcActor, i_fightSkill.skill) == false )
 			{ // 闪避

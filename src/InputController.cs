@@ -147,7 +147,7 @@ public class InputController
         }
         // Clicking a friendly Boss or Minor performs a targetless normal attack instead of
         // selecting it.
-        if (curControlActor.attrCtrl.IsFriend(this.actor) && (this.actor.attrCtrl.GetCharacterType() == FightCharacterType.Boss || this.actor.attrCtrl.GetCharacterType() == FightCharacterType.Minor))
+        if (curControlActor.attrCtrl.IsFriend(this.actor) && (this.actor.attrCtrl.GetCharacterType() == FightCharacterType.BOSS || this.actor.attrCtrl.GetCharacterType() == FightCharacterType.Minor))
         {
             curControlActor.fighter.UseSkill(Fighter.s_nNormalAttackID1, null, false);
             return;

@@ -15,9 +15,9 @@ public class JingShenTask : Task
     {
         if (taskNode.camEffect == CameraEffect.DepthMask)
         {
-            // Here SwitchType.off turns the effect on and any other value turns it off. The same
+            // Here SwitchOC.open turns the effect on and any other value turns it off. The same
             // holds in every branch below.
-            if (taskNode.switchoc == SwitchType.off)
+            if (taskNode.switchoc == SwitchOC.open)
             {
                 Main.cameraMgr.startDepthView(true);
                 // A nonzero radius sets a fixed focus distance. Otherwise the focus follows the
@@ -60,7 +60,7 @@ public class JingShenTask : Task
         }
         else if (taskNode.camEffect == CameraEffect.CameraMotionBlur)
         {
-            if (taskNode.switchoc == SwitchType.off)
+            if (taskNode.switchoc == SwitchOC.open)
             {
                 Main.cameraMgr.OpenCamMotionBlur(taskNode.blurDegree, taskNode.minBlur, taskNode.maxBlur);
             }
@@ -71,7 +71,7 @@ public class JingShenTask : Task
         }
         else if (taskNode.camEffect == CameraEffect.MotionBlur)
         {
-            if (taskNode.switchoc == SwitchType.off)
+            if (taskNode.switchoc == SwitchOC.open)
             {
                 Main.cameraMgr.OpenMotionBlur(taskNode.blurDegree);
             }

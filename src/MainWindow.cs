@@ -244,7 +244,7 @@ public class MainWindow : MonoBehaviour {
             return;
         }
 
-        if (eType == UIUpdateDataType.ALL)
+        if (eType == UIUpdateDataType.All)
         {
             uiMajorInfo.Display();
             uiMinorInfo.Display();

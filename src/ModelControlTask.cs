@@ -97,9 +97,9 @@ public class ModelControlTask : Task
                 if (pl != null)
                 {
                     ParticlePlay pp = pl.GetComponent<ParticlePlay>();
-                    // SwitchType.off plays the effect, and an empty name is passed in the other
+                    // SwitchOC.open plays the effect, and an empty name is passed in the other
                     // case.
-                    if (taskNode.switchoc == SwitchType.off)
+                    if (taskNode.switchoc == SwitchOC.open)
                     {
                         pp.Play("dadou_E");
                     }

@@ -10,7 +10,7 @@ public class MusicTask : Task
     public override void Exec(MainTaskNode taskNode)
     {
         // Only Play has an action, and every other value just finishes the node.
-        if (taskNode.musicCTtype == MusicCTType.Play)
+        if (taskNode.musicCTtype == MusicContrType.Play)
         {
             Main.audioMgr.PlayBackground(taskNode.soundId);
         }

@@ -13,7 +13,7 @@ public class NewTalkTask : Task
     {
         // Talk is skipped during a plot break. Otherwise the node is left to the black-screen
         // tween, which receives the node.
-        if (Main.taskMgr.breakTaskCs.getBreakType() != BreakType.Null)
+        if (Main.taskMgr.breakTaskCs.getBreakType() != BreakTaskType.none)
         {
             Finish(taskNode.id, string.Empty, false);
             return;

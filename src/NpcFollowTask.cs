@@ -17,8 +17,8 @@ public class NpcFollowTask : Task
         {
             foreach (Actor actor in npcList)
             {
-                // SwitchType.off starts following and any other value cancels it.
-                if (taskNode.switchoc == SwitchType.off)
+                // SwitchOC.open starts following and any other value cancels it.
+                if (taskNode.switchoc == SwitchOC.open)
                 {
                     actor.ai.FollowMajor();
                 }

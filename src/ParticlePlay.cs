@@ -57,7 +57,7 @@ public class ParticlePlay : MonoBehaviour
     /// Any effect still showing is destroyed first, so at most one effect from this component
     /// exists at a time.
     /// </summary>
-    public void Play(string particleName, GameObject PtParent)
+    public void Play(string particleName, GameObject PtParent = null)
     {
         if (curParticle != null)
             Destroy(curParticle);

@@ -15,7 +15,7 @@ public class ScreenOrTimeTask :Task  {
 	/// </summary>
 	public override void Exec(MainTaskNode taskNode)
 	{
-		if (Main.taskMgr.breakTaskCs.getBreakType() == BreakTask.TaskBreakTag.none)
+		if (Main.taskMgr.breakTaskCs.getBreakType() == BreakTaskType.none)
 		{			
 			MainTaskNode screenOrTime = new MainTaskNode();
 			screenOrTime.id = taskNode.id;
@@ -38,7 +38,7 @@ public class ScreenOrTimeTask :Task  {
 	public override void Update()
 	{
 		int count = nodelist.Count;			
-		if (Main.taskMgr.breakTaskCs.getBreakType() != BreakTask.TaskBreakTag.none)
+		if (Main.taskMgr.breakTaskCs.getBreakType() != BreakTaskType.none)
 		{
 			// The list is copied first because nodes are removed from it while GoNext runs for
 			// each one.

@@ -264,7 +264,7 @@ public class ShopItemManage : MonoBehaviour
         tempDate.mBodyPart = info.eBodyPart;
         tempDate.doubleTipViewOrder = currUIWindow;
         tempDate.nActorID = info.nActorID;
-        tempDate.eSexType = (ItemSexType)info.eSexType;
+        tempDate.eSexType = (SexType)info.eSexType;
         return FightUIInterface.nullItem;
     }
 
@@ -343,7 +343,7 @@ public class ShopItemManage : MonoBehaviour
             tempDragEvent.isCanDrag = true;
             tempDate.itemUIType = itemUIType;
             tempDate.nActorID = tempInfo.nActorID;
-            tempDate.eSexType = (ItemSexType)tempInfo.eSexType;
+            tempDate.eSexType = (SexType)tempInfo.eSexType;
             if (itemUIType == "buy")
             {
                 tempDate.itemPrice = tempInfo.nBuyPrice;

@@ -378,7 +378,7 @@ public class ShortcutController
 			if( curActor.stateCtrl.CanUseSkill() == false )
 			{
 				FightUIInterface.ShowPromptText( Localization.Localize( "GameTip-zanshiNotUse" ), 
-				                                 PromptCategory.Battle, 3.0f );
+				                                 (int)PromptTextType.Normal, 3.0f );
 			}
 			
 			FightSkillStatus skillStatus = aShortcutItems[i_nShortcutIndex].skillStatus;
@@ -417,7 +417,7 @@ public class ShortcutController
 			if( curActor.stateCtrl.CanUseItem() == false )
 			{
                 FightUIInterface.ShowPromptText(Localization.Localize("GameTip-zanshiNotUse"),
-                                                 PromptCategory.Battle, 3.0f);
+                                                 (int)PromptTextType.Normal, 3.0f);
 				return false;
 			}
 			
@@ -430,7 +430,7 @@ public class ShortcutController
                 if (Main.actorMgr.GetCurSelectedActor() == null)
                 {
                     FightUIInterface.ShowPromptText(Localization.Localize("GameTip-TargetNull"),
-						                                 PromptCategory.Battle, 3.0f );
+						                                 (int)PromptTextType.Normal, 3.0f );
 					return false;
                 }
                 Main.itemMgr.UseItem(Main.actorMgr.GetCurSelectedActor(), aShortcutItems[i_nShortcutIndex].item.itemInfo.nID, false);

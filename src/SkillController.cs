@@ -25,7 +25,7 @@ public class SkillController
 				// Techniques are learned silently during construction; non-player, non-minor
 				// characters then get every skill raised to its top level.
 				LearnWuGong(nWuGongID, true);
-				if(actor.attrCtrl.GetCharacterType() != FightCharacterType.Player && actor.attrCtrl.GetCharacterType() != FightCharacterType.Minor)
+				if(actor.attrCtrl.GetCharacterType() != FightCharacterType.MajorPlayer && actor.attrCtrl.GetCharacterType() != FightCharacterType.Minor)
 					UpgradeWuGongToTop(nWuGongID);
 			}
 			
@@ -138,7 +138,7 @@ public class SkillController
 	public bool UseSkillBook(int i_nWuGongID, int i_nNeiGongID)
 	{
 		//只有玩家和佣兵可已用秘籍
-		if(actor.attrCtrl.GetCharacterType() != FightCharacterType.Player && actor.attrCtrl.GetCharacterType() != FightCharacterType.Minor)
+		if(actor.attrCtrl.GetCharacterType() != FightCharacterType.MajorPlayer && actor.attrCtrl.GetCharacterType() != FightCharacterType.Minor)
 			return false;
 		
 		// True if either the art or the technique was newly learned. A zero ID skips that half.
@@ -475,7 +475,7 @@ public class SkillController
 			if(nRandom < nRatioSum)
 			{                				
 				//扣掉融会道具
-				Main.itemMgr.DropItem(i_nItemID);
+				Main.itemMgr.DropItem(i_nItemID, 1);
 				//替换武功
 				ConvertToNewSkill(i_nSrcSkillID, realizeSkillInfo.nSkillID);
 				return realizeSkillInfo.nSkillID;
@@ -542,7 +542,7 @@ public class SkillController
 		// switched off directly.
 		if(!fightSkillStatus.bActive)
 		{
-			return actor.fighter.UseSkill(fightSkillStatus.fightSkillInfo.nID);
+			return actor.fighter.UseSkill(fightSkillStatus.fightSkillInfo.nID, null);
 		}
 		else
 		{

@@ -13,7 +13,7 @@ public class TalkOptionTask :Task
 	public override void Exec(MainTaskNode taskNode)
 	{
 		Main.talkMgr.curID = taskNode.id;
-        if (taskNode.addFdtype == AddFDType.none)
+        if (taskNode.addFdtype == AddFriendlyType.none)
         {
             Main.talkMgr.StarOptionsTalk(taskNode.npcFdValues);
         }

@@ -23,7 +23,7 @@ public class TalkTask :Task
 		if (taskNode.npcids == string.Empty)
 		{
 		    // During a break the talk is skipped and the chain moves on.
-		    if (Main.taskMgr.breakTaskCs.getBreakType() != BreakTask.TaskBreakTag.none)
+		    if (Main.taskMgr.breakTaskCs.getBreakType() != BreakTaskType.none)
 		    {
 		        Finish(taskNode.id, string.Empty);
 		        return;
@@ -101,7 +101,7 @@ public class TalkTask :Task
 			}
             // During a break the turns are snapped to their end angles and the node finishes
             // without talking.
-            if (Main.taskMgr.breakTaskCs.getBreakType() != BreakTask.TaskBreakTag.none)
+            if (Main.taskMgr.breakTaskCs.getBreakType() != BreakTaskType.none)
             {
                 JumpJuQing();
             }
@@ -109,7 +109,7 @@ public class TalkTask :Task
 	}
 	public override void Update()
 	{
-        if (Main.taskMgr.breakTaskCs.getBreakType() != BreakTask.TaskBreakTag.none)
+        if (Main.taskMgr.breakTaskCs.getBreakType() != BreakTaskType.none)
         {
             JumpJuQing();
             return;

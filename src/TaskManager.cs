@@ -282,7 +282,7 @@ public class TaskManager
                 else if (Input.GetKeyDown(KeyCode.Space))
                 {
                     delayTime = 0.4f;
-                    BreakStory("leftmouse");
+                    BreakStory("space");
                 }
             }
         }
@@ -500,14 +500,11 @@ public class TaskManager
                 continue;
             }
 
-            // thisTask and thispart are overwritten for every candidate id, even one that then
-            // fails the check.
-            thisTask = (TaskChain)htTaskChain[str[0]];
-            thispart = (MainTaskData)thisTask.arrCurTaskPart[str[1]];
-
             // 如果条件ok
             if (CheckTaskId(str))
             {
+                thisTask = (TaskChain)htTaskChain[str[0]];
+                thispart = (MainTaskData)thisTask.arrCurTaskPart[str[1]];
                 SetTaskType(str[0]);
                 fightConditionCheck = false;
                 StartTaskPart(str[0], str[1]);

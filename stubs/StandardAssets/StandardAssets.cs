@@ -1,0 +1,12 @@
+// Stand-in for Unity 4 Standard Assets scripts (ColorCorrectionCurves image effect, Water4 WaterBase) — keep state, render nothing.
+using UnityEngine;
+
+public class ColorCorrectionCurves : MonoBehaviour
+{
+	public float saturation = 1f;
+}
+
+public class WaterBase : MonoBehaviour
+{
+	public Material sharedMaterial;
+}
