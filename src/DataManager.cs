@@ -78,6 +78,11 @@ public class DataManager
         StoryResManager.CameraAniData = storyAnimation;
         StoryResManager.AutoTriggerData = storySaveTrigger;
         TreasureBoxManager.treasureData = treasureData;
+        // 静态表, 重新载入时先清掉旧数据
+        ChatDataManager.allChatRangData.Clear();
+        ChatDataManager.allChatData.Clear();
+        ChatDataManager.ziDongChatData.Clear();
+        ChatDataManager.allDialogueData.Clear();
         ChatDataManager.InitChatData(clickChatData.allClickChatData);
         ChatDataManager.InitChatData(rangChatData.allRangChatData);
         ChatDataManager.InitChatData(ziDongChatData.allZiDongChatData);

@@ -24,6 +24,7 @@ public class ScreenCatcher
         byte[] jpg = screenShot.EncodeToPNG();
         string path = Application.dataPath + "/UserData/Snapshot" + "/"
             + "thumb_" + index.ToString() + ".jpg";
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
         System.IO.File.WriteAllBytes(path, jpg);
         UnityEngine.Object.Destroy(screenShot);
         screenShot = null;

@@ -171,7 +171,6 @@ namespace UnityEngine
 				if (Exists) m_Bundle.m_Main = TextAsset.FromFile(m_Path);
 				else
 				{
-					Debug.LogWarning("WWW: no file for " + url + "; a blank asset bundle stands in");
 					string dir = Path.GetDirectoryName(m_Path ?? url) ?? "";
 					m_Bundle.m_Kind = dir.Contains("Sound") ? typeof(AudioClip) : dir.Contains("Anim") ? typeof(AnimationClip) : typeof(GameObject);
 				}

@@ -8,6 +8,10 @@ namespace UnityEngine
 		public static void Log(object message) { Console.WriteLine(message); }
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
-		public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
+		public static void LogException(Exception exception)
+		{
+			var lines = Array.FindAll(exception.ToString().Split('\n'), l => !l.Contains(" System.Reflection."));
+			Console.WriteLine("Exception: " + string.Join("\n", lines));
+		}
 	}
 }

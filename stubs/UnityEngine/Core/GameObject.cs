@@ -9,6 +9,11 @@
 // - A placeholder answers GetComponent<T>/GetComponent(Type)/GetComponentInChildren with a blank T added to itself when it has
 //   none (not for abstract types or interfaces); plural GetComponents* only return what exists. Other objects answer null.
 // - A placeholder at the root asked for transform.parent gets a placeholder parent (one level only, so walks up end).
+// - Placeholders made while the boot scene (GameStart) is loaded stand for its UI, which the game keeps under its kept roots:
+//   they survive level loads.
+// - {dataPath}/Scenes/<level>.txt and {dataPath}/Scenes/<level>/*.txt, where present, lists the objects of that scene that the scripts reach without a look-up by
+//   name (children they enumerate, objects whose own Awake registers them): one `path[: Component ...]` a line, made as
+//   placeholders when the level loads.
 // - Prefabs from Resources/AssetBundle are placeholder assets (outside the scene); their Instantiate copies are placeholders.
 using System;
 using System.Collections.Generic;
@@ -19,7 +24,7 @@ namespace UnityEngine
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> m_Components = new List<Component>();
-		internal bool m_ActiveSelf = true, m_Placeholder, m_Asset, m_KeepOnLoad, m_TopPlaceholder;
+		internal bool m_ActiveSelf = true, m_Placeholder, m_Asset, m_KeepOnLoad, m_TopPlaceholder, m_Boot;
 		string m_Tag = "Untagged";
 
 		public GameObject() : this("New Game Object") { }
@@ -45,8 +50,8 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (m_Asset || m_Destroyed) return false;
-				for (var t = transform; t != null; t = t.m_Parent) if (!t.m_GameObject.m_ActiveSelf) return false;
+				if (m_Destroyed) return false;
+				for (var t = transform; t != null; t = t.m_Parent) if (!t.m_GameObject.m_ActiveSelf || t.m_GameObject.m_Asset) return false;
 				return true;
 			}
 		}
@@ -180,7 +185,7 @@ namespace UnityEngine
 		}
 		internal static GameObject Placeholder(string name, Transform parent)
 		{
-			var g = new GameObject(name) { m_Placeholder = true };
+			var g = new GameObject(name, parent != null && parent.m_GameObject.m_Asset) { m_Placeholder = true, m_Boot = Application.s_Level == 0 };
 			if (parent != null) { g.transform.m_Parent = parent; parent.m_Children.Add(g.transform); }
 			return g;
 		}

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine (Unity 4 API): Mathf, Random, Color, Rect, Bounds, Ray, RaycastHit, Plane, LayerMask, AnimationCurve/Keyframe, WrapMode — real maths; not the real engine.
+// Stand-in for UnityEngine (Unity 4 API): Mathf, Random, Color, Rect, Color32, Bounds, Ray, RaycastHit, LayerMask, AnimationCurve/Keyframe, WrapMode — real maths; not the real engine.
 using System;
 
 namespace UnityEngine
@@ -123,9 +123,6 @@ namespace UnityEngine
 	{
 		public float x, y, width, height;
 		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-		public Vector2 center { get { return new Vector2(x + width / 2f, y + height / 2f); } }
-		public bool Contains(Vector2 p) { return p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax; }
-		public bool Contains(Vector3 p) { return Contains(new Vector2(p.x, p.y)); }
 		public static bool operator ==(Rect a, Rect b) { return a.x == b.x && a.y == b.y && a.width == b.width && a.height == b.height; }
 		public static bool operator !=(Rect a, Rect b) { return !(a == b); }
 		public override bool Equals(object o) { return o is Rect r && this == r; }

@@ -178,11 +178,14 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, object> m_Props = new Dictionary<string, object>();
 		internal Material() { }
+		public Material(Material source) { name = source.name; foreach (var kv in source.m_Props) m_Props[kv.Key] = kv.Value; }
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 		public void SetColor(string p, Color c) { m_Props[p] = c; }
 		public Color GetColor(string p) { return m_Props.TryGetValue(p, out var v) && v is Color c ? c : (p == "_Color" ? Color.white : new Color()); }
 		public void SetFloat(string p, float f) { m_Props[p] = f; }
+		public void SetVector(string p, Vector4 v) { m_Props[p] = v; }
+		public Vector4 GetVector(string p) { return m_Props.TryGetValue(p, out var v) && v is Vector4 f ? f : new Vector4(); }
 		public void SetTexture(string p, Texture t) { m_Props[p] = t; }
 		public Texture GetTexture(string p) { return m_Props.TryGetValue(p, out var v) ? v as Texture : null; }
 	}

@@ -1,0 +1,66 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+// Boots the game as start/ does (MainObject with Main, then the frame loop) on a private copy of Assets/.
+public static class GameHost
+{
+	static string dataPath;
+
+	public static string DataPath
+	{
+		get
+		{
+			if (dataPath == null)
+			{
+				string src = Engine.DataPath;
+				dataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+				Copy(src, dataPath);
+				Engine.DataPath = dataPath;
+			}
+			return dataPath;
+		}
+	}
+
+	static void Copy(string from, string to)
+	{
+		Directory.CreateDirectory(to);
+		foreach (string f in Directory.GetFiles(from)) File.Copy(f, Path.Combine(to, Path.GetFileName(f)));
+		foreach (string d in Directory.GetDirectories(from))
+			if (Path.GetFileName(d) != "UserData") Copy(d, Path.Combine(to, Path.GetFileName(d)));
+	}
+
+	// Boots to the main menu: the logos play out and the menu opens.
+	public static void Boot(int frames = 400)
+	{
+		Engine.DataPath = DataPath;
+		string user = Path.Combine(DataPath, "UserData");
+		if (Directory.Exists(user)) Directory.Delete(user, true);
+		Engine.Reset();
+		new GameObject("MainObject").AddComponent<Main>();
+		Engine.Run(frames);
+	}
+
+	public static void Frames(int n) { Engine.Run(n); }
+
+	// Runs frames until the condition holds (or the limit passes); answers whether it held.
+	public static bool RunUntil(Func<bool> done, int limit = 600)
+	{
+		for (int i = 0; i < limit; i++)
+		{
+			if (done()) return true;
+			Engine.Step();
+		}
+		return done();
+	}
+
+	public static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
+
+	public static void PressKey(KeyCode key)
+	{
+		Input.SetKey(key, true);
+		Engine.Step();
+		Input.SetKey(key, false);
+		Engine.Step();
+	}
+}
