@@ -63,7 +63,9 @@ public class UISprite : UIWidget
 	public enum Type { Simple, Sliced, Tiled, Filled }
 	public enum FillDirection { Horizontal, Vertical, Radial90, Radial180, Radial360 }
 
-	public UIAtlas atlas;
+	UIAtlas mAtlas;
+	// Missing art: a sprite whose atlas was set in the absent scene or prefab uses a blank atlas.
+	public UIAtlas atlas { get { return mAtlas ?? (mAtlas = UIAtlas.blank); } set { mAtlas = value; } }
 	[SerializeField] string mSpriteName = "";
 	[SerializeField] float mFillAmount = 1f;
 	public Type type = Type.Simple;
@@ -106,6 +108,9 @@ public class UIAtlas : MonoBehaviour
 	}
 
 	public List<Sprite> spriteList = new List<Sprite>();
+
+	static UIAtlas sBlank;
+	internal static UIAtlas blank { get { return sBlank != null ? sBlank : (sBlank = (UIAtlas)Resources.Load("UIAtlas", typeof(UIAtlas))); } }
 
 	public Sprite GetSprite(string name)
 	{

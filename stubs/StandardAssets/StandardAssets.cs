@@ -8,5 +8,6 @@ public class ColorCorrectionCurves : MonoBehaviour
 
 public class WaterBase : MonoBehaviour
 {
-	public Material sharedMaterial;
+	// Set on the water prefab, which is missing art: a blank material stands in.
+	public Material sharedMaterial = (Material)Resources.Load("WaterBase", typeof(Material));
 }
