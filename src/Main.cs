@@ -159,15 +159,7 @@ public class Main : MonoBehaviour
     {
         string scene = Application.loadedLevelName;
         Debug.Log("Main.OnLevelWasLoaded: " + scene);
-        if (scene == "MainMenu")
-        {
-            // 主菜单场景里的 MainMenuInit (场景中没有时补上)
-            if (FindObjectOfType(typeof(MainMenuInit)) == null)
-            {
-                new GameObject("MainMenuInit").AddComponent<MainMenuInit>();
-            }
-        }
-        else if (scene != "GameStart")
+        if (scene != "MainMenu" && scene != "GameStart")
         {
             ObjGenerater.LoadSceneFromAsset();
         }
