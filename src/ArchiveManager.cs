@@ -68,6 +68,7 @@ public class ArchiveManager
     {
         archiveGameTime = 0f;
         loadArchiveTime = 0f;
+        sceneAutoSave.Clear();
     }
 
     public bool AlreadyHaveSave()

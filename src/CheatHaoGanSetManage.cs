@@ -80,7 +80,7 @@ public class CheatHaoGanSetManage : MonoBehaviour
 	public void AddHaoGan()
 	{
 		//更改对应的角色属性
-		if (haoganInput.text != string.Empty && currSelectID > 0 && isIntNum(haoganInput.text))
+		if (haoganInput.text != string.Empty && currSelectID >= 0 && isIntNum(haoganInput.text))
 		{
 			int haogan = int.Parse(haoganInput.text);
 			//传参数类型和ID

@@ -187,7 +187,7 @@ public class FishManager
     }
     /// <summary>
     /// Maps a roll to an item id using the current spot's bands, which are [min, max). Example:
-    /// bands 1-30 and 30-100, roll 30 falls in the second band. Returns 0 when no band contains the
+    /// bands 0-30 and 30-100, roll 30 falls in the second band. Returns 0 when no band contains the
     /// roll.
     /// </summary>
     public int GetFishData(int randnum)
@@ -334,7 +334,7 @@ public class FishManager
         {
             zhujiao.equipCtrl.UnloadEquip(BodyPart.WuQi);
             Main.itemMgr.DropItem(100, 1);
-            Main.itemMgr.UseItem(zhujiao, curWuQiItem.nID, false);
+            if (curWuQiItem != null) { Main.itemMgr.UseItem(zhujiao, curWuQiItem.nID, false); }
             zhujiao.aniCtrl.Stand();
         }
 

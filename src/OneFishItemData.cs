@@ -26,11 +26,11 @@ public class OneFishItemData
             FishItemList oneItem = new FishItemList();
             string[] minMaxStr = tmp.Split('-');
             int tmpNum = GameData.ReadInt(minMaxStr[0]);
-            // Bands stack end to start. Example: weights 30 and 70 give [1,30) and [30,100); the
-            // first band starts at 1, so it covers one less roll than its weight.
+            // Bands stack end to start. Example: weights 30 and 70 give [0,30) and [30,100), so
+            // every roll 0-99 falls in a band.
             if (PreProbability == 0)
             {
-                oneItem.minProbability = 1;
+                oneItem.minProbability = 0;
             }
             else
             {

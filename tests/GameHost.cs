@@ -43,6 +43,33 @@ public static class GameHost
 
 	public static void Frames(int n) { Engine.Run(n); }
 
+	// In a play scene with the hero made and free to play (no load, story or window running).
+	public static bool InPlay()
+	{
+		return Application.loadedLevelName != "MainMenu" && Main.actorMgr.GetMajor() != null
+			&& Main.stateMgr.getCurrState() == GameStateManager.GameState.Normal;
+	}
+
+	// Runs frames until in play; story talks run by themselves, and where options are offered the first is clicked.
+	public static bool PlayUntilFree(int limit = 1500)
+	{
+		for (int i = 0; i < limit && !InPlay(); i++)
+		{
+			DynamicCreateLabel options = (DynamicCreateLabel)UnityEngine.Object.FindObjectOfType(typeof(DynamicCreateLabel));
+			if (options != null && i % 10 == 0) options.CurrentClickObj("Option0");
+			Engine.Step();
+		}
+		return InPlay();
+	}
+
+	// Boot, then New Game through the code behind the licence and login checks (MainMenu.EnterStartGame), into play.
+	public static void NewGame()
+	{
+		Boot(750);
+		((MainMenu)UnityEngine.Object.FindObjectOfType(typeof(MainMenu))).EnterStartGame();
+		if (!PlayUntilFree()) throw new InvalidOperationException("new game not in play: " + Application.loadedLevelName);
+	}
+
 	// Runs frames until the condition holds (or the limit passes); answers whether it held.
 	public static bool RunUntil(Func<bool> done, int limit = 600)
 	{

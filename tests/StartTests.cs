@@ -42,18 +42,31 @@ public class StartTests
 		Assert.Equal("a *******", FightUIInterface.GetMinGanCi("a badword"));
 	}
 
+	static MainMenu menu;
+
 	static void NewGame()
 	{
 		GameHost.Boot(750);
-		GameHost.Find<MainMenu>("EnterGameButtonPanel").EnterStartGame();
+		menu = GameHost.Find<MainMenu>("EnterGameButtonPanel");
+		menu.EnterStartGame();
 		Assert.True(InScene("TianRenJiaoZongTan"));
+	}
+
+	// Plays the opening talk out (option 0) to free play, as a player would.
+	static void PlayOpening()
+	{
+		Assert.True(GameHost.RunUntil(() => Main.talkMgr.curID == "10102", 900));
+		GameHost.Frames(30);
+		GameObject bg = FightUIInterface.talkWindow.transform.Find("ChooseUI/ChooseGrid/Choose_0/NormalBG").gameObject;
+		UIEventListener.Get(bg).onClick(bg);
+		Assert.True(GameHost.RunUntil(() => Main.stateMgr.getCurrState() == GameStateManager.GameState.Normal, 300));
 	}
 
 	static Actor Npc() { return Main.actorMgr.GetActor(20001, "药店掌柜"); }
 
 	static bool InScene(string name)
 	{
-		return GameHost.RunUntil(() => Main.sceneMgr.currSceneName == name && Main.stateMgr.getCurrState() == GameStateManager.GameState.Normal && Main.actorMgr.GetMajor() != null, 1200);
+		return GameHost.RunUntil(() => Main.sceneMgr.currSceneName == name && Main.stateMgr.getCurrState() != GameStateManager.GameState.ChangeScene && Main.actorMgr.GetMajor() != null, 1200);
 	}
 
 	[Fact]
@@ -81,5 +94,136 @@ public class StartTests
 		Assert.True(Main.archiveMgr.AlreadyHaveSave());
 		Main.archiveMgr.AutoContinueGame();
 		Assert.True(InScene("TianRenJiaoZongTan"));
+	}
+
+	// What the absent scene's inspector sets on a money display: its labels and icons.
+	static void WireMoney(Transform t)
+	{
+		UIShowGameGlod g = t.GetComponent<UIShowGameGlod>();
+		g.yinyuanLa = t.Find("YinLabel").GetComponent<UILabel>();
+		g.tongLa = t.Find("TongLabel").GetComponent<UILabel>();
+		g.yinyuanSp = t.Find("YinSprite").GetComponent<UISprite>();
+		g.tongSp = t.Find("TongSprite").GetComponent<UISprite>();
+	}
+
+	// The shop button's message shows the panel; unwired, its money display stops Open, so it is wired and opened again.
+	static NetShopWindows OpenNetShop()
+	{
+		FightUIInterface.uiInterface.gameObject.SendMessage("OpenNetShop");
+		NetShopWindows shop = (NetShopWindows)Object.FindObjectOfType(typeof(NetShopWindows));
+		WireMoney(shop.transform.Find("PublicBG/Money"));
+		WireMoney(ShopAlertManage.myShopAlert.transform.Find("ShopBuyAlert/GlodContainer"));
+		shop.Open(1);
+		return shop;
+	}
+
+	static void BuyFirstNetShopItem(NetShopWindows shop)
+	{
+		GameObject slot = shop.transform.Find("TopAnchor/BuyItemUI/ItemListUI/ShopItemUI0/ItemIconUI").gameObject;
+		UIEventListener.Get(slot).onDoubleClick(slot);
+		ShopAlertManage.myShopAlert.SureBuyAlert();
+	}
+
+	[Fact]
+	public void NetShopPurchaseIsRefusedUnpaid()
+	{
+		NewGame();
+		PlayOpening();
+		int count = Main.itemMgr.GetAllItems().Count;
+		Main.netMgr.GetUserBonusItems();
+		Main.netMgr.TryGetBonus();
+		NetShopWindows shop = OpenNetShop();
+		Assert.True(shop.gameObject.activeSelf);
+		BuyFirstNetShopItem(shop);
+		Assert.Contains(Localization.Localize("NetMgr-WeiZhiFu"), Prompt());
+		Assert.False(Main.itemMgr.HaveItem(5001, 1));
+		Assert.Equal(count, Main.itemMgr.GetAllItems().Count);
+	}
+
+	[Fact]
+	public void PaidNetShopItemArrivesOnlyOnce()
+	{
+		NewGame();
+		PlayOpening();
+		NetShopWindows shop = OpenNetShop();
+		GameServer.SetBillingPaidForTest(true);
+		try
+		{
+			BuyFirstNetShopItem(shop);
+			Assert.Equal(1, Main.itemMgr.GetItem(5001).nNum);
+			BuyFirstNetShopItem(shop);
+			Assert.Contains(Localization.Localize("ShopAlertManage-OnlyBuyOne"), Prompt());
+			Assert.Equal(1, Main.itemMgr.GetItem(5001).nNum);
+		}
+		finally { GameServer.SetBillingPaidForTest(false); }
+	}
+
+	[Fact]
+	public void SystemMenuReturnsToMainMenu()
+	{
+		NewGame();
+		PlayOpening();
+		GameHost.PressKey(Main.inputMgr.GetInputKey(InputFunction.SystemUI, KeyClass.Main));
+		SystemTitleWindow title = GameHost.Find<SystemTitleWindow>("SystemTitlePanel");
+		title.BackGameEnter();
+		Assert.True(GameHost.RunUntil(() => Application.loadedLevelName == "MainMenu" && Main.stateMgr.getCurrState() == GameStateManager.GameState.Normal, 900));
+		Assert.True(menu.gameObject.activeSelf);
+		Assert.False(title.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void CreditsCloseAndQuitPromptQuits()
+	{
+		GameHost.Boot(750);
+		menu = GameHost.Find<MainMenu>("EnterGameButtonPanel");
+		FightUIInterface.uiInterface.OpenGameZhiZuoQun(menu.gameObject);
+		ZhiZuoQunWindow credits = GameHost.Find<ZhiZuoQunWindow>("ZhiZuoGamePanel");
+		Assert.False(menu.gameObject.activeSelf);
+		GameHost.PressKey(KeyCode.Escape);
+		Assert.False(credits.gameObject.activeSelf);
+		Assert.True(menu.gameObject.activeSelf);
+		PopUpWindowManage pop = PopUpWindowManage.popObj;
+		pop.OpenPopWindow(null);
+		Assert.Equal(Localization.Localize("PopUpWindowManage-ExitGame"), pop.transform.Find("PopupWindow/WindowMsg").GetComponent<UILabel>().text);
+		pop.ClosePopWindow();
+		Assert.False(Engine.QuitRequested);
+		pop.OpenPopWindow(null);
+		pop.SureExitGame(null);
+		Assert.True(Engine.QuitRequested);
+	}
+
+	class Receiver : MonoBehaviour { public int calls; void Done() { calls++; } }
+
+	[Fact]
+	public void MovieAndCameraFadeReportTheirEnd()
+	{
+		GameHost.Boot(750);
+		Receiver rec = new GameObject("Receiver").AddComponent<Receiver>();
+		FightUIInterface.CreateMovieUI(new MovieTexture { duration = 2f }, rec.gameObject, "Done");
+		GameObject root = GameObject.Find("MovieRoot");
+		GameHost.Frames(20);
+		Assert.Equal(0, rec.calls);
+		Assert.True(GameHost.RunUntil(() => rec.calls == 1, 300));
+		GameHost.Frames(1);
+		Assert.True(root == null);
+		CameraFadeInOrOut fade = FightUIInterface.AddCameraFadeInOrOut();
+		fade.eventObj = rec.gameObject;
+		fade.cameraOutFunName = "Done";
+		fade.FadeOut();
+		Assert.True(GameHost.RunUntil(() => rec.calls == 2, 300));
+		FightUIInterface.ClearCameraFadeInOut();
+		Assert.NotSame(fade, FightUIInterface.AddCameraFadeInOrOut());
+	}
+
+	[Fact]
+	public void StoryBlackScreenShowsNarrationThenClears()
+	{
+		NewGame();
+		PlayOpening();
+		MainTaskNode node = new MainTaskNode { id = "10111", talkType = TalkWordType.center, allNodeStr = "1010_name", times = 1f };
+		FightUIInterface.CreateScreenBlackTween(node, 0.5f);
+		UILabel centre = ((SetBGBlock)Object.FindObjectOfType(typeof(SetBGBlock))).transform.Find("CenterLabel").GetComponent<UILabel>();
+		Assert.True(GameHost.RunUntil(() => centre.text == Main.languageMgr.GetText("1010_name"), 120));
+		Assert.True(GameHost.RunUntil(() => centre == null, 300));
 	}
 }

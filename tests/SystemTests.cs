@@ -22,7 +22,17 @@ public class SystemTests : System.IDisposable
 		GameHost.Boot(720);
 		GameObject.Find("EnterGameButtonPanel").GetComponent<MainMenu>().EnterStartGame();
 		Assert.True(GameHost.RunUntil(() => Main.sceneMgr.currSceneName == "TianRenJiaoZongTan", 900));
+		PlayOpeningTalk();
+	}
+
+	// The opening talk runs on entry: take its first option, as a player would, to reach free play.
+	static void PlayOpeningTalk()
+	{
+		Assert.True(GameHost.RunUntil(() => Main.talkMgr.curID == "10102", 900));
 		GameHost.Frames(30);
+		GameObject opt = FightUIInterface.talkWindow.transform.Find("ChooseUI/ChooseGrid/Choose_0/NormalBG").gameObject;
+		UIEventListener.Get(opt).onClick(opt);
+		Assert.True(GameHost.RunUntil(() => Main.stateMgr.getCurrState() == GameStateManager.GameState.Normal, 300));
 	}
 
 	static string Ini(string section, string key) { return Main.iniHelper.ReadValue(section, key); }
@@ -60,5 +70,120 @@ public class SystemTests : System.IDisposable
 		Assert.False(s.GetNoticeState() || s.GetCameraEffect() || s.GetJingShenEffect());
 		Assert.Equal(0.5f, Main.audioMgr.getAmvienceVolume(), 3);
 		Assert.Equal(0.6f, Main.audioMgr.getTalkVolume(), 3);
+	}
+
+	static void ClickRow(GameControlSetWindow w, int row)
+	{
+		w.transform.Find("SetGameControlUI/GameControlUI/KeyTable/Row" + row + "/InputButton").gameObject.SendMessage("OnClick");
+	}
+
+	[Fact]
+	public void KeyRebindIsSavedRestoredOnBootAndResetToDefaults()
+	{
+		NewGame();
+		FightUIInterface ui = FightUIInterface.uiInterface;
+		ui.OpenGameControlWnd();
+		GameControlSetWindow w = Get<GameControlSetWindow>(ui, "gameControlWnd");
+		ClickRow(w, 24);
+		GameHost.PressKey(KeyCode.Escape);
+		Assert.Equal(KeyCode.C, Main.inputMgr.GetInputKey(InputFunction.SystemUI, KeyClass.Main));
+		ClickRow(w, 24);
+		GameHost.PressKey(KeyCode.K);
+		Assert.False(GameControlSetWindow.isSetKey);
+		Assert.Equal("1|107", Ini("Setting", "Input") + "|" + Ini("MainInput", "SystemUI"));
+		ui.CloseGameControlWnd();
+
+		NewGame();
+		Assert.Equal(KeyCode.K, Main.inputMgr.GetInputKey(InputFunction.SystemUI, KeyClass.Main));
+		GameHost.PressKey(KeyCode.K);
+		Assert.True(Get<SystemTitleWindow>(FightUIInterface.uiInterface, "systemTitleWnd").gameObject.activeSelf);
+		Get<GameControlSetWindow>(FightUIInterface.uiInterface, "gameControlWnd").OnClickToDefault();
+		Assert.Equal(KeyCode.C, Main.inputMgr.GetInputKey(InputFunction.SystemUI, KeyClass.Main));
+		GameHost.Boot(720);
+		Assert.Equal(KeyCode.C, Main.inputMgr.GetInputKey(InputFunction.SystemUI, KeyClass.Main));
+	}
+
+	[Fact]
+	public void BindingAKeyInUseUnbindsItsOldFunctionAndReservedKeysAreRefused()
+	{
+		GameHost.Boot(720);
+		GameInputManager m = Main.inputMgr;
+		Assert.True(m.SetInputKey(InputFunction.MapUI, KeyCode.I));
+		Assert.Equal(KeyCode.None, m.GetInputKey(InputFunction.ItemUI));
+		Assert.Equal(KeyCode.I, m.GetInputKey(InputFunction.MapUI));
+		Assert.False(m.SetInputKey(InputFunction.MapUI, KeyCode.Escape));
+		Assert.False(m.SetInputKey(InputFunction.None, KeyCode.Z));
+		Assert.Equal(KeyCode.I, m.GetInputKey(InputFunction.MapUI));
+	}
+
+	// New game with fishing spot 1 given its id before the scene is entered, as the level's inspector would.
+	static GameObject NewGameAtFishingSpot()
+	{
+		GameHost.Boot(720);
+		GameObject.Find("EnterGameButtonPanel").GetComponent<MainMenu>().EnterStartGame();
+		Assert.True(GameHost.RunUntil(() => Application.loadedLevelName == "TianRenJiaoZongTan", 900));
+		GameObject spot = GameObject.Find("10_DesignLevel/LevelFunc/AllFishPos/Fishing");
+		spot.GetComponent<FishShield>().FishingId = 1;
+		spot.transform.position = new Vector3(2, 0, 0);
+		GameObject.Find("10_DesignLevel/LevelFunc/AllFishPos/FuPiao").GetComponent<FishFuPiao>().FishingId = 1;
+		PlayOpeningTalk();
+		return spot;
+	}
+
+	static ItemInfo Weapon() { return (ItemInfo)Main.actorMgr.GetMajor().equipCtrl.GetEquip()[BodyPart.WuQi]; }
+
+	[Fact]
+	public void FishingFromSpotTriggerToCatchAndLeave()
+	{
+		GameObject spot = NewGameAtFishingSpot();
+		ItemInfo weapon = Weapon(); // the new hero has none: leaving must not re-equip a missing one
+		spot.SendMessage("OnTriggerEnter", Main.actorMgr.GetMajor().GetObject().GetComponent<Collider>());
+		PopUpWindowManage.popObj.SureExitGame(null);
+		Assert.True(Main.fishMgr.FishState);
+		Assert.Equal(100, Weapon().nID);
+		GameObject panel = Get<GameObject>(FightUIInterface.uiInterface, "diaoyuObj");
+		Assert.True(GameHost.RunUntil(() => panel.activeSelf, 300));
+		DiaoYuUIControl ui = panel.transform.Find("Bottom/diaoyuUI/EventReceive").GetComponent<DiaoYuUIControl>();
+		ui.DyClick();
+		Transform fuPiao = ((Transform)Main.fishMgr.FuPiaoHs[1]).Find("FishFuPiao");
+		RandPos2 rand = fuPiao.GetComponent<RandPos2>();
+		float rest = fuPiao.localPosition.y;
+		Assert.True(GameHost.RunUntil(() => Get<object>(rand, "curState").ToString() == "haveFish"
+			&& (fuPiao.localPosition.y > rest + 0.13f || fuPiao.localPosition.y < rest - 0.23f), 3000));
+		ui.DyClick();
+		GameHost.Frames(30);
+		Assert.True(Main.itemMgr.HaveItem(2201) || Main.itemMgr.HaveItem(2202));
+		ui.LiKai();
+		Assert.Same(weapon, Weapon());
+		Assert.False(Main.itemMgr.HaveItem(100));
+		Assert.Equal(GameStateManager.GameState.Normal, Main.stateMgr.getCurrState());
+	}
+
+	[Fact]
+	public void EveryFishingRollFromZeroTo99FallsInALootBand()
+	{
+		GameObject spot = NewGameAtFishingSpot();
+		Main.fishMgr.SetPosDir(spot.transform, 1);
+		Assert.Equal(2202, Main.fishMgr.GetFishData(0));
+		Assert.Equal(2202, Main.fishMgr.GetFishData(69));
+		Assert.Equal(2201, Main.fishMgr.GetFishData(99));
+	}
+
+	[Fact]
+	public void MenuMusicPlaysAndVolumeSlidersScaleRegisteredSources()
+	{
+		GameHost.Boot(720);
+		GameAudioManager a = Main.audioMgr;
+		AudioSource loop = GameObject.Find("LoopSource").GetComponent<AudioSource>();
+		Assert.Equal("AoJianJiangHu", loop.clip.name);
+		Assert.Equal(0.8f, loop.volume, 3);
+		GameObject water = new GameObject("WaterSound");
+		water.AddComponent<AudioSource>().volume = 0.5f;
+		water.AddComponent<AudioSourceConfig>();
+		a.setEffectVolume(0.2f);
+		Assert.Equal(0.1f, water.GetComponent<AudioSource>().volume, 3);
+		a.setAmbienceVolume(0.4f);
+		Assert.Equal(0.4f, loop.volume, 3);
+		Assert.Equal("40|20", Ini("Setting", "MusicVal") + "|" + Ini("Setting", "SoundEffectVal"));
 	}
 }

@@ -1,0 +1,131 @@
+using System.Collections;
+using UnityEngine;
+using Xunit;
+
+public class ActorTests
+{
+	static Actor NewGame()
+	{
+		GameHost.Boot(750);
+		GameObject.Find("EnterGameButtonPanel").GetComponent<MainMenu>().EnterStartGame();
+		Assert.True(GameHost.RunUntil(() => Main.sceneMgr.currSceneName == "TianRenJiaoZongTan" && Main.actorMgr.GetCurControlActor() != null, 900));
+		// The opening talk runs first: its option ends it.
+		if (GameHost.RunUntil(() => Main.talkMgr.curID == "10102", 900))
+		{
+			GameHost.Frames(30);
+			GameObject bg = FightUIInterface.talkWindow.transform.Find("ChooseUI/ChooseGrid/Choose_0/NormalBG").gameObject;
+			UIEventListener.Get(bg).onClick(bg);
+		}
+		Assert.True(GameHost.RunUntil(() => Main.stateMgr.getCurrState() == GameStateManager.GameState.Normal, 300));
+		return Main.actorMgr.GetCurControlActor();
+	}
+
+	static Actor Npc(int id)
+	{
+		foreach (Actor a in Main.actorMgr.arrFightActor) if (a.GetID() == id) return a;
+		return null;
+	}
+
+	[Fact]
+	public void HeroWalksWithKeysJumpsForMPAndCameraFollows()
+	{
+		Actor hero = NewGame();
+		Transform cam = Main.cameraMgr.GetMainCamera().transform;
+		Input.SetKey(KeyCode.W, true);
+		GameHost.Frames(30);
+		Input.SetKey(KeyCode.W, false);
+		GameHost.Frames(10);
+		Assert.True(hero.moveCtrl.GetPosition().z > 3f);
+		Assert.InRange(hero.moveCtrl.GetPosition().z - cam.position.z, 2f, 3.5f);
+		int mp = hero.attrCtrl.GetAttribute(AttributeType.MP);
+		int cost = (int)(0.03f * hero.attrCtrl.GetFullAttribute(AttributeType.MaxMP) + 3);
+		Input.SetKey(KeyCode.Space, true);
+		GameHost.Frames(1);
+		Input.SetKey(KeyCode.Space, false);
+		Assert.Equal(ActorState.Jump, hero.stateCtrl.GetState());
+		Assert.Equal(mp - cost, hero.attrCtrl.GetAttribute(AttributeType.MP));
+		Assert.True(GameHost.RunUntil(() => hero.stateCtrl.GetState() == ActorState.Stand, 120));
+	}
+
+	[Fact]
+	public void TabSelectsNearEnemy()
+	{
+		Actor hero = NewGame();
+		hero.moveCtrl.SetPosition(new Vector3(24f, 0f, 14f));
+		GameHost.PressKey(KeyCode.Tab);
+		Actor sel = Main.actorMgr.GetCurSelectedActor();
+		Assert.True(sel != null && sel.attrCtrl.IsEnemy(hero));
+	}
+
+	[Fact]
+	public void EnemiesAlertCastTheirAISkillAndLeaveCombat()
+	{
+		Actor hero = NewGame();
+		Actor a = Npc(30001), b = Npc(30002);
+		Assert.Equal(ActorState.Stand, a.stateCtrl.GetState());
+		hero.moveCtrl.SetPosition(new Vector3(24f, 0f, 14f));
+		float t0 = Time.time;
+		// The AI table row asks for skill 2001, which is usable: its cooldown starts when it is cast.
+		Assert.True(GameHost.RunUntil(() => a.skillCtrl.GetSkillStatus(2001).fCanUseTime > t0 || b.skillCtrl.GetSkillStatus(2001).fCanUseTime > t0, 300));
+		Assert.True(a.stateCtrl.IsInFight());
+		Assert.Equal(GameStateManager.GameState.Fighting, Main.stateMgr.getCurrState());
+		// The hero runs off: the enemies chase.
+		hero.moveCtrl.SetPosition(new Vector3(-40f, 0f, -40f));
+		float d0 = a.moveCtrl.GetDistance(hero);
+		GameHost.Frames(60);
+		Assert.Equal(ActorState.Trace, a.stateCtrl.GetState());
+		Assert.True(a.moveCtrl.GetDistance(hero) < d0 - 5f);
+		// With no enemy left the party leaves combat after its 3 s wait.
+		a.Dead();
+		b.Dead();
+		GameHost.Frames(30);
+		Assert.True(hero.stateCtrl.IsInFight());
+		Assert.True(GameHost.RunUntil(() => !hero.stateCtrl.IsInFight(), 300));
+		Assert.Equal(GameStateManager.GameState.Normal, Main.stateMgr.getCurrState());
+	}
+
+	[Fact]
+	public void StoneTrapKillsOnlyTheControlledActor()
+	{
+		Actor hero = NewGame();
+		GameObject stone = new GameObject("dg_gunshi");
+		stone.AddComponent<HandleStoneHurt>();
+		Collider minor = Npc(10200).GetObject().GetComponent<CharacterController>();
+		stone.SendMessage("OnTriggerEnter", minor);
+		Assert.False(Npc(10200).stateCtrl.IsDead());
+		stone.SendMessage("OnTriggerEnter", hero.GetObject().GetComponent<CharacterController>());
+		Assert.True(hero.stateCtrl.IsDead());
+	}
+
+	[Fact]
+	public void LuoYingZhenStonesSinkInOrderAndResetOnAWrongStep()
+	{
+		Collider feet = NewGame().GetObject().GetComponent<CharacterController>();
+		Transform root = GameObject.Find("10_DesignLevel/LevelFunc/LuoYingZhen").transform;
+		StoneMove[] steps = new StoneMove[3];
+		for (int i = 1; i <= 3; i++)
+		{
+			GameObject shiBan = new GameObject("ShiBan_" + i);
+			shiBan.transform.parent = root;
+			GameObject trigger = new GameObject("Trigger");
+			trigger.transform.parent = shiBan.transform;
+			steps[i - 1] = trigger.AddComponent<StoneMove>();
+		}
+		GameHost.Frames(1);
+		Main.leveMgr.LYZ.ClearSave();
+		Main.leveMgr.LYZ.Init();
+		LuoYingZhenData data = Main.leveMgr.LYZ.GetSaveData();
+		int first = data.dataLst.Find(d => d.id == 1).sbXuHao, second = data.dataLst.Find(d => d.id == 2).sbXuHao;
+		int wrong = 6 - first - second;
+		steps[first - 1].SendMessage("OnTriggerStay", feet);
+		Assert.Equal(1, data.curSBXuHao);
+		Assert.True(root.Find("ShiBan_" + first).localPosition.y < 0f);
+		steps[wrong - 1].SendMessage("OnTriggerStay", feet);
+		Assert.Equal(0, data.curSBXuHao);
+		Assert.Equal(0f, root.Find("ShiBan_" + first).localPosition.y);
+		steps[first - 1].SendMessage("OnTriggerStay", feet);
+		steps[second - 1].SendMessage("OnTriggerStay", feet);
+		steps[wrong - 1].SendMessage("OnTriggerStay", feet);
+		Assert.Equal(LevelState.finish, data.state);
+	}
+}

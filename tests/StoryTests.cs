@@ -1,0 +1,146 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+// Story, tasks, dialogue, chat bubbles, tutorial prompts and map unlocks, from New Game on.
+public class StoryTests
+{
+	static void NewGame()
+	{
+		GameHost.Boot(750);
+		GameHost.Find<MainMenu>("EnterGameButtonPanel").EnterStartGame();
+		Assert.True(GameHost.RunUntil(() => Application.loadedLevelName == "TianRenJiaoZongTan" && Main.taskMgr.taskStatus, 900));
+	}
+
+	static UILabel Label(Transform root, string path) { return root.Find(path).GetComponent<UILabel>(); }
+
+	static List<string> Ids(List<TaskSaveData> lst) { return lst.ConvertAll(t => t.taskid + "-" + t.partid); }
+
+	// Runs the talk node out and clicks option row n of the option node.
+	static void PickOption(int n)
+	{
+		Assert.True(GameHost.RunUntil(() => Main.talkMgr.curID == "10102", 900));
+		GameHost.Frames(30);
+		GameObject bg = FightUIInterface.talkWindow.transform.Find("ChooseUI/ChooseGrid/Choose_" + n + "/NormalBG").gameObject;
+		UIEventListener.Get(bg).onClick(bg);
+	}
+
+	[Fact]
+	public void StoryPart1010RunsFromNewGameToTaskLog()
+	{
+		NewGame();
+		Assert.Equal(GameStateManager.GameState.Talking, Main.stateMgr.getCurrState());
+		PickOption(0);
+		Assert.False(Main.taskMgr.taskStatus);
+		Assert.Equal(GameStateManager.GameState.Normal, Main.stateMgr.getCurrState());
+		TaskArchive td = Main.taskMgr.getTaskData();
+		Assert.Equal(new[] { "101-1011" }, Ids(td.taskSave));
+		Assert.Equal(new[] { "101-1010" }, Ids(td.finshTask));
+		Assert.True(Main.itemMgr.HaveItem(2001, 3));
+
+		GameHost.PressKey(KeyCode.L);
+		Transform log = GameObject.Find("TaskPanel").transform;
+		Assert.Equal("药店", Label(log, "CurrentTaskUI/ZhuXianUI/StageTitleLabel").text);
+		GameObject finishBtn = log.Find("TitleList/FinishTaskButton").gameObject;
+		UIEventListener.Get(finishBtn).onClick(finishBtn);
+		Assert.Equal("天人推演", Label(log, "FinishTaskUI/TitlePanel/TaskTitleGrid/TaskItem0/Label").text);
+		Assert.Equal("在总坛中四处看看。", Label(log, "FinishTaskUI/TaskMsgLabel").text);
+	}
+
+	[Fact]
+	public void TalkNodeShowsLineAndOptionAddsFavour()
+	{
+		NewGame();
+		Transform talk = FightUIInterface.talkWindow.transform;
+		Assert.True(talk.gameObject.activeSelf);
+		Assert.Equal("这里就是天人教总坛了。", Label(talk, "TalkUI/TalkLabel").text);
+		Assert.Equal("南宫离", Label(talk, "TalkUI/NameLabel").text);
+		int before = Main.actorMgr.GetFavorability(FavorabilityType.YeLvQing);
+		PickOption(1);
+		Assert.Equal(before + 5, Main.actorMgr.GetFavorability(FavorabilityType.YeLvQing));
+		Assert.False(talk.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void SpaceSkipsOneLineButNotTheOptions()
+	{
+		NewGame();
+		Transform talk = FightUIInterface.talkWindow.transform;
+		GameHost.Frames(15);
+		GameHost.PressKey(KeyCode.Space);
+		Assert.Equal("先四处看看，再去药店买些伤药。", Label(talk, "TalkUI/TalkLabel").text);
+		Assert.True(GameHost.RunUntil(() => Main.talkMgr.curID == "10102", 900));
+		GameHost.Frames(15);
+		GameHost.PressKey(KeyCode.Space);
+		Assert.Equal(TalkWindowType.option, FightUIInterface.talkWindow.GetTalkType());
+		Assert.True(talk.Find("ChooseUI/ChooseGrid/Choose_1").gameObject.activeSelf);
+		Assert.True(Main.taskMgr.taskStatus);
+	}
+
+	[Fact]
+	public void LockedOrUnknownPartsDoNotStart()
+	{
+		NewGame();
+		PickOption(0);
+		Assert.False(Main.taskMgr.CheckWhetherTask(new List<string> { "101-1010" }));
+		Main.taskMgr.StartTask(new List<string> { "999-1", "101-1010", "101-9999" });
+		Assert.False(Main.taskMgr.taskStatus);
+		Assert.True(Main.taskMgr.CheckWhetherTask(new List<string> { "101-1011" }));
+	}
+
+	static string Bubbles()
+	{
+		string s = "";
+		foreach (NpcTalkAutoWindowTest w in Object.FindObjectsOfType(typeof(NpcTalkAutoWindowTest)))
+			if (w.gameObject.activeSelf) s += "|" + w.transform.Find("Label").GetComponent<UILabel>().text;
+		return s;
+	}
+
+	[Fact]
+	public void NpcChatBubblesShowTalkThenCoolDown()
+	{
+		NewGame();
+		PickOption(0);
+		ActorTriggerTask trig = ((Actor)Main.actorMgr.GetActorsFromID(20001)[0]).GetObject().GetComponent<ActorTriggerTask>();
+		trig.TriggerTask();
+		Assert.Contains("|总坛近来不太平啊。", Bubbles());
+		Assert.Contains("|钓鱼要有耐心。", Bubbles());
+		Assert.True(GameHost.RunUntil(() => Bubbles() == "|是啊，听说有外人闯了进来。", 200));
+		Assert.True(GameHost.RunUntil(() => Bubbles() == "", 200));
+		trig.TriggerTask();
+		Assert.Equal("", Bubbles());
+		GameHost.Frames(330);
+		trig.TriggerTask();
+		Assert.Equal("|总坛近来不太平啊。", Bubbles());
+	}
+
+	[Fact]
+	public void FirstPartEndShowsMovePromptOnceAndAutosaveKeepsIt()
+	{
+		NewGame();
+		PickOption(0);
+		Transform wnd = GameObject.Find("XinShouPromptWindow").transform;
+		Assert.Equal("用W、A、S、D键移动，按住鼠标右键转动视角。", Label(wnd, "MsgLabel").text);
+		Assert.True(Main.xinshouMgr.GetXinShouData().saveShowStage.Contains("roleMove"));
+		Main.xinshouMgr.InitXinShouData();
+		Main.archiveMgr.Load(0);
+		Assert.True(Main.xinshouMgr.GetXinShouData().saveShowStage.Contains("roleMove"));
+	}
+
+	[Fact]
+	public void ShopkeeperPartOpensBackGardenOnWorldMap()
+	{
+		NewGame();
+		PickOption(0);
+		Assert.Empty(Main.SceneOpenMgr.GetOpenScenes());
+		Main.actorMgr.GetMajor().moveCtrl.SetPosition(new Vector3(11, 0, 7));
+		((Actor)Main.actorMgr.GetActorsFromID(20001)[0]).GetObject().GetComponent<ActorTriggerTask>().TriggerTask();
+		Assert.Equal("10111", Main.talkMgr.curID);
+		Assert.True(GameHost.RunUntil(() => !Main.taskMgr.taskStatus, 300));
+		Assert.Equal(new[] { "101-1010", "101-1011" }, Ids(Main.taskMgr.getTaskData().finshTask));
+		FightUIInterface.uiInterface.OpenWorldMap();
+		Transform grid = GameObject.Find("WorldMapPanel").transform.Find("WorldObject/MapGrid");
+		Assert.True(grid.Find("TianRenJiaoHouYuan").gameObject.activeSelf);
+		Assert.False(grid.Find("HuaBeiGuanDao").gameObject.activeSelf);
+	}
+}
