@@ -22,11 +22,10 @@ public class TalkAIController
 			return;
 		}
 
-		// fLastUpdateTime is never assigned, so this throttle passes once Time.time exceeds 0.2
-		// seconds.
 		if (Time.time < fLastUpdateTime + s_fUpdateIntervalTime) {
 			return;
 		}
+		fLastUpdateTime = Time.time;
 
 		GameStateManager.GameState eCurState = Main.stateMgr.getCurrState ();
 		if( eCurState != GameStateManager.GameState.Normal &&
@@ -362,7 +361,7 @@ public class TalkAIController
 		foreach( TalkContentItem item in talkAI.talkContentItemList ) {
 			total += item.nRandomRate;
 			if( result < total ) {
-				string strTalk = item.nTalkID.ToString(); 
+				FightUIInterface.ShowNpcHeadWindow( actor.GetObject(), ChatDataManager.GetDialogue( item.nTalkID ).contentlst[0] );
 				talkAI = null;
 				fTalkAITime = 0;
 				// The integer Range excludes its upper bound, so the +1 makes the cooldown 0 to 10

@@ -128,4 +128,25 @@ public class ActorTests
 		steps[wrong - 1].SendMessage("OnTriggerStay", feet);
 		Assert.Equal(LevelState.finish, data.state);
 	}
+
+	static bool Bubble(string line)
+	{
+		foreach (NpcTalkAutoWindowTest w in Object.FindObjectsOfType(typeof(NpcTalkAutoWindowTest)))
+			if (w.transform.Find("Label").GetComponent<UILabel>().text == line) return true;
+		return false;
+	}
+
+	// Party chatter: on the IntoFight event 10200 (rate 30) says dialogue 4 over her head, only while her HP is above half.
+	[Fact]
+	public void PartnerCallsOutOnEnteringAFightOnlyWhileHealthy()
+	{
+		GameHost.NewGame();
+		Actor yelv = Npc(10200);
+		yelv.attrCtrl.SetHPPercent(10);
+		for (int i = 0; i < 30; i++) { Main.actorMgr.Talk(yelv, TalkAIType.IntoFight); GameHost.Frames(10); }
+		Assert.False(Bubble("小心，敌人来了！"));
+		yelv.attrCtrl.ChangeAttribute(AttributeType.HP, yelv.attrCtrl.GetAttribute(AttributeType.MaxHP));
+		for (int i = 0; i < 100 && !Bubble("小心，敌人来了！"); i++) { Main.actorMgr.Talk(yelv, TalkAIType.IntoFight); GameHost.Frames(10); }
+		Assert.True(Bubble("小心，敌人来了！"));
+	}
 }

@@ -170,4 +170,34 @@ public class SkillTests
 		Assert.Equal(money, Main.itemMgr.GetMoney());
 		Assert.Equal(0, hero.skillCtrl.GetSkillStatus(102).nLevel);
 	}
+
+	// Job 15 passive: the book 6002 teaches 青锋剑意 (passive 112: locks 10% MP, buff 101 attack +20); the hotbar key
+	// switches it on (the clip's hit event fires the passive), a click on its icon in the arts window switches it off.
+	[Fact]
+	public void PassiveSkillOnByHotbarOffByArtsWindow()
+	{
+		GameHost.NewGame();
+		Actor hero = Main.actorMgr.GetCurControlActor();
+		int atk = Attr(hero, AttributeType.WuLiGongJi), mp = Attr(hero, AttributeType.MP);
+		Main.itemMgr.ObtainItem(6002, 1);
+		Main.itemMgr.UseItem(hero, 6002);
+		FightSkillStatus st = hero.skillCtrl.GetSkillStatus(112);
+		Assert.Equal(1, st.nLevel);
+		int slot = System.Array.FindIndex(hero.shortcutCtrl.GetShortcutList(), s => s.skillStatus == st);
+		Input.SetKey(KeyCode.Alpha1 + slot, true);
+		GameHost.Frames(1);
+		hero.GetObject().GetComponent<ActorComponent>().Event_StartHit(0);   // the clip (absent) would fire it in its one frame
+		Input.SetKey(KeyCode.Alpha1 + slot, false);
+		Assert.True(st.bActive);
+		Assert.Equal(atk + 20, Attr(hero, AttributeType.WuLiGongJi));
+		Assert.Equal(mp - hero.attrCtrl.GetFullAttribute(AttributeType.MaxMP) / 10, Attr(hero, AttributeType.MP));
+		GameHost.Frames(30);
+		GameHost.PressKey(KeyCode.O);
+		GameHost.Find<WuGongManage>(Grid + "WuGongGrid").OnChooseWuGong(GameObject.Find(Grid + "WuGongGrid/WuGongRow2"));
+		GameObject icon = Slot(0, "ItemSprite");
+		UIEventListener.Get(icon).onClick(icon);
+		Assert.False(st.bActive);
+		Assert.Equal(atk, Attr(hero, AttributeType.WuLiGongJi));
+		Assert.Equal(mp, Attr(hero, AttributeType.MP));
+	}
 }

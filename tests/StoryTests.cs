@@ -143,4 +143,26 @@ public class StoryTests
 		Assert.True(grid.Find("TianRenJiaoHouYuan").gameObject.activeSelf);
 		Assert.False(grid.Find("HuaBeiGuanDao").gameObject.activeSelf);
 	}
+
+	// Job 19 chat window: scene entry (Main.EnterScene → FightUIInterface.PlaySceneNameTween) opens it, a server line
+	// (FightUIInterface.GetServerChatMessage) shows in it, and while its input is selected the window keys are ignored
+	// until the collapse button (OpenAndCloseChatControl) folds it and drops the selection.
+	[Fact]
+	public void ChatWindowOpensOnSceneEntryShowsLineAndHoldsKeysWhileTyping()
+	{
+		GameHost.NewGame();
+		ChatManage chat = FightUIInterface.uiInterface.GetChatObj();
+		Assert.True(chat.gameObject.activeSelf);
+		FightUIInterface.uiInterface.GetServerChatMessage("甲", "你好", 1);
+		FightUIInterface.uiInterface.GetServerChatMessage("乙", "在");
+		Assert.Equal("[ffff00]甲:[-]你好\n[ffffff]乙:[-]在", Label(chat.transform, "ChatPanel/ChatLabel").text);
+		chat.SetTextSelected(true);
+		GameHost.PressKey(KeyCode.O);
+		Assert.False(FightUIInterface.uiInterface.transform.root.Find("WuGongPanel") != null && GameObject.Find("WuGongPanel") != null);
+		FightUIInterface.uiInterface.OpenAndCloseChatControl(null);
+		Assert.False(chat.GetTextSelected());
+		Assert.False(chat.transform.Find("ChatPanel").gameObject.activeSelf);
+		GameHost.PressKey(KeyCode.O);
+		Assert.True(GameObject.Find("WuGongPanel").activeSelf);
+	}
 }

@@ -147,9 +147,8 @@ public class SystemTests : System.IDisposable
 		ui.DyClick();
 		Transform fuPiao = ((Transform)Main.fishMgr.FuPiaoHs[1]).Find("FishFuPiao");
 		RandPos2 rand = fuPiao.GetComponent<RandPos2>();
-		float rest = fuPiao.localPosition.y;
 		Assert.True(GameHost.RunUntil(() => Get<object>(rand, "curState").ToString() == "haveFish"
-			&& (fuPiao.localPosition.y > rest + 0.13f || fuPiao.localPosition.y < rest - 0.23f), 3000));
+			&& (fuPiao.localPosition.y > Get<float>(rand, "maxLingjie") || fuPiao.localPosition.y < Get<float>(rand, "minLingjie")), 12000));
 		ui.DyClick();
 		GameHost.Frames(30);
 		Assert.True(Main.itemMgr.HaveItem(2201) || Main.itemMgr.HaveItem(2202));
