@@ -149,4 +149,30 @@ public class ActorTests
 		for (int i = 0; i < 100 && !Bubble("小心，敌人来了！"); i++) { Main.actorMgr.Talk(yelv, TalkAIType.IntoFight); GameHost.Frames(10); }
 		Assert.True(Bubble("小心，敌人来了！"));
 	}
+
+	// Boat cut-scene: the story node (part 101-1019) fades out; the ship prefab (ShipMoveManage with its camera cubes) carries the hero and
+	// actor 10400 under its own camera through the scripted steps, then gives the normal camera back and ends the part.
+	[Fact]
+	public void BoatCutSceneRunsOnTheShipCameraAndHandsBack()
+	{
+		GameHost.NewGame();
+		Actor hero = Main.actorMgr.GetMajor(), wen = (Actor)Main.actorMgr.GetActorsFromID(10400)[0];
+		GameObject prefab = (GameObject)Resources.Load("UIResource/Prefabs/PublicPrefabs/ShipObj");
+		prefab.AddComponent<ShipMoveManage>();
+		prefab.transform.Find("AllCamCubePos/CamCube1").localPosition = new Vector3(0f, 5f, 0f);
+		wen.GetObject().SetActive(false);
+		Main.taskMgr.StartTask(new System.Collections.Generic.List<string> { "101-1019" });
+		Assert.True(GameHost.RunUntil(() => Object.FindObjectOfType(typeof(ShipControlCamera)) != null, 200));
+		Component cam = (Component)Object.FindObjectOfType(typeof(ShipControlCamera));
+		Transform ship = ((Component)Object.FindObjectOfType(typeof(ShipMoveManage))).transform;
+		Assert.False(cam.GetComponent<NearCamera>().enabled);
+		Assert.True(wen.GetObject().activeSelf);
+		Assert.Equal(GameStateManager.GameState.Talking, Main.stateMgr.getCurrState());
+		// After the 13 s opening camera move the ship camera cuts to the first cube, and the hero rides the ship.
+		Assert.True(GameHost.RunUntil(() => Vector3.Distance(cam.transform.position, ship.Find("AllCamCubePos/CamCube1").position) < 0.01f, 600));
+		Assert.True(Vector3.Distance(hero.moveCtrl.GetPosition(), ship.position) < 0.01f);
+		Assert.True(GameHost.RunUntil(() => Object.FindObjectOfType(typeof(ShipMoveManage)) == null, 6000));
+		Assert.True(cam.GetComponent<NearCamera>().enabled);
+		Assert.Contains(Main.taskMgr.getTaskData().finshTask, t => t.partid == "1019");
+	}
 }

@@ -171,7 +171,7 @@ public class SkillTests
 		Assert.Equal(0, hero.skillCtrl.GetSkillStatus(102).nLevel);
 	}
 
-	// Job 15 passive: the book 6002 teaches 青锋剑意 (passive 112: locks 10% MP, buff 101 attack +20); the hotbar key
+	// Job 15 passive: the book 6003 teaches 青锋剑意 (passive 112: locks 10% MP, buff 101 attack +20); the hotbar key
 	// switches it on (the clip's hit event fires the passive), a click on its icon in the arts window switches it off.
 	[Fact]
 	public void PassiveSkillOnByHotbarOffByArtsWindow()
@@ -179,8 +179,8 @@ public class SkillTests
 		GameHost.NewGame();
 		Actor hero = Main.actorMgr.GetCurControlActor();
 		int atk = Attr(hero, AttributeType.WuLiGongJi), mp = Attr(hero, AttributeType.MP);
-		Main.itemMgr.ObtainItem(6002, 1);
-		Main.itemMgr.UseItem(hero, 6002);
+		Main.itemMgr.ObtainItem(6003, 1);
+		Main.itemMgr.UseItem(hero, 6003);
 		FightSkillStatus st = hero.skillCtrl.GetSkillStatus(112);
 		Assert.Equal(1, st.nLevel);
 		int slot = System.Array.FindIndex(hero.shortcutCtrl.GetShortcutList(), s => s.skillStatus == st);
@@ -199,5 +199,25 @@ public class SkillTests
 		Assert.False(st.bActive);
 		Assert.Equal(atk, Attr(hero, AttributeType.WuLiGongJi));
 		Assert.Equal(mp, Attr(hero, AttributeType.MP));
+	}
+
+	// Switching a passive on needs the MP it locks free: with less, the arts-window click is refused with a prompt.
+	[Fact]
+	public void PassiveSkillRefusedWithoutFreeMpToLock()
+	{
+		GameHost.NewGame();
+		Actor hero = Main.actorMgr.GetCurControlActor();
+		Main.itemMgr.ObtainItem(6003, 1);
+		Main.itemMgr.UseItem(hero, 6003);
+		int atk = Attr(hero, AttributeType.WuLiGongJi);
+		hero.attrCtrl.ChangeAttribute(AttributeType.MP, 20 - Attr(hero, AttributeType.MP));
+		GameHost.PressKey(KeyCode.O);
+		GameHost.Find<WuGongManage>(Grid + "WuGongGrid").OnChooseWuGong(GameObject.Find(Grid + "WuGongGrid/WuGongRow2"));
+		GameObject icon = Slot(0, "ItemSprite");
+		UIEventListener.Get(icon).onClick(icon);
+		Assert.False(hero.skillCtrl.GetSkillStatus(112).bActive);
+		Assert.Equal("[ff0000]剩余内力不足[-]", Prompt());
+		Assert.Equal(atk, Attr(hero, AttributeType.WuLiGongJi));
+		Assert.Equal(20, Attr(hero, AttributeType.MP));
 	}
 }

@@ -158,11 +158,35 @@ public class StoryTests
 		Assert.Equal("[ffff00]甲:[-]你好\n[ffffff]乙:[-]在", Label(chat.transform, "ChatPanel/ChatLabel").text);
 		chat.SetTextSelected(true);
 		GameHost.PressKey(KeyCode.O);
-		Assert.False(FightUIInterface.uiInterface.transform.root.Find("WuGongPanel") != null && GameObject.Find("WuGongPanel") != null);
+		Assert.Null(GameObject.Find("WuGongPanel"));
 		FightUIInterface.uiInterface.OpenAndCloseChatControl(null);
 		Assert.False(chat.GetTextSelected());
 		Assert.False(chat.transform.Find("ChatPanel").gameObject.activeSelf);
 		GameHost.PressKey(KeyCode.O);
 		Assert.True(GameObject.Find("WuGongPanel").activeSelf);
+	}
+
+	// Head bubbles (CloneAutoWindowManage.MakeAutoWnd through FightUIInterface.ShowNpcHeadWindow): the hero walking into
+	// a dungeon's forbidden zone (FBHandleArc, a level object; its parent holds the path mover) is stopped with two
+	// bubbles, which go after 3 s, and after 5 s he is put back at the zone's return point.
+	[Fact]
+	public void ForbiddenZoneShowsHeadBubblesAndSendsHeroBack()
+	{
+		GameHost.NewGame();
+		GameObject hero = Main.actorMgr.GetMajor().GetObject();
+		GameObject zone = new GameObject("FBArc", typeof(MeshRenderer));
+		zone.transform.parent = hero.transform;
+		FBHandleArc arc = zone.AddComponent<FBHandleArc>();
+		arc.FBBirth = new GameObject("FBBirth").transform;
+		arc.FBBirth.position = new Vector3(3, 0, 4);
+		GameHost.Frames(1);
+		zone.SendMessage("OnTriggerEnter", hero.GetComponent<CharacterController>());
+		Assert.Equal("|前方危险，不可再走了。|此路不通。", Bubbles());
+		Assert.Equal(GameStateManager.GameState.Talking, Main.stateMgr.getCurrState());
+		GameHost.Frames(95);
+		Assert.Equal("", Bubbles());
+		GameHost.Frames(60);
+		Assert.Equal(new Vector3(3, 0, 4), Main.actorMgr.GetMajor().moveCtrl.GetPosition());
+		Assert.Equal(GameStateManager.GameState.Normal, Main.stateMgr.getCurrState());
 	}
 }
