@@ -175,4 +175,51 @@ public class ActorTests
 		Assert.True(cam.GetComponent<NearCamera>().enabled);
 		Assert.Contains(Main.taskMgr.getTaskData().finshTask, t => t.partid == "1019");
 	}
+
+	// Fight barriers: switching barrier 1 off turns off its collider and effect; the switch is kept in the save.
+	[Fact]
+	public void FightBarrierSwitchesAndComesBackFromTheSave()
+	{
+		GameHost.NewGame();
+		GameObject wall = new GameObject("FightShield1");
+		FightShield shield = wall.AddComponent<FightShield>();
+		shield.ID = "1";
+		shield.Open = true;
+		BoxCollider box = wall.AddComponent<BoxCollider>();
+		GameObject fx = new GameObject("fx");
+		fx.transform.parent = wall.transform;
+		FightAreaShield.GetInstance().SetObstacles("1", false);
+		Assert.False(box.enabled);
+		Assert.False(fx.activeSelf);
+		Main.archiveMgr.Save(0);
+		GameHost.Frames(3);
+		FightAreaShield.GetInstance().SetObstacles("1", true);
+		Assert.True(box.enabled && fx.activeSelf);
+		Main.archiveMgr.Load(1);
+		Assert.True(GameHost.PlayUntilFree());
+		Assert.False(FightAreaShield.GetInstance().GetArchive().fightAreaShieldList.Find(o => o.nID == 1).bOpenFlag);
+	}
+
+	// Gas trap: the cloud goes on and off in turn; its particles poison only the controlled actor.
+	[Fact]
+	public void GasTrapCloudTogglesAndPoisonsOnlyTheControlledActor()
+	{
+		GameHost.NewGame();
+		Actor hero = Main.actorMgr.GetCurControlActor(), yelv = Npc(10200);
+		GameObject trap = new GameObject("dg_pendu");
+		trap.AddComponent<HandleGas>().OpenTime = 2;
+		GameObject cloud = new GameObject("E_DiGongpendu");
+		cloud.transform.parent = trap.transform;
+		HandleFireAndIceHurt hurt = cloud.AddComponent<HandleFireAndIceHurt>();
+		hurt.HurtType = HandleFireAndIceHurt.type.Gas;
+		hurt.BuffID = 202;
+		GameHost.Frames(1);
+		Assert.True(GameHost.RunUntil(() => cloud.activeSelf, 10));
+		Assert.True(GameHost.RunUntil(() => !cloud.activeSelf, 90));
+		Assert.True(GameHost.RunUntil(() => cloud.activeSelf, 90));
+		cloud.SendMessage("OnParticleCollision", yelv.GetObject());
+		Assert.False(yelv.buffCtrl.HaveBuff(202));
+		cloud.SendMessage("OnParticleCollision", hero.GetObject());
+		Assert.True(hero.buffCtrl.HaveBuff(202));
+	}
 }

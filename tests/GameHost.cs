@@ -5,7 +5,7 @@ using UnityEngine;
 // Boots the game as start/ does (MainObject with Main, then the frame loop) on a private copy of Assets/.
 public static class GameHost
 {
-	static string dataPath;
+	static string dataPath, source;
 
 	public static string DataPath
 	{
@@ -13,9 +13,9 @@ public static class GameHost
 		{
 			if (dataPath == null)
 			{
-				string src = Engine.DataPath;
+				source = Engine.DataPath;
 				dataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
-				Copy(src, dataPath);
+				Copy(source, dataPath);
 				Engine.DataPath = dataPath;
 			}
 			return dataPath;
@@ -28,6 +28,13 @@ public static class GameHost
 		foreach (string f in Directory.GetFiles(from)) File.Copy(f, Path.Combine(to, Path.GetFileName(f)));
 		foreach (string d in Directory.GetDirectories(from))
 			if (Path.GetFileName(d) != "UserData") Copy(d, Path.Combine(to, Path.GetFileName(d)));
+	}
+
+	// Puts the shipped settings ini back into the copy (a story cut short leaves its lowered music volume there).
+	public static void RestoreSettings()
+	{
+		string copy = Path.Combine(DataPath, "Config/Setting.ini");
+		File.Copy(Path.Combine(source, "Config/Setting.ini"), copy, true);
 	}
 
 	// Boots to the main menu: the logos play out and the menu opens.

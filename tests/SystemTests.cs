@@ -6,11 +6,9 @@ using Xunit;
 // Jobs 23-28: settings, key bindings, audio, maps, HUD, fishing.
 public class SystemTests : System.IDisposable
 {
-	// The settings jobs write the shared ini of the test copy: each test puts it back.
-	readonly string ini = Path.Combine(GameHost.DataPath, "Config/Setting.ini");
-	readonly string saved;
-	public SystemTests() { saved = File.ReadAllText(ini); }
-	public void Dispose() { File.WriteAllText(ini, saved); }
+	// The settings jobs read and write the ini of the test copy: each test starts from the shipped one and leaves it so.
+	public SystemTests() { GameHost.RestoreSettings(); }
+	public void Dispose() { GameHost.RestoreSettings(); }
 
 	static T Get<T>(object o, string field)
 	{

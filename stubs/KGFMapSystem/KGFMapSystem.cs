@@ -47,7 +47,8 @@ public class KGFMapSystem : MonoBehaviour
 	public void SetTarget(GameObject target) { mTarget = target; }
 	public void SetMapIconActive(bool active) { mMapIconActive = active; }
 	public GameObject GetRoleLabel() { return itsRoleLabel; }
-	public Vector4 SetFullMapRect { set { mFullMapRect = value; } }
+	// The game opens its area map by giving the full-map rectangle (MiniMapManage.SetShowFullMap): the map goes full screen.
+	public Vector4 SetFullMapRect { set { mFullMapRect = value; mFullscreen = true; } }
 	public Vector3 SetCameraPos { set { mCameraPos = value; } }
 
 	// Zoom moves by itsZoomChangeValue within itsZoomMin..itsZoomMax, starting at itsZoomStartValue.
