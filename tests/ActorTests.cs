@@ -6,17 +6,7 @@ public class ActorTests
 {
 	static Actor NewGame()
 	{
-		GameHost.Boot(750);
-		GameObject.Find("EnterGameButtonPanel").GetComponent<MainMenu>().EnterStartGame();
-		Assert.True(GameHost.RunUntil(() => Main.sceneMgr.currSceneName == "TianRenJiaoZongTan" && Main.actorMgr.GetCurControlActor() != null, 900));
-		// The opening talk runs first: its option ends it.
-		if (GameHost.RunUntil(() => Main.talkMgr.curID == "10102", 900))
-		{
-			GameHost.Frames(30);
-			GameObject bg = FightUIInterface.talkWindow.transform.Find("ChooseUI/ChooseGrid/Choose_0/NormalBG").gameObject;
-			UIEventListener.Get(bg).onClick(bg);
-		}
-		Assert.True(GameHost.RunUntil(() => Main.stateMgr.getCurrState() == GameStateManager.GameState.Normal, 300));
+		GameHost.NewGame();
 		return Main.actorMgr.GetCurControlActor();
 	}
 
@@ -221,5 +211,136 @@ public class ActorTests
 		Assert.False(yelv.buffCtrl.HaveBuff(202));
 		cloud.SendMessage("OnParticleCollision", hero.GetObject());
 		Assert.True(hero.buffCtrl.HaveBuff(202));
+	}
+
+	// Click to move: InputController casts the camera ray at the ground (the stand-in's Physics hits nothing, so the ray is what is
+	// missing) and hands the hit point to moveCtrl.MoveTo, which feeds ClickToMove.ChangeTargetPosition; the hero walks there.
+	// The role prefab's own ClickMoveTarget is absent (placeholder roles share their parent's), so the hero gets its own here.
+	[Fact]
+	public void HeroWalksToAClickedPoint()
+	{
+		Actor hero = NewGame();
+		ClickToMove path = hero.GetObject().GetComponent<ClickToMove>();
+		path.target = new GameObject("ClickMoveTarget").transform;
+		Vector3 p = hero.moveCtrl.GetPosition() + new Vector3(6f, 0f, 4f);
+		hero.moveCtrl.MoveTo(p, ActorMoveType.None);
+		Assert.False(path.isOnTarget);
+		Assert.True(GameHost.RunUntil(() => path.isOnTarget, 300));
+		p.y = hero.moveCtrl.GetPosition().y;
+		Assert.True(Vector3.Distance(hero.moveCtrl.GetPosition(), p) < 0.5f);
+	}
+
+	static Actor Enter(string scene)
+	{
+		GameHost.NewGame();
+		Main.sceneMgr.LoadScene(scene, string.Empty);
+		Assert.True(GameHost.RunUntil(() => Main.sceneMgr.currSceneName == scene, 900) && GameHost.PlayUntilFree());
+		return Main.actorMgr.GetCurControlActor();
+	}
+
+	// WuXianChi: a click on a statue out of reach walks the hero up and is replayed there; each click turns it a quarter (none while
+	// it turns); the level is done only when every statue faces front, and then clicks do nothing.
+	[Fact]
+	public void WuXianChiStatuesTurnOnClickAndAllFacingFrontFinish()
+	{
+		Actor h = Enter("WuXianChi");
+		ClickToMove cm = h.GetObject().GetComponent<ClickToMove>();
+		System.Console.WriteLine("DBG " + (cm.target == null) + " " + h.GetObject().transform.parent?.name + " " + h.GetObject().name + " " + (h.GetObject().transform.parent?.Find("ClickMoveTarget") == null) + " " + h.moveCtrl.GetPosition());
+		WuXianChiData data = Main.leveMgr.WXC.GetSaveData();
+		Transform root = GameObject.Find("10_DesignLevel/LevelFunc/WuXianChi").transform;
+		for (int id = 1; id <= 2; id++)
+		{
+			OneDiaoXiangData one = data.dataLst.Find(d => d.id == id);
+			WXCMouseEvent statue = root.Find("DiaoXiang_" + id).GetComponent<WXCMouseEvent>();
+			while (one.states != 0)
+			{
+				Assert.Equal(LevelState.undone, data.state);
+				int want = (one.states + 1) % 4;
+				statue.LeftClicked();
+				Assert.True(GameHost.RunUntil(() => one.states == want, 300));
+				statue.LeftClicked();
+				Assert.Equal(want, one.states);
+				Assert.True(GameHost.RunUntil(() => Mathf.Abs(Mathf.DeltaAngle(one.Yang, 90f * want)) < 0.5f, 100));
+			}
+		}
+		Assert.Equal(LevelState.finish, data.state);
+		root.Find("DiaoXiang_1").GetComponent<WXCMouseEvent>().LeftClicked();
+		Assert.Equal(0, data.dataLst[0].states);
+	}
+
+	static void Portal(Transform func, string id, Collider feet)
+	{
+		func.Find("ChuanSongPos/ChuanSongPos_" + id).gameObject.SendMessage("OnTriggerEnter", feet);
+		GameHost.Frames(60);
+	}
+
+	static void At(Actor hero, Transform point)
+	{
+		Assert.True(Vector3.Distance(hero.moveCtrl.GetPosition(), point.position) < 0.1f);
+	}
+
+	// LangXieShan: portal 2.1 leads to 4.1 and its guards (portals are shut and saving barred while they stand); with them dead the
+	// colour effects stand at portals 4.2-4.4, each to 2.2 and its colour's team; back through 2.1 the colour is kept, and with all
+	// three the puzzle is done and 2.1 leads on.
+	[Fact]
+	public void LangXieShanPortalsTeleportSpawnGuardsAndThreeColoursOpenTheWayOn()
+	{
+		Actor hero = Enter("langXieshan");
+		Collider feet = hero.GetObject().GetComponent<CharacterController>();
+		Transform func = GameObject.Find("10_DesignLevel/LevelFunc").transform, to = func.Find("ChuanSongBirth");
+		Transform b22 = to.Find("BirthPos2.2"), b41 = to.Find("BirthPos4.1"), b61 = to.Find("BirthPos6.1");
+		b22.position = new Vector3(20f, 0f, 0f);
+		b41.position = new Vector3(40f, 0f, 0f);
+		b61.position = new Vector3(60f, 0f, 0f);
+		func.Find("ChuanSongPos/ChuanSongPos_2.1").GetComponent<ChuanSong>().BirthPos = new System.Collections.Generic.List<Transform> { b41, b61 };
+		foreach (string p in new[] { "4.2", "4.3", "4.4" })
+			func.Find("ChuanSongPos/ChuanSongPos_" + p).GetComponent<ChuanSong>().BirthPos = new System.Collections.Generic.List<Transform> { b22 };
+		foreach (string colour in new[] { "E_langxieshan_csC2", "E_langxieshan_csC1", "E_langxieshan_csC3" })
+		{
+			Portal(func, "2.1", feet);
+			At(hero, b41);
+			Assert.True(Main.actorMgr.GetActorsFromID(30001).Count > 0 && !Main.archiveMgr.saveAllowed());
+			Portal(func, "4.2", feet);
+			At(hero, b41);
+			foreach (Actor a in Main.actorMgr.GetActorsFromID(30001)) a.Dead();
+			GameHost.Frames(5);
+			Assert.True(Main.archiveMgr.saveAllowed());
+			Portal(func, Main.leveMgr.LXS.GetSaveData().dataLst.Find(d => d.TexiaoName == colour).name, feet);
+			At(hero, b22);
+			foreach (Actor a in Main.actorMgr.GetActorsFromID(30001)) a.Dead();
+			GameHost.Frames(5);
+		}
+		Portal(func, "2.1", feet);
+		At(hero, b61);
+		LangXieShanData save = Main.leveMgr.LXS.GetSaveData();
+		Assert.True(save.state == LevelState.finish && save.red && save.green && save.blue);
+	}
+
+	// Guillotine: the controlled actor stepping in drops the blade (its local forward is up, as in the level); down, it harms no one
+	// until the actor has left and it is raised again, then it kills the controlled actor. A partner does not set it off.
+	[Fact]
+	public void AxeTrapDropsForTheHeroAndRearmsWhenRaised()
+	{
+		Actor hero = NewGame();
+		Collider feet = hero.GetObject().GetComponent<CharacterController>();
+		GameObject trap = new GameObject("zhadao");
+		trap.AddComponent<HandleAxe>();
+		Transform blade = new GameObject("dg_zhadao").transform;
+		blade.parent = trap.transform;
+		blade.localEulerAngles = new Vector3(-90f, 0f, 0f);
+		HandleAxeHurt hurt = blade.gameObject.AddComponent<HandleAxeHurt>();
+		GameHost.Frames(1);
+		trap.SendMessage("OnTriggerEnter", Npc(10200).GetObject().GetComponent<CharacterController>());
+		GameHost.Frames(10);
+		Assert.Equal(0f, blade.localPosition.y);
+		trap.SendMessage("OnTriggerEnter", feet);
+		Assert.True(GameHost.RunUntil(() => !hurt.canHurt, 60));
+		Assert.True(blade.localPosition.y < -8.8f);
+		blade.SendMessage("OnTriggerEnter", feet);
+		Assert.False(hero.stateCtrl.IsDead());
+		trap.SendMessage("OnTriggerExit", feet);
+		Assert.True(GameHost.RunUntil(() => hurt.canHurt, 120));
+		blade.SendMessage("OnTriggerEnter", feet);
+		Assert.True(hero.stateCtrl.IsDead());
 	}
 }

@@ -9,21 +9,8 @@ public class FightTests
 
 	static void NewGame()
 	{
-		GameHost.Boot(750);
-		GameHost.Find<MainMenu>("EnterGameButtonPanel").EnterStartGame();
-		Assert.True(GameHost.RunUntil(() => Main.sceneMgr.currSceneName == "TianRenJiaoZongTan" && Main.taskMgr.taskStatus, 900));
-		// The opening talk: run it to its option node and take the first option.
-		Assert.True(GameHost.RunUntil(() => Main.talkMgr.curID == "10102", 900));
-		GameHost.Frames(30);
-		GameObject opt = FightUIInterface.talkWindow.transform.Find("ChooseUI/ChooseGrid/Choose_0/NormalBG").gameObject;
-		UIEventListener.Get(opt).onClick(opt);
-		Assert.True(GameHost.RunUntil(() => Main.stateMgr.getCurrState() == GameStateManager.GameState.Normal, 300));
-		// The number pop-up prefab is an inspector field of the absent scene: a label under a OneHUDClass.
-		GameObject num = new GameObject("FightNum");
-		GameObject label = new GameObject("Label", typeof(UILabel));
-		label.transform.parent = num.transform;
-		num.AddComponent<OneHUDClass>();
-		GameHost.Find<SceneFightNumManage>("FightNumTweenUI").cloneXueTiaoObj = num;
+		GameHost.NewGame();
+		GameHost.WireFightNumbers();
 	}
 
 	static void Face(Actor a, Actor target, float dist)

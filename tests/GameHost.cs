@@ -88,6 +88,16 @@ public static class GameHost
 		return done();
 	}
 
+	// The floating-number prefab of SceneFightNumManage is an inspector field of the absent scene: a label under a OneHUDClass
+	// stands in for it, as the scene would wire it.
+	public static void WireFightNumbers()
+	{
+		GameObject num = new GameObject("FightNum");
+		new GameObject("Label").AddComponent<UILabel>().transform.parent = num.transform;
+		num.AddComponent<OneHUDClass>();
+		Find<SceneFightNumManage>("FightNumTweenUI").cloneXueTiaoObj = num;
+	}
+
 	public static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 
 	public static void PressKey(KeyCode key)

@@ -4,15 +4,11 @@ using Xunit;
 // Jobs 10 (bag), 11 (NPC shop), 13 (hotbar), 29 (treasure boxes), run from a new game.
 public class ItemTests
 {
+	// New game, with the opening story's potions dropped so that the bag starts without 2001.
 	static void NewGame()
 	{
-		GameHost.Boot(750);
-		GameHost.Find<MainMenu>("EnterGameButtonPanel").EnterStartGame();
-		Assert.True(GameHost.RunUntil(() => Main.sceneMgr.currSceneName == "TianRenJiaoZongTan" && Main.actorMgr.GetCurControlActor() != null, 900));
-		// the opening story (job 17) may hold the hero in Talking: these jobs start from free play
-		if (!GameHost.RunUntil(() => Main.stateMgr.getCurrState() == GameStateManager.GameState.Normal, 300))
-			Main.stateMgr.setCurrState(GameStateManager.GameState.Normal);
-		GameHost.Frames(30);
+		GameHost.NewGame();
+		Main.itemMgr.DropItem(2001, Count(2001));
 	}
 
 	static int Count(int id) { Item it = Main.itemMgr.GetItem(id); return it == null ? 0 : it.nNum; }

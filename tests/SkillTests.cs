@@ -11,19 +11,8 @@ public class SkillTests
 	// New Game behind the licence check, through the opening talk (first option) back to Normal.
 	static Actor NewGame()
 	{
-		GameHost.Boot(750);
-		GameHost.Find<MainMenu>("EnterGameButtonPanel").EnterStartGame();
-		Assert.True(GameHost.RunUntil(() => Main.sceneMgr.currSceneName == "TianRenJiaoZongTan" && Main.taskMgr.taskStatus, 900));
-		Assert.True(GameHost.RunUntil(() => Main.talkMgr.curID == "10102", 900));
-		GameHost.Frames(30);
-		GameObject opt = FightUIInterface.talkWindow.transform.Find("ChooseUI/ChooseGrid/Choose_0/NormalBG").gameObject;
-		UIEventListener.Get(opt).onClick(opt);
-		Assert.True(GameHost.RunUntil(() => Main.stateMgr.getCurrState() == GameStateManager.GameState.Normal, 300));
-		// The exp pop-up prefab is an inspector field of the absent scene: a label under a OneHUDClass.
-		GameObject num = new GameObject("FightNum");
-		new GameObject("Label").AddComponent<UILabel>().transform.parent = num.transform;
-		num.AddComponent<OneHUDClass>();
-		GameHost.Find<SceneFightNumManage>("FightNumTweenUI").cloneXueTiaoObj = num;
+		GameHost.NewGame();
+		GameHost.WireFightNumbers();
 		return Main.actorMgr.GetCurControlActor();
 	}
 

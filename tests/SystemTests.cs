@@ -17,10 +17,7 @@ public class SystemTests : System.IDisposable
 
 	static void NewGame()
 	{
-		GameHost.Boot(720);
-		GameObject.Find("EnterGameButtonPanel").GetComponent<MainMenu>().EnterStartGame();
-		Assert.True(GameHost.RunUntil(() => Main.sceneMgr.currSceneName == "TianRenJiaoZongTan", 900));
-		PlayOpeningTalk();
+		GameHost.NewGame();
 	}
 
 	// The opening talk runs on entry: take its first option, as a player would, to reach free play.
