@@ -56,6 +56,8 @@ public class Main : MonoBehaviour
     {
         Debug.Log("Main.Awake: create managers");
         DontDestroyOnLoad(gameObject);
+        bUpdateUI = false;
+        bUpdateMiniMap = false;
         // 发布版从 StreamingAssets 的资源包读取场景内容
         PlayerPrefs.SetString("RunEnv", "Asset");
 

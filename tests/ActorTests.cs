@@ -245,7 +245,7 @@ public class ActorTests
 	{
 		Actor h = Enter("WuXianChi");
 		ClickToMove cm = h.GetObject().GetComponent<ClickToMove>();
-		System.Console.WriteLine("DBG " + (cm.target == null) + " " + h.GetObject().transform.parent?.name + " " + h.GetObject().name + " " + (h.GetObject().transform.parent?.Find("ClickMoveTarget") == null) + " " + h.moveCtrl.GetPosition());
+		System.Console.WriteLine("DBG " + (cm.target == null) + " " + h.GetObject().transform.parent?.name + " " + h.GetObject().name + " " + (h.GetObject().transform.parent?.Find("ClickMoveTarget") == null) + " " + h.moveCtrl.GetPosition() + (typeof(ClickToMove).GetField("ac", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(cm) == null) + cm.enabled + cm.isActiveAndEnabled + (h.GetObject().GetComponent<ActorComponent>() == null));
 		WuXianChiData data = Main.leveMgr.WXC.GetSaveData();
 		Transform root = GameObject.Find("10_DesignLevel/LevelFunc/WuXianChi").transform;
 		for (int id = 1; id <= 2; id++)
