@@ -273,12 +273,11 @@ public class LangXieShan
 		}
 	}
 	/// <summary>
-	/// Records a colour only once levelstate is no longer undone; all three colours set levelstate
-	/// to finish.
+	/// Records a colour until the puzzle is finished; all three colours set levelstate to finish.
 	/// </summary>
 	private void SetColor(string texiaoname)
 	{
-		if(levelstate==LevelState.undone)
+		if(levelstate==LevelState.finish)
 			return;
 		if(texiaoname=="E_langxieshan_csC2")
 			curred=true;

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -151,7 +152,7 @@ public class ActorTests
 		prefab.AddComponent<ShipMoveManage>();
 		prefab.transform.Find("AllCamCubePos/CamCube1").localPosition = new Vector3(0f, 5f, 0f);
 		wen.GetObject().SetActive(false);
-		Main.taskMgr.StartTask(new System.Collections.Generic.List<string> { "101-1019" });
+		Main.taskMgr.StartTask(new List<string> { "101-1019" });
 		Assert.True(GameHost.RunUntil(() => Object.FindObjectOfType(typeof(ShipControlCamera)) != null, 200));
 		Component cam = (Component)Object.FindObjectOfType(typeof(ShipControlCamera));
 		Transform ship = ((Component)Object.FindObjectOfType(typeof(ShipMoveManage))).transform;
@@ -235,6 +236,7 @@ public class ActorTests
 		GameHost.NewGame();
 		Main.sceneMgr.LoadScene(scene, string.Empty);
 		Assert.True(GameHost.RunUntil(() => Main.sceneMgr.currSceneName == scene, 900) && GameHost.PlayUntilFree());
+		GameHost.Frames(2);
 		return Main.actorMgr.GetCurControlActor();
 	}
 
@@ -243,9 +245,7 @@ public class ActorTests
 	[Fact]
 	public void WuXianChiStatuesTurnOnClickAndAllFacingFrontFinish()
 	{
-		Actor h = Enter("WuXianChi");
-		ClickToMove cm = h.GetObject().GetComponent<ClickToMove>();
-		System.Console.WriteLine("DBG " + (cm.target == null) + " " + h.GetObject().transform.parent?.name + " " + h.GetObject().name + " " + (h.GetObject().transform.parent?.Find("ClickMoveTarget") == null) + " " + h.moveCtrl.GetPosition() + (typeof(ClickToMove).GetField("ac", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(cm) == null) + cm.enabled + cm.isActiveAndEnabled + (h.GetObject().GetComponent<ActorComponent>() == null));
+		Actor hero = Enter("WuXianChi");
 		WuXianChiData data = Main.leveMgr.WXC.GetSaveData();
 		Transform root = GameObject.Find("10_DesignLevel/LevelFunc/WuXianChi").transform;
 		for (int id = 1; id <= 2; id++)
@@ -264,6 +264,7 @@ public class ActorTests
 			}
 		}
 		Assert.Equal(LevelState.finish, data.state);
+		Assert.True(hero.moveCtrl.GetPosition().x > -3.1f);
 		root.Find("DiaoXiang_1").GetComponent<WXCMouseEvent>().LeftClicked();
 		Assert.Equal(0, data.dataLst[0].states);
 	}
@@ -292,9 +293,9 @@ public class ActorTests
 		b22.position = new Vector3(20f, 0f, 0f);
 		b41.position = new Vector3(40f, 0f, 0f);
 		b61.position = new Vector3(60f, 0f, 0f);
-		func.Find("ChuanSongPos/ChuanSongPos_2.1").GetComponent<ChuanSong>().BirthPos = new System.Collections.Generic.List<Transform> { b41, b61 };
+		func.Find("ChuanSongPos/ChuanSongPos_2.1").GetComponent<ChuanSong>().BirthPos = new List<Transform> { b41, b61 };
 		foreach (string p in new[] { "4.2", "4.3", "4.4" })
-			func.Find("ChuanSongPos/ChuanSongPos_" + p).GetComponent<ChuanSong>().BirthPos = new System.Collections.Generic.List<Transform> { b22 };
+			func.Find("ChuanSongPos/ChuanSongPos_" + p).GetComponent<ChuanSong>().BirthPos = new List<Transform> { b22 };
 		foreach (string colour in new[] { "E_langxieshan_csC2", "E_langxieshan_csC1", "E_langxieshan_csC3" })
 		{
 			Portal(func, "2.1", feet);
