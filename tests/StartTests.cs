@@ -30,7 +30,13 @@ public class StartTests
 	{
 		GameHost.Boot(750);
 		GameHost.Find<MainMenu>("EnterGameButtonPanel").EnterStartGame();
+		Assert.True(GameHost.RunUntil(() => Application.loadedLevelName == "TianRenJiaoZongTan", 900));
+		// The level's birth point "1", named in its inspector, before the scene is entered.
+		GameObject birth = new GameObject("BirthPos1");
+		birth.AddComponent<BirtPosCamcontr>().BirthPosName = "1";
+		birth.transform.position = new Vector3(5f, 0f, 7f);
 		Assert.True(GameHost.RunUntil(() => Main.sceneMgr.currSceneName == "TianRenJiaoZongTan" && Main.actorMgr.GetCurControlActor() != null, 900));
+		Assert.True(Vector3.Distance(new Vector3(5f, 0.1f, 7f), Main.actorMgr.GetCurControlActor().moveCtrl.GetPosition()) < 0.01f);
 	}
 
 	[Fact]
