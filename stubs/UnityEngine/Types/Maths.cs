@@ -66,7 +66,9 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static System.Random rng = new System.Random();
+		static System.Random rng = new System.Random(0);
+		// The host's reset starts every run on the same rolls, so runs repeat.
+		internal static void Reset() { rng = new System.Random(0); }
 		// [0, 1] inclusive, as Unity.
 		public static float value { get { return rng.Next(0x1000001) / (float)0x1000000; } }
 		public static float Range(float min, float max) { return min + (max - min) * value; }
