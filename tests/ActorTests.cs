@@ -152,6 +152,7 @@ public class ActorTests
 		prefab.AddComponent<ShipMoveManage>();
 		prefab.transform.Find("AllCamCubePos/CamCube1").localPosition = new Vector3(0f, 5f, 0f);
 		wen.GetObject().SetActive(false);
+		Vector3 stood = hero.moveCtrl.GetPosition();
 		Main.taskMgr.StartTask(new List<string> { "101-1019" });
 		Assert.True(GameHost.RunUntil(() => Object.FindObjectOfType(typeof(ShipControlCamera)) != null, 200));
 		Component cam = (Component)Object.FindObjectOfType(typeof(ShipControlCamera));
@@ -164,6 +165,7 @@ public class ActorTests
 		Assert.True(Vector3.Distance(hero.moveCtrl.GetPosition(), ship.position) < 0.01f);
 		Assert.True(GameHost.RunUntil(() => Object.FindObjectOfType(typeof(ShipMoveManage)) == null, 6000));
 		Assert.True(cam.GetComponent<NearCamera>().enabled);
+		Assert.True(Vector3.Distance(stood, hero.moveCtrl.GetPosition()) < 0.5f);
 		Assert.Contains(Main.taskMgr.getTaskData().finshTask, t => t.partid == "1019");
 	}
 
