@@ -20,6 +20,18 @@ public class BuffTipManage : MonoBehaviour
         gameObject.SetActive(false);
     }
 
+    // 提示框位置: 鼠标右边15像素, 不出屏幕右边和下边 (wh 为提示框大小)
+    public static Vector3 MousePosition(Vector2 wh)
+    {
+        float posX = Input.mousePosition.x - Screen.width / 2 + 15;
+        float posY = Input.mousePosition.y - Screen.height / 2;
+        if (posX + wh.x > Screen.width / 2)
+            posX = Screen.width / 2 - wh.x;
+        if (Input.mousePosition.y - wh.y < 0)
+            posY = wh.y - Screen.height / 2;
+        return new Vector3(posX + wh.x / 2, posY - wh.y / 2, -1f);
+    }
+
     public static bool GetBuffTipActive()
     {
         return tipObj != null && tipObj.gameObject.activeSelf;
@@ -36,14 +48,7 @@ public class BuffTipManage : MonoBehaviour
             tipObj.gameObject.SetActive(false);
             return;
         }
-        // 鼠标右边15像素, 不出屏幕右边和下边
-        float posX = Input.mousePosition.x - Screen.width / 2 + 15;
-        float posY = Input.mousePosition.y - Screen.height / 2;
-        if (posX + tooltipWH.x > Screen.width / 2)
-            posX = Screen.width / 2 - tooltipWH.x;
-        if (Input.mousePosition.y - tooltipWH.y < 0)
-            posY = tooltipWH.y - Screen.height / 2;
-        tipObj.transform.localPosition = new Vector3(posX + tooltipWH.x / 2, posY - tooltipWH.y / 2, -1f);
+        tipObj.transform.localPosition = MousePosition(tooltipWH);
         tipObj.buffNameLa.text = buffData.buffName;
         tipObj.buffMsgLa.text = buffData.buffMsg;
         tipObj.gameObject.SetActive(true);

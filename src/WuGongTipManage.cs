@@ -33,13 +33,7 @@ public class WuGongTipManage : MonoBehaviour
             tipObj.gameObject.SetActive(false);
             return;
         }
-        float posX = Input.mousePosition.x - Screen.width / 2 + 15;
-        float posY = Input.mousePosition.y - Screen.height / 2;
-        if (posX + tooltipWH.x > Screen.width / 2)
-            posX = Screen.width / 2 - tooltipWH.x;
-        if (Input.mousePosition.y - tooltipWH.y < 0)
-            posY = tooltipWH.y - Screen.height / 2;
-        tipObj.transform.localPosition = new Vector3(posX + tooltipWH.x / 2, posY - tooltipWH.y / 2, -1f);
+        tipObj.transform.localPosition = BuffTipManage.MousePosition(tooltipWH);
         tipObj.skillNameLa.text = skillData.itemName;
         tipObj.skillTypeSp.spriteName = skillData.skillType == SkillType.Initiative ? "zhudong" : "beidong";
         string msg = skillData.itemMsg;
