@@ -94,6 +94,7 @@ namespace UnityEngine
 		{
 			var kind = KindOf(file);
 			if (!type.IsAssignableFrom(kind)) return null;
+			if (file.EndsWith(".prefab")) return Engine.Prefab(file);
 			return kind == typeof(TextAsset) ? TextAsset.FromFile(file) : MakeAsset(kind, Path.GetFileNameWithoutExtension(file));
 		}
 

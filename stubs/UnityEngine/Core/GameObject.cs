@@ -12,8 +12,9 @@
 // - Placeholders made while the boot scene (GameStart) is loaded stand for its UI, which the game keeps under its kept roots:
 //   they survive level loads.
 // - {dataPath}/Scenes/<level>.txt and {dataPath}/Scenes/<level>/*.txt, where present, lists the objects of that scene that the scripts reach without a look-up by
-//   name (children they enumerate, objects whose own Awake registers them): one `path[: Component ...]` a line, made as
-//   placeholders when the level loads.
+//   name (children they enumerate, objects whose own Awake registers them) and the inspector values the scripts read: one
+//   `path[: Component ...]` or `path: Component.member = value` a line, made as placeholders when the level loads (Engine).
+// - A .prefab file holds the same lines for the prefab's tree; an empty one is a blank prefab.
 // - Prefabs from Resources/AssetBundle are placeholder assets (outside the scene); their Instantiate copies are placeholders.
 using System;
 using System.Collections.Generic;
@@ -171,7 +172,7 @@ namespace UnityEngine
 			for (int i = 1; i < parts.Length; i++) t = t.FindExisting(parts[i]) ?? Placeholder(parts[i], t).transform;
 			return t.m_GameObject;
 		}
-		static GameObject FindPath(string name, bool active)
+		internal static GameObject FindPath(string name, bool active)
 		{
 			bool rooted = name.StartsWith("/");
 			var parts = name.Trim('/').Split(new[] { '/' }, 2);
