@@ -11,5 +11,6 @@ public class BootTests
 		Assert.NotNull(Main.dataMgr.itemData);
 		Assert.Equal("Normal", Main.stateMgr.getCurrState().ToString());
 		Assert.True(GameObject.Find("EnterGameButtonPanel").activeSelf);
+		Assert.DoesNotContain("Exception:", GameHost.Log);
 	}
 }

@@ -10,7 +10,6 @@ public class FightTests
 	static void NewGame()
 	{
 		GameHost.NewGame();
-		GameHost.WireFightNumbers();
 	}
 
 	static void Face(Actor a, Actor target, float dist)
@@ -119,17 +118,8 @@ public class FightTests
 		Assert.True(foe.stateCtrl.IsDead());
 		Assert.False(Main.actorMgr.arrFightActor.Contains(foe));
 		Assert.True(Hero.attrCtrl.GetAttribute(AttributeType.Exp) > exp || Hero.attrCtrl.GetAttribute(AttributeType.Level) > level);
-		// The gold rows' labels and sprites are inspector fields of the absent scene.
 		GameObject win = ((PickUpItemWindow)typeof(FightUIInterface).GetField("pickupItemWnd", System.Reflection.BindingFlags.NonPublic
 			| System.Reflection.BindingFlags.Instance).GetValue(FightUIInterface.uiInterface)).gameObject;
-		foreach (Transform row in win.transform.Find("ItemListGrid"))
-		{
-			UIShowGameGlod g = row.Find("GlodContainer").GetComponent<UIShowGameGlod>();
-			g.yinyuanLa = row.Find("GlodContainer/YinLa").GetComponent<UILabel>();
-			g.tongLa = row.Find("GlodContainer/TongLa").GetComponent<UILabel>();
-			g.yinyuanSp = row.Find("GlodContainer/YinSp").GetComponent<UISprite>();
-			g.tongSp = row.Find("GlodContainer/TongSp").GetComponent<UISprite>();
-		}
 		((DropItem)Object.FindObjectOfType(typeof(DropItem))).LeftClicked();
 		Assert.True(win.activeSelf);
 		int bagMoney = int.Parse(win.transform.Find("ItemListGrid/OnePickUpItem0/GlodContainer/TongLa").GetComponent<UILabel>().text.Substring(8).Replace("[-]", ""));

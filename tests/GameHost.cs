@@ -6,6 +6,10 @@ using UnityEngine;
 public static class GameHost
 {
 	static string dataPath, source;
+	static StringWriter log;
+
+	// What the game logged since the last boot (Debug writes to the console).
+	public static string Log { get { return log.ToString(); } }
 
 	public static string DataPath
 	{
@@ -44,6 +48,7 @@ public static class GameHost
 		string user = Path.Combine(DataPath, "UserData");
 		if (Directory.Exists(user)) Directory.Delete(user, true);
 		Engine.Reset();
+		Console.SetOut(log = new StringWriter());
 		new GameObject("MainObject").AddComponent<Main>();
 		Engine.Run(frames);
 	}
@@ -75,6 +80,7 @@ public static class GameHost
 		Boot(750);
 		((MainMenu)UnityEngine.Object.FindObjectOfType(typeof(MainMenu))).EnterStartGame();
 		if (!PlayUntilFree()) throw new InvalidOperationException("new game not in play: " + Application.loadedLevelName);
+		if (Log.Contains("Exception:")) throw new InvalidOperationException("new game logged an exception:\n" + Log);
 	}
 
 	// Runs frames until the condition holds (or the limit passes); answers whether it held.
@@ -86,16 +92,6 @@ public static class GameHost
 			Engine.Step();
 		}
 		return done();
-	}
-
-	// The floating-number prefab of SceneFightNumManage is an inspector field of the absent scene: a label under a OneHUDClass
-	// stands in for it, as the scene would wire it.
-	public static void WireFightNumbers()
-	{
-		GameObject num = new GameObject("FightNum");
-		new GameObject("Label").AddComponent<UILabel>().transform.parent = num.transform;
-		num.AddComponent<OneHUDClass>();
-		Find<SceneFightNumManage>("FightNumTweenUI").cloneXueTiaoObj = num;
 	}
 
 	public static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }

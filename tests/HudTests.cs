@@ -16,26 +16,10 @@ public class HudTests
 	static string Prompt { get { return Text("TimeLabelPrompt", "Label"); } }
 	static bool Shown(string mapChild) { return Map.transform.Find(mapChild).gameObject.activeSelf; }
 
-	// New game with stand-ins for the minimap's inspector prefabs (map system, icon, hero arrow), as placeholder assets.
-	static void NewGameWithMiniMap()
-	{
-		GameHost.Boot(750);
-		MiniMapManage mini = GameHost.Find<MiniMapManage>("KGFMiniMapRoot");
-		GameObject map = (GameObject)Resources.Load("HudTests/KGFMapObj", typeof(GameObject));
-		map.transform.Find("KGFMapSystem").GetComponent<KGFMapSystem>();
-		map.transform.Find("KGFMapSystemNGUI");
-		mini.mapPrefabObj = map;
-		mini.friendPrefab = (GameObject)Resources.Load("HudTests/MapIcon", typeof(GameObject));
-		mini.friendPrefab.GetComponent<KGFMapIcon>();
-		mini.arrowLabelObj = (GameObject)Resources.Load("HudTests/Arrow", typeof(GameObject));
-		((MainMenu)Object.FindObjectOfType(typeof(MainMenu))).EnterStartGame();
-		Assert.True(GameHost.PlayUntilFree());
-	}
-
 	[Fact]
 	public void MapKeyOpensTheAreaMapOnlyWithTheScenesMapItemAndClosesIt()
 	{
-		NewGameWithMiniMap();
+		GameHost.NewGame();
 		GameObject mini = Mini.GetMiniMapObject();
 		Assert.True(mini.activeSelf);
 		Assert.Equal("天忍教总坛", Text("MiniMapPanel", "Label"));
@@ -57,9 +41,9 @@ public class HudTests
 	{
 		GameHost.NewGame();
 		FightUIInterface.uiInterface.OpenWorldMap();
-		Assert.Equal("[ff0000]此地没有地图[-]", Prompt);
-		Assert.True(Shown("WorldObject") && Shown("WorldObject/MapGrid/TianRenJiaoZongTan"));
-		Assert.False(Shown("OpenWorldMap") || Shown("WorldObject/MapGrid/TianRenJiaoHouYuan") || Shown("WorldObject/MapGrid/HuaBeiGuanDao"));
+		Assert.Equal("[ff0000]打开区域地图[-]", Prompt);
+		Assert.True(Shown("WorldObject") && Shown("OpenWorldMap") && Shown("WorldObject/MapGrid/TianRenJiaoZongTan"));
+		Assert.False(Shown("WorldObject/MapGrid/TianRenJiaoHouYuan") || Shown("WorldObject/MapGrid/HuaBeiGuanDao"));
 		Main.SceneOpenMgr.SetOneSceneState("TianRenJiaoHouYuan", "open", "");
 		Map.OpenWorldMap();
 		Assert.True(Shown("WorldObject/MapGrid/TianRenJiaoHouYuan"));
@@ -69,7 +53,7 @@ public class HudTests
 	[Fact]
 	public void WorldMapOpensAnotherScenesAreaMapOnlyWithItsKeyAndEscapeRestoresTheMiniMap()
 	{
-		NewGameWithMiniMap();
+		GameHost.NewGame();
 		Main.SceneOpenMgr.SetOneSceneState("TianRenJiaoHouYuan", "open", "");
 		Map.OpenWorldMap();
 		GameObject houYuan = Map.transform.Find("WorldObject/MapGrid/TianRenJiaoHouYuan").gameObject;
@@ -89,7 +73,7 @@ public class HudTests
 	[Fact]
 	public void MiniMapMarksTheOtherActorsAndItsButtonFoldsItAcrossTheAreaMap()
 	{
-		NewGameWithMiniMap();
+		GameHost.NewGame();
 		int icons = 0;
 		foreach (RoleStatus r in Main.actorMgr.GetAllActorStatus())
 			foreach (KGFMapIcon icon in r.obj.GetComponentsInChildren<KGFMapIcon>()) icons += r.obj == Main.actorMgr.GetMajor().GetObject() ? 100 : 1;
@@ -113,7 +97,6 @@ public class HudTests
 	public void HudShowsTheHerosHealthRegenLevelAndExperience()
 	{
 		GameHost.NewGame();
-		GameHost.WireFightNumbers();
 		Actor hero = Main.actorMgr.GetMajor();
 		Assert.Equal("LV 1", Hud("MajorInfo/LevelLabel").GetComponent<UILabel>().text);
 		hero.attrCtrl.ChangeAttribute(AttributeType.HP, -107);
@@ -167,14 +150,14 @@ public class HudTests
 	}
 
 	[Fact]
-	public void MapKeyWithoutAMiniMapPromptsInRedUntilThePromptTimeRunsOut()
+	public void MapKeyWithoutTheAreaMapItemPromptsInRedUntilThePromptTimeRunsOut()
 	{
 		GameHost.NewGame();
 		GameHost.PressKey(KeyCode.M);
-		Assert.Equal("[ff0000]此地没有地图[-]", Prompt);
+		Assert.Equal("[ff0000]打开区域地图[-]", Prompt);
 		Assert.False(Map.gameObject.activeSelf);
 		GameHost.Frames(80);
-		Assert.Equal("[ff0000]此地没有地图[-]", Prompt);
+		Assert.Equal("[ff0000]打开区域地图[-]", Prompt);
 		GameHost.Frames(20);
 		Assert.Equal("", Prompt);
 	}
@@ -183,7 +166,6 @@ public class HudTests
 	public void NetShopPromptOverTheDeadHeroReopensTheDeathWindowWhenClosed()
 	{
 		GameHost.NewGame();
-		GameHost.WireFightNumbers();
 		Main.actorMgr.GetMajor().Dead();
 		GameObject dead = GameObject.Find("RoleDeadWindow");
 		Assert.True(dead.activeSelf);

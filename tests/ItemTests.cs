@@ -50,14 +50,6 @@ public class ItemTests
 	{
 		NewGame();
 		Main.itemMgr.ChangeMoney(100);
-		// the prefab wires each price/money widget's labels and sprites in the inspector
-		var golds = new System.Collections.Generic.List<UIShowGameGlod>(ShopWindow.shopWnd.GetComponentsInChildren<UIShowGameGlod>(true));
-		golds.AddRange(ShopAlertManage.myShopAlert.GetComponentsInChildren<UIShowGameGlod>(true));
-		foreach (UIShowGameGlod g in golds)
-		{
-			g.yinyuanLa = g.tongLa = new GameObject("La").AddComponent<UILabel>();
-			g.yinyuanSp = g.tongSp = new GameObject("Sp").AddComponent<UISprite>();
-		}
 		FightUIInterface.OpenShopWindow(20001);
 		GameHost.Frames(3);
 		GameObject b = GameObject.Find("ShopBossWnd/BtnGridListObj/Button1");

@@ -12,7 +12,6 @@ public class SkillTests
 	static Actor NewGame()
 	{
 		GameHost.NewGame();
-		GameHost.WireFightNumbers();
 		return Main.actorMgr.GetCurControlActor();
 	}
 

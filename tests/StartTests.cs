@@ -102,25 +102,11 @@ public class StartTests
 		Assert.True(InScene("TianRenJiaoZongTan"));
 	}
 
-	// What the absent scene's inspector sets on a money display: its labels and icons.
-	static void WireMoney(Transform t)
-	{
-		UIShowGameGlod g = t.GetComponent<UIShowGameGlod>();
-		g.yinyuanLa = t.Find("YinLabel").GetComponent<UILabel>();
-		g.tongLa = t.Find("TongLabel").GetComponent<UILabel>();
-		g.yinyuanSp = t.Find("YinSprite").GetComponent<UISprite>();
-		g.tongSp = t.Find("TongSprite").GetComponent<UISprite>();
-	}
-
-	// The shop button's message shows the panel; unwired, its money display stops Open, so it is wired and opened again.
+	// The shop button's message opens the net shop.
 	static NetShopWindows OpenNetShop()
 	{
 		FightUIInterface.uiInterface.gameObject.SendMessage("OpenNetShop");
-		NetShopWindows shop = (NetShopWindows)Object.FindObjectOfType(typeof(NetShopWindows));
-		WireMoney(shop.transform.Find("PublicBG/Money"));
-		WireMoney(ShopAlertManage.myShopAlert.transform.Find("ShopBuyAlert/GlodContainer"));
-		shop.Open(1);
-		return shop;
+		return (NetShopWindows)Object.FindObjectOfType(typeof(NetShopWindows));
 	}
 
 	static void BuyFirstNetShopItem(NetShopWindows shop)
