@@ -148,9 +148,6 @@ public class ActorTests
 	{
 		GameHost.NewGame();
 		Actor hero = Main.actorMgr.GetMajor(), wen = (Actor)Main.actorMgr.GetActorsFromID(10400)[0];
-		GameObject prefab = (GameObject)Resources.Load("UIResource/Prefabs/PublicPrefabs/ShipObj");
-		prefab.AddComponent<ShipMoveManage>();
-		prefab.transform.Find("AllCamCubePos/CamCube1").localPosition = new Vector3(0f, 5f, 0f);
 		wen.GetObject().SetActive(false);
 		Vector3 stood = hero.moveCtrl.GetPosition();
 		Main.taskMgr.StartTask(new List<string> { "101-1019" });
@@ -167,6 +164,7 @@ public class ActorTests
 		Assert.True(cam.GetComponent<NearCamera>().enabled);
 		Assert.True(Vector3.Distance(stood, hero.moveCtrl.GetPosition()) < 0.5f);
 		Assert.Contains(Main.taskMgr.getTaskData().finshTask, t => t.partid == "1019");
+		Assert.DoesNotContain("Exception:", GameHost.Log);
 	}
 
 	// Fight barriers: switching barrier 1 off turns off its collider and effect; the switch is kept in the save.

@@ -130,6 +130,9 @@ public class HudTests
 		Assert.True(Hud("EnemyGrid/EnemyInfo0").gameObject.activeSelf);
 		Assert.False(Hud("EnemyGrid/EnemyInfo1").gameObject.activeSelf);
 		Assert.Equal("天人教护法|LV. 3", Hud("EnemyGrid/EnemyInfo0/EnemyName").GetComponent<UILabel>().text + "|" + Hud("EnemyGrid/EnemyInfo0/LevelLabel").GetComponent<UILabel>().text);
+		Assert.True(boss.buffCtrl.AddBuff(202, hero, 100));
+		GameHost.Frames(2);
+		Assert.Single(Hud("EnemyGrid/EnemyInfo0/BuffGrid").GetComponentsInChildren<OneBuffData>());
 		// Over the boss only its name: its bar is the HUD panel. An enemy in the fight gets level, name and bar.
 		Main.actorMgr.SetMouseEnterActor(boss);
 		OneXueTiaoClass bar = GameObject.Find("SceneXueTiaoUI").GetComponentInChildren<OneXueTiaoClass>();

@@ -36,13 +36,24 @@ public class ItemTests
 		BagSlot(2001).SendMessage("OnDoubleClick");
 		Assert.Equal(2, Count(2001));
 		bag.OnChangeItemList(GameObject.Find("BagPanel/ArmButtonList/Button1"));
-		BagSlot(1001).SendMessage("OnDoubleClick");
+		OneItemDragEvent arm = GameObject.Find("BagPanel/EquipUI/OnlyArm0").GetComponent<OneItemDragEvent>();
+		Drag(BagSlot(1001), GameObject.Find("BagPanel/EquipUI/OnlyArm2").transform);   // not the robe's slot
+		Assert.Equal(1, Count(1001));
+		Drag(BagSlot(1001), arm);
 		Assert.Equal(0, Count(1001));
 		Assert.Equal(1001, ((ItemInfo)Main.actorMgr.GetEquip(10100)[BodyPart.WuQi]).nID);
-		// drag out of the weapon slot: unequip into the bag
-		bag.ItemUpEquit(GameObject.Find("BagPanel/EquipUI/EquipUI0").GetComponent<OneItemDragEvent>());
+		Assert.Equal(1001, arm.GetItemData().itemID);
+		Drag(arm, GameObject.Find("BagPanel/ItemList").transform);   // out of the weapon slot: unequipped into the bag
 		Assert.Equal(1, Count(1001));
 		Assert.False(Main.actorMgr.GetEquip(10100).ContainsKey(BodyPart.WuQi));
+	}
+
+	// Drags the open dialog's count slider by its thumb to count of max.
+	static void SlideCount(string dialog, int count, int max)
+	{
+		UISlider bar = GameObject.Find("ShopAlertManage/" + dialog + "/CountScroll Bar").GetComponent<UISlider>();
+		bar.sliderValue = (float)count / max;
+		bar.thumb.gameObject.SendMessage("OnDrag", Vector2.zero);
 	}
 
 	[Fact]
@@ -58,17 +69,17 @@ public class ItemTests
 		Assert.True(GameObject.Find("NpcShopPanel").activeSelf);
 		ShopAlertManage alert = ShopAlertManage.myShopAlert;
 		alert.SetBuyAlert(2001, "2001", 99, 20, "G金创药");
-		OneShopAlert.itemNumber = 3;
+		SlideCount("ShopBuyAlert", 3, 99);
 		alert.SureBuyAlert();
 		Assert.Equal(40, Main.itemMgr.GetMoney());
 		Assert.Equal(3, Count(2001));
 		alert.SetBuyAlert(2001, "2001", 99, 20, "G金创药");
-		OneShopAlert.itemNumber = 3;
+		SlideCount("ShopBuyAlert", 3, 96);
 		alert.SureBuyAlert();   // 3 more cost 60 > 40: refused
 		Assert.Equal(40, Main.itemMgr.GetMoney());
 		Assert.Equal(3, Count(2001));
 		alert.SetSellAlert(2001, "2001", 3, 5, "G金创药");
-		OneShopAlert.itemNumber = 2;
+		SlideCount("ShopSellAlert", 2, 3);
 		alert.SureSellAlert();
 		Assert.Equal(50, Main.itemMgr.GetMoney());
 		Assert.Equal(1, Count(2001));
@@ -77,18 +88,38 @@ public class ItemTests
 		Assert.Equal(50, Main.itemMgr.GetMoney());
 	}
 
+	// A drag as NGUI sends it: the slot starts dragging, the pointer leaves it, the button is released over the target.
+	static void Drag(OneItemDragEvent from, Component to)
+	{
+		from.SendMessage("OnDrag", Vector2.zero);
+		from.SendMessage("OnHover", false);
+		UICamera.lastHit = new RaycastHit { collider = to.GetComponent<BoxCollider>() };
+		from.SendMessage("OnPress", false);
+		to.SendMessage("OnDrop", from.gameObject);
+	}
+
 	[Fact]
-	public void HotbarKeyUsesItemAndLastOneClearsSlot()
+	public void PotionDraggedOntoHotbarShowsItsCountWhichItsKeyUsesDown()
 	{
 		NewGame();
-		Main.itemMgr.ObtainItem(6001, 1);   // move book: no floating HP number (its prefab is absent)
+		Main.itemMgr.ObtainItem(2001, 3);
 		Actor hero = Main.actorMgr.GetCurControlActor();
-		hero.shortcutCtrl.AddItemShortcut(6001, 0);
-		GameHost.PressKey(KeyCode.Alpha2);   // empty slot: nothing
-		Assert.Equal(1, Count(6001));
-		GameHost.PressKey(KeyCode.Alpha1);
-		Assert.Equal(0, Count(6001));
-		Assert.False(hero.shortcutCtrl.GetShortcutList()[0].bUsed);
+		hero.attrCtrl.ChangeAttribute(AttributeType.HP, -300);
+		GameHost.PressKey(KeyCode.I);
+		Transform slot = GameObject.Find("MainPanel/MajorInfo/ItemContainer/OneDaoJuLanItem1").transform;
+		Drag(BagSlot(2001), slot);
+		UISprite digit = slot.Find("ItemNumberGrid/ImgNum0").GetComponent<UISprite>();
+		Assert.Equal("zd_58", digit.spriteName);   // 3
+		GameHost.PressKey(KeyCode.I);
+		GameHost.PressKey(KeyCode.Alpha1);   // empty slot: nothing
+		Assert.Equal(3, Count(2001));
+		GameHost.PressKey(KeyCode.Alpha2);
+		Assert.Equal(2, Count(2001));
+		Assert.Equal("zd_57", digit.spriteName);
+		Assert.True(slot.Find("DaoJiShiUI/ImgNum0").gameObject.activeSelf);   // the cooldown counts down
+		Assert.True(GameHost.RunUntil(() => { GameHost.PressKey(KeyCode.Alpha2); return Count(2001) == 0; }, 600));
+		Assert.False(hero.shortcutCtrl.GetShortcutList()[1].bUsed);
+		Assert.DoesNotContain("Exception:", GameHost.Log);
 	}
 
 	[Fact]
