@@ -25,14 +25,16 @@ public class ItemTests
 	}
 
 	[Fact]
-	public void BagUsePotionEquipAndUnequipWeapon()
+	public void BagShowsMoneyUsesPotionEquipsAndUnequipsWeaponByDrag()
 	{
 		NewGame();
 		Main.itemMgr.ObtainItem(2001, 3);
 		Main.itemMgr.ObtainItem(1001, 1);
+		Main.itemMgr.ChangeMoney(1234 - Main.itemMgr.GetMoney());
 		GameHost.PressKey(KeyCode.I);
 		BagWindow bag = GameHost.Find<BagWindow>("BagPanel");
 		Assert.True(bag.gameObject.activeSelf);
+		Assert.Equal("1|234", GameObject.Find("BagPanel/Money/YinLa").GetComponent<UILabel>().text + "|" + GameObject.Find("BagPanel/Money/TongLa").GetComponent<UILabel>().text);
 		BagSlot(2001).SendMessage("OnDoubleClick");
 		Assert.Equal(2, Count(2001));
 		bag.OnChangeItemList(GameObject.Find("BagPanel/ArmButtonList/Button1"));
