@@ -481,10 +481,9 @@ public class ShopItemManage : MonoBehaviour
     /// </summary>
     public void ClearItemData(int index)           //清除物品格子信息
     {
-        int j = 0;
-        foreach (DictionaryEntry dataInfo in itemList)
+        for (int j = 0; j < itemList.Count; j++)
         {
-            OneShopItemData itemData = (OneShopItemData)dataInfo.Value;
+            OneShopItemData itemData = (OneShopItemData)itemList[j];
 
             itemData.itemTypeLa.text = string.Empty;
             itemData.itemNameLa.text = string.Empty;
@@ -499,7 +498,6 @@ public class ShopItemManage : MonoBehaviour
             {
                 itemData.itemObj.SetActive(false);
             }
-            j++;
         }
     }
 

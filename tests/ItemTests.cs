@@ -45,6 +45,13 @@ public class ItemTests
 		Assert.False(Main.actorMgr.GetEquip(10100).ContainsKey(BodyPart.WuQi));
 	}
 
+	// The item a shop list's slot shows, 0 where the slot is hidden.
+	static int ShopSlot(string list, int i)
+	{
+		Transform s = ShopWindow.shopWnd.transform.Find(list + "/ItemListUI/ShopItemUI" + i);
+		return s.gameObject.activeSelf ? s.Find("ItemIconUI").GetComponent<OneItemDragEvent>().GetItemData().itemID : 0;
+	}
+
 	[Fact]
 	public void ShopBuysAndSellsWithMoneyCheck()
 	{
@@ -64,12 +71,14 @@ public class ItemTests
 		Assert.True(b.activeInHierarchy);
 		UIEventListener.Get(b).onClick(b);
 		Assert.True(GameObject.Find("NpcShopPanel").activeSelf);
+		Assert.Equal("2001|4443|0", ShopSlot("TopAnchor/BuyItemUI", 0) + "|" + ShopSlot("TopAnchor/BuyItemUI", 1) + "|" + ShopSlot("TopAnchor/BuyItemUI", 2));
 		ShopAlertManage alert = ShopAlertManage.myShopAlert;
 		alert.SetBuyAlert(2001, "2001", 99, 20, "G金创药");
 		OneShopAlert.itemNumber = 3;
 		alert.SureBuyAlert();
 		Assert.Equal(40, Main.itemMgr.GetMoney());
 		Assert.Equal(3, Count(2001));
+		Assert.Equal(2001, ShopSlot("Right/BagItemUI", 0));
 		alert.SetBuyAlert(2001, "2001", 99, 20, "G金创药");
 		OneShopAlert.itemNumber = 3;
 		alert.SureBuyAlert();   // 3 more cost 60 > 40: refused

@@ -126,6 +126,7 @@ public class StartTests
 	static void BuyFirstNetShopItem(NetShopWindows shop)
 	{
 		GameObject slot = shop.transform.Find("TopAnchor/BuyItemUI/ItemListUI/ShopItemUI0/ItemIconUI").gameObject;
+		Assert.True(slot.transform.parent.gameObject.activeSelf);
 		UIEventListener.Get(slot).onDoubleClick(slot);
 		ShopAlertManage.myShopAlert.SureBuyAlert();
 	}
