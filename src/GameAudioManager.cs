@@ -458,14 +458,14 @@ public class GameAudioManager:MonoBehaviour
 	}
 
 	/// <summary>
-	/// Fades over about 1/0.6 ≈ 1.7 seconds. Lerp clamps its t to 1, so the final value equals
-	/// toNum exactly and the loop ends. Each step also rewrites the ini.
+	/// Fades over about 1/0.6 ≈ 1.7 seconds; once t reaches 1 the value is toNum itself and the
+	/// loop ends. Each step also rewrites the ini.
 	/// </summary>
 	IEnumerator ChangeTaskVolume(float fromNum,float toNum)
 	{
 		float cTime = 0;
 		while(true){
-			curAmbienceVolume = Mathf.Lerp(fromNum, toNum, cTime);
+			curAmbienceVolume = cTime < 1 ? Mathf.Lerp(fromNum, toNum, cTime) : toNum;
 			cTime += Time.deltaTime * 0.6f;
 			setAmbienceVolume(curAmbienceVolume);
 			if(curAmbienceVolume ==toNum)

@@ -36,6 +36,8 @@ public class SystemTests : System.IDisposable
 	public void SettingsWindowSavesToIniAndNextBootReadsThemBack()
 	{
 		NewGame();
+		GameHost.Frames(60);   // the opening story's music fade back ends
+		Assert.Equal(0.8f, Main.audioMgr.getAmvienceVolume(), 3);
 		FightUIInterface ui = FightUIInterface.uiInterface;
 		GameHost.PressKey(KeyCode.C);
 		Assert.True(Get<SystemTitleWindow>(ui, "systemTitleWnd").gameObject.activeSelf);
