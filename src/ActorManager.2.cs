@@ -58,7 +58,9 @@ public class ActorManager
 	
 	public void Init()
 	{
-        // Unlike Clear, this also drops staged archives and favorability, which suits a new game.
+        // Unlike Clear, this also drops staged archives, favorability and a loaded save's load mode,
+        // which suits a new game.
+        loadMode = LoadMode.SwitchScene;
         arrRoleArchive.Clear();
         htFavorability.Clear();
 		

@@ -29,6 +29,12 @@ public class StartTests
 	public void NewGameEntersFirstScene()
 	{
 		GameHost.Boot(750);
+		NewGameAtBirthPoint();
+	}
+
+	// New Game from the menu: the hero is placed at the level's birth point 1.
+	static void NewGameAtBirthPoint()
+	{
 		GameHost.Find<MainMenu>("EnterGameButtonPanel").EnterStartGame();
 		Assert.True(GameHost.RunUntil(() => Application.loadedLevelName == "TianRenJiaoZongTan", 900));
 		// The level's birth point "1", named in its inspector, before the scene is entered.
@@ -100,6 +106,10 @@ public class StartTests
 		Assert.True(Main.archiveMgr.AlreadyHaveSave());
 		Main.archiveMgr.AutoContinueGame();
 		Assert.True(InScene("TianRenJiaoZongTan"));
+		// back at the menu, New Game starts afresh from the birth point
+		Main.sceneMgr.LoadMainMenu();
+		Assert.True(GameHost.RunUntil(() => Application.loadedLevelName == "MainMenu" && Main.stateMgr.getCurrState() == GameStateManager.GameState.Normal, 900));
+		NewGameAtBirthPoint();
 	}
 
 	// What the absent scene's inspector sets on a money display: its labels and icons.
