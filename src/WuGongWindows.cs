@@ -60,6 +60,7 @@ public class WuGongWindows : MonoBehaviour
         {
             return;
         }
-        skillPointLa.text = ((Attribute)status.htAttr[AttributeType.SkillPoint]).GetValue().ToString();
+        Attribute point = (Attribute)status.htAttr[AttributeType.SkillPoint];
+        skillPointLa.text = (point.nBaseValue + point.nExtraValue).ToString();
     }
 }

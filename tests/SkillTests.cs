@@ -60,6 +60,7 @@ public class SkillTests
 		Actor hero = NewGame();
 		Main.actorMgr.AddExp(50);
 		SkillManage sm = OpenSwordArt();
+		Assert.Equal("1", GameHost.Find<UILabel>("WuGongPanel/SkillPointUI/SkillPointLabel").text);
 		Assert.True(Slot(1, "LearnImgBtn").activeSelf);
 		sm.OnClickLearnSkill(Slot(1, "LearnImgBtn"));
 		Assert.Equal(1, hero.skillCtrl.GetSkillStatus(102).nLevel);
