@@ -7,6 +7,7 @@ using UnityEngine;
 public class XinShouManager
 {
     private XinShouArchive xinShouData;
+    private XinShouPromptWindow promptWnd;  //关闭后 GameObject.Find 找不到, SendMessage 也送不到, 找到一次就留住
 
     // 新游戏
     public void InitXinShouData()
@@ -65,7 +66,10 @@ public class XinShouManager
             XinShouPromptWindow.isFirstLearnZhaoShi = false;
         }
         // 引导窗口按 key 显示提示
-        XinShouPromptWindow wnd = GameObject.Find("XinShouPromptWindow").GetComponent<XinShouPromptWindow>();
-        wnd.SendMessage("Open", key, SendMessageOptions.DontRequireReceiver);
+        if (promptWnd == null)
+        {
+            promptWnd = GameObject.Find("XinShouPromptWindow").GetComponent<XinShouPromptWindow>();
+        }
+        promptWnd.Open(key);
     }
 }

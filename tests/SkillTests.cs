@@ -61,11 +61,14 @@ public class SkillTests
 		Main.actorMgr.AddExp(50);
 		SkillManage sm = OpenSwordArt();
 		Assert.Equal("1", GameHost.Find<UILabel>("WuGongPanel/SkillPointUI/SkillPointLabel").text);
+		GameObject close = GameObject.Find("XinShouPromptWindow/CloseButton");   // the level-up tutorial note is closed
+		UIEventListener.Get(close).onClick(close);
 		Assert.True(Slot(1, "LearnImgBtn").activeSelf);
 		sm.OnClickLearnSkill(Slot(1, "LearnImgBtn"));
 		Assert.Equal(1, hero.skillCtrl.GetSkillStatus(102).nLevel);
 		Assert.Equal(0, Attr(hero, AttributeType.SkillPoint));
 		Assert.Equal("0", GameHost.Find<UILabel>("WuGongPanel/SkillPointUI/SkillPointLabel").text);
+		Assert.Equal(Localization.Localize("XinShou-learnZhaoShi"), GameHost.Find<UILabel>("XinShouPromptWindow/MsgLabel").text);
 		sm.OnClickUpgrade(Slot(0, "LevelImgBtn"));
 		Assert.Equal(1, hero.skillCtrl.GetSkillStatus(101).nLevel);
 	}
