@@ -152,7 +152,7 @@ public class Main : MonoBehaviour
         if (bUpdateMiniMap)
         {
             bUpdateMiniMap = false;
-            FightUIInterface.UpdataPlayMsg(UIUpdateDataType.TeamFlag, 0);
+            FightUIInterface.FlushMiniMapPersonState();
         }
     }
 

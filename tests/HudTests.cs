@@ -139,6 +139,7 @@ public class HudTests
 	public void BossInFightGetsAHudPanelAndAnOverheadNameAndBarOnHover()
 	{
 		GameHost.NewGame();
+		GameHost.WireFightNumbers();
 		Actor hero = Main.actorMgr.GetMajor(), boss = (Actor)Main.actorMgr.GetActorsFromID(30002)[0];
 		Assert.False(Hud("EnemyGrid/EnemyInfo0").gameObject.activeSelf);
 		hero.moveCtrl.GetTransform().position = boss.moveCtrl.GetPosition() + new Vector3(0, 0, -3);
@@ -164,6 +165,13 @@ public class HudTests
 		Assert.Equal(0.5f, bar.transform.Find("Obj/XueUI/Foreground").GetComponent<UISprite>().fillAmount, 2);
 		Main.actorMgr.SetMouseEnterActor(null);
 		Assert.True(bar.transform.Find("Obj/XueUI").gameObject.activeSelf); // hurt less than 3 s ago
+		// hurt again as the boss falls to poison: the foe's bar follows the fight
+		foe.attrCtrl.ChangeAttribute(AttributeType.HP, -foe.attrCtrl.GetAttribute(AttributeType.MaxHP) / 4);
+		boss.attrCtrl.ChangeAttribute(AttributeType.HP, 1 - boss.attrCtrl.GetAttribute(AttributeType.HP));
+		Assert.True(boss.buffCtrl.AddBuff(202, hero, 100));
+		Assert.True(GameHost.RunUntil(() => boss.stateCtrl.IsDead(), 60));
+		GameHost.Frames(1);
+		Assert.Equal(0.25f, bar.transform.Find("Obj/XueUI/Foreground").GetComponent<UISprite>().fillAmount, 2);
 	}
 
 	[Fact]
