@@ -42,6 +42,7 @@ public class SystemTests : System.IDisposable
 		GameHost.PressKey(KeyCode.C);
 		Assert.True(Get<SystemTitleWindow>(ui, "systemTitleWnd").gameObject.activeSelf);
 		ui.OpenSystemSetWindow();
+		GameHost.Frames(1);
 		SystemSetWindow w = Get<SystemSetWindow>(ui, "systemSetWindow");
 		Assert.True(w.gameObject.activeSelf);
 		Get<UISlider>(w, "yinyueSlider").sliderValue = 0.5f;
@@ -67,6 +68,13 @@ public class SystemTests : System.IDisposable
 		Assert.False(s.GetNoticeState() || s.GetCameraEffect() || s.GetJingShenEffect());
 		Assert.Equal(0.5f, Main.audioMgr.getAmvienceVolume(), 3);
 		Assert.Equal(0.6f, Main.audioMgr.getTalkVolume(), 3);
+		// turned back on after the restart
+		FightUIInterface.uiInterface.OpenSystemSetWindow();
+		GameHost.Frames(1);
+		w = Get<SystemSetWindow>(FightUIInterface.uiInterface, "systemSetWindow");
+		w.GetNoticeBox.isChecked = true;
+		Get<UICheckbox>(w, "jingShenBox").isChecked = true;
+		Assert.Equal("1|1", Ini("Notice", "gonggao") + "|" + Ini("Setting", "JingShenEffect"));
 	}
 
 	static void ClickRow(GameControlSetWindow w, int row)

@@ -94,12 +94,15 @@ public class UICheckbox : MonoBehaviour
 	public OnStateChange onStateChange;
 	public Transform radioButtonRoot;
 	[SerializeField] bool mChecked; // unchecked until set
+	bool mStarted;
 
 	public bool isChecked
 	{
 		get { return mChecked; }
 		set
 		{
+			// Before Start a value is only kept; Start tells it, as NGUI's does.
+			if (!mStarted) { mChecked = value; return; }
 			if (mChecked == value) return;
 			// Checking one box of a radio group unchecks the others under the same root.
 			if (value && radioButtonRoot != null)
@@ -111,6 +114,8 @@ public class UICheckbox : MonoBehaviour
 				eventReceiver.SendMessage(functionName, mChecked, SendMessageOptions.DontRequireReceiver);
 		}
 	}
+
+	void Start() { mStarted = true; mChecked = !mChecked; isChecked = !mChecked; }
 
 	void OnClick()
 	{
@@ -139,6 +144,14 @@ public class UIPopupList : MonoBehaviour
 			if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
 				eventReceiver.SendMessage(functionName, mSelectedItem, SendMessageOptions.DontRequireReceiver);
 		}
+	}
+
+	// As NGUI's, Start tells the selection held (or picks the first item).
+	void Start()
+	{
+		string s = mSelectedItem;
+		mSelectedItem = null;
+		selection = string.IsNullOrEmpty(s) && items.Count > 0 ? items[0] : s;
 	}
 }
 
