@@ -52,7 +52,6 @@ public class SystemTests : System.IDisposable
 		w.SliderSetCurrHuaZhiPos();
 		w.SureSetHuaZhi();
 		UIPopupList list = Get<UIPopupList>(w, "fblList");
-		list.selection = "1600*900";
 		list.selection = "1366*768";
 		w.GetNoticeBox.isChecked = false;
 		Get<UICheckbox>(w, "kangJuChiBox").isChecked = false;
