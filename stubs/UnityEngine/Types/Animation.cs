@@ -56,7 +56,9 @@ namespace UnityEngine
 	public class Animation : Behaviour, IEnumerable
 	{
 		List<AnimationState> m_States = new List<AnimationState>();
-		public AnimationClip clip { get; set; }
+		AnimationClip m_Clip;
+		// The default clip is one of the component's clips, as in the inspector's list.
+		public AnimationClip clip { get { return m_Clip; } set { m_Clip = value; Default(); } }
 		public AnimationCullingType cullingType { get; set; }
 		WrapMode m_Wrap;
 		public WrapMode wrapMode { get { return m_Wrap; } set { m_Wrap = value; foreach (var s in m_States) s.wrapMode = value; } }
