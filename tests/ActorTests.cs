@@ -141,19 +141,16 @@ public class ActorTests
 		Assert.True(Bubble("小心，敌人来了！"));
 	}
 
-	// Boat cut-scene: the story node (part 101-1019) fades out; the ship prefab (ShipMoveManage with its camera cubes) carries the hero and
+	// Boat cut-scene: the hero stepping onto the jetty starts part 101-1019, whose story node fades out; the ship prefab (ShipMoveManage with its camera cubes) carries the hero and
 	// actor 10400 under its own camera through the scripted steps, then gives the normal camera back and ends the part.
 	[Fact]
 	public void BoatCutSceneRunsOnTheShipCameraAndHandsBack()
 	{
 		GameHost.NewGame();
 		Actor hero = Main.actorMgr.GetMajor(), wen = (Actor)Main.actorMgr.GetActorsFromID(10400)[0];
-		GameObject prefab = (GameObject)Resources.Load("UIResource/Prefabs/PublicPrefabs/ShipObj");
-		prefab.AddComponent<ShipMoveManage>();
-		prefab.transform.Find("AllCamCubePos/CamCube1").localPosition = new Vector3(0f, 5f, 0f);
-		wen.GetObject().SetActive(false);
+		Assert.False(wen.GetObject().activeSelf);
 		Vector3 stood = hero.moveCtrl.GetPosition();
-		Main.taskMgr.StartTask(new List<string> { "101-1019" });
+		GameObject.Find("10_DesignLevel/Story/MaTou").SendMessage("OnTriggerEnter", hero.GetObject().GetComponent<CharacterController>());
 		Assert.True(GameHost.RunUntil(() => Object.FindObjectOfType(typeof(ShipControlCamera)) != null, 200));
 		Component cam = (Component)Object.FindObjectOfType(typeof(ShipControlCamera));
 		Transform ship = ((Component)Object.FindObjectOfType(typeof(ShipMoveManage))).transform;
@@ -233,21 +230,36 @@ public class ActorTests
 		Assert.True(Vector3.Distance(hero.moveCtrl.GetPosition(), p) < 0.5f);
 	}
 
-	static Actor Enter(string scene)
+	// Part 101-1011 as a player takes it: standing by the shopkeeper, a click on him, then his window's talk button. The WuXianChi
+	// part follows it.
+	static void ShopkeeperPart()
+	{
+		Actor npc = (Actor)Main.actorMgr.GetActorsFromID(20001)[0];
+		Main.actorMgr.GetMajor().moveCtrl.SetPosition(npc.moveCtrl.GetPosition() + new Vector3(-1f, 0f, -1.5f));
+		npc.inputCtrl.LeftClicked();
+		GameObject b = null;
+		Assert.True(GameHost.RunUntil(() => (b = GameObject.Find("ShopBossWnd/BtnGridListObj/Button0")) != null, 300));
+		UIEventListener.Get(b).onClick(b);
+		Assert.True(GameHost.RunUntil(() => !Main.taskMgr.taskStatus, 600));
+	}
+
+	static Actor Enter(string scene, bool afterShopkeeper = false)
 	{
 		GameHost.NewGame();
+		if (afterShopkeeper) ShopkeeperPart();
 		Main.sceneMgr.LoadScene(scene, string.Empty);
 		Assert.True(GameHost.RunUntil(() => Main.sceneMgr.currSceneName == scene, 900) && GameHost.PlayUntilFree());
 		GameHost.Frames(2);
 		return Main.actorMgr.GetCurControlActor();
 	}
 
-	// WuXianChi: a click on a statue out of reach walks the hero up and is replayed there; each click turns it a quarter (none while
-	// it turns); the level is done only when every statue faces front, and then clicks do nothing.
+	// WuXianChi, after the shopkeeper's part: a click on a statue out of reach walks the hero up and is replayed there; each click
+	// turns it a quarter (none while it turns); the level is done only when every statue faces front, and then clicks do nothing.
+	// Its part's level condition then starts the story node that raises the stone bridge.
 	[Fact]
-	public void WuXianChiStatuesTurnOnClickAndAllFacingFrontFinish()
+	public void WuXianChiStatuesTurnOnClickAndAllFacingFrontRaiseTheBridge()
 	{
-		Actor hero = Enter("WuXianChi");
+		Actor hero = Enter("WuXianChi", true);
 		WuXianChiData data = Main.leveMgr.WXC.GetSaveData();
 		Transform root = GameObject.Find("10_DesignLevel/LevelFunc/WuXianChi").transform;
 		for (int id = 1; id <= 2; id++)
@@ -269,6 +281,12 @@ public class ActorTests
 		Assert.True(hero.moveCtrl.GetPosition().x > -3.1f);
 		root.Find("DiaoXiang_1").GetComponent<WXCMouseEvent>().LeftClicked();
 		Assert.Equal(0, data.dataLst[0].states);
+		Transform bridge = root.Find("ShiQiao");
+		Assert.True(GameHost.RunUntil(() => bridge.gameObject.activeSelf && Main.taskMgr.taskStatus, 30));
+		Assert.True(bridge.localPosition.y < -2f);
+		Assert.True(GameHost.RunUntil(() => !Main.taskMgr.taskStatus, 300));
+		Assert.True(Mathf.Abs(bridge.localPosition.y) < 0.2f);
+		Assert.Contains(Main.taskMgr.getTaskData().finshTask, t => t.partid == "1012");
 	}
 
 	static void Portal(Transform func, string id, Collider feet)

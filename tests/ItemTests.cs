@@ -58,10 +58,12 @@ public class ItemTests
 			g.yinyuanLa = g.tongLa = new GameObject("La").AddComponent<UILabel>();
 			g.yinyuanSp = g.tongSp = new GameObject("Sp").AddComponent<UISprite>();
 		}
-		FightUIInterface.OpenShopWindow(20001);
-		GameHost.Frames(3);
-		GameObject b = GameObject.Find("ShopBossWnd/BtnGridListObj/Button1");
-		Assert.True(b.activeInHierarchy);
+		// The opening shows the shopkeeper: standing by him, a click on him opens his window, whose button 1 is the shop.
+		Actor npc = (Actor)Main.actorMgr.GetActorsFromID(20001)[0];
+		Main.actorMgr.GetMajor().moveCtrl.SetPosition(npc.moveCtrl.GetPosition() + new Vector3(-1f, 0f, -1.5f));
+		npc.inputCtrl.LeftClicked();
+		GameObject b = null;
+		Assert.True(GameHost.RunUntil(() => (b = GameObject.Find("ShopBossWnd/BtnGridListObj/Button1")) != null, 300));
 		UIEventListener.Get(b).onClick(b);
 		Assert.True(GameObject.Find("NpcShopPanel").activeSelf);
 		ShopAlertManage alert = ShopAlertManage.myShopAlert;

@@ -220,16 +220,4 @@ public class StartTests
 		FightUIInterface.ClearCameraFadeInOut();
 		Assert.NotSame(fade, FightUIInterface.AddCameraFadeInOrOut());
 	}
-
-	[Fact]
-	public void StoryBlackScreenShowsNarrationThenClears()
-	{
-		NewGame();
-		PlayOpening();
-		MainTaskNode node = new MainTaskNode { id = "10111", talkType = TalkWordType.center, allNodeStr = "1010_name", times = 1f };
-		FightUIInterface.CreateScreenBlackTween(node, 0.5f);
-		UILabel centre = ((SetBGBlock)Object.FindObjectOfType(typeof(SetBGBlock))).transform.Find("CenterLabel").GetComponent<UILabel>();
-		Assert.True(GameHost.RunUntil(() => centre.text == Main.languageMgr.GetText("1010_name"), 120));
-		Assert.True(GameHost.RunUntil(() => centre == null, 300));
-	}
 }

@@ -16,6 +16,18 @@ public class StoryTests
 
 	static List<string> Ids(List<TaskSaveData> lst) { return lst.ConvertAll(t => t.taskid + "-" + t.partid); }
 
+	// Standing by the shopkeeper (walking up is the click-to-move test's), a click on him opens his window; its button 0 is the
+	// talk (story or chat).
+	static void TalkToShopkeeper()
+	{
+		Actor npc = (Actor)Main.actorMgr.GetActorsFromID(20001)[0];
+		Main.actorMgr.GetMajor().moveCtrl.SetPosition(npc.moveCtrl.GetPosition() + new Vector3(-1f, 0f, -1.5f));
+		npc.inputCtrl.LeftClicked();
+		GameObject b = null;
+		Assert.True(GameHost.RunUntil(() => (b = GameObject.Find("ShopBossWnd/BtnGridListObj/Button0")) != null, 300));
+		UIEventListener.Get(b).onClick(b);
+	}
+
 	// Runs the talk node out and clicks option row n of the option node.
 	static void PickOption(int n)
 	{
@@ -37,6 +49,7 @@ public class StoryTests
 		Assert.Equal(new[] { "101-1011" }, Ids(td.taskSave));
 		Assert.Equal(new[] { "101-1010" }, Ids(td.finshTask));
 		Assert.True(Main.itemMgr.HaveItem(2001, 3));
+		Assert.True(((Actor)Main.actorMgr.GetActorsFromID(20001)[0]).GetObject().activeSelf);
 
 		GameHost.PressKey(KeyCode.L);
 		Transform log = GameObject.Find("TaskPanel").transform;
@@ -96,21 +109,23 @@ public class StoryTests
 		return s;
 	}
 
+	// With the shopkeeper's part done, talking to him again shows the chat bubbles of the current part range.
 	[Fact]
 	public void NpcChatBubblesShowTalkThenCoolDown()
 	{
 		NewGame();
 		PickOption(0);
-		ActorTriggerTask trig = ((Actor)Main.actorMgr.GetActorsFromID(20001)[0]).GetObject().GetComponent<ActorTriggerTask>();
-		trig.TriggerTask();
+		TalkToShopkeeper();
+		Assert.True(GameHost.RunUntil(() => !Main.taskMgr.taskStatus, 600));
+		TalkToShopkeeper();
 		Assert.Contains("|总坛近来不太平啊。", Bubbles());
 		Assert.Contains("|钓鱼要有耐心。", Bubbles());
 		Assert.True(GameHost.RunUntil(() => Bubbles() == "|是啊，听说有外人闯了进来。", 200));
 		Assert.True(GameHost.RunUntil(() => Bubbles() == "", 200));
-		trig.TriggerTask();
+		TalkToShopkeeper();
 		Assert.Equal("", Bubbles());
 		GameHost.Frames(330);
-		trig.TriggerTask();
+		TalkToShopkeeper();
 		Assert.Equal("|总坛近来不太平啊。", Bubbles());
 	}
 
@@ -127,17 +142,24 @@ public class StoryTests
 		Assert.True(Main.xinshouMgr.GetXinShouData().saveShowStage.Contains("roleMove"));
 	}
 
+	// Talking to the shopkeeper runs part 1011: his line, the back garden opened on the world map, then the story black screen's
+	// centred narration, which clears; the WuXianChi part comes next.
 	[Fact]
-	public void ShopkeeperPartOpensBackGardenOnWorldMap()
+	public void ShopkeeperPartOpensBackGardenOnWorldMapAndEndsOnTheBlackScreen()
 	{
 		NewGame();
 		PickOption(0);
 		Assert.Empty(Main.SceneOpenMgr.GetOpenScenes());
-		Main.actorMgr.GetMajor().moveCtrl.SetPosition(new Vector3(11, 0, 7));
-		((Actor)Main.actorMgr.GetActorsFromID(20001)[0]).GetObject().GetComponent<ActorTriggerTask>().TriggerTask();
+		TalkToShopkeeper();
 		Assert.Equal("10111", Main.talkMgr.curID);
-		Assert.True(GameHost.RunUntil(() => !Main.taskMgr.taskStatus, 300));
+		SetBGBlock black = null;
+		Assert.True(GameHost.RunUntil(() => (black = (SetBGBlock)Object.FindObjectOfType(typeof(SetBGBlock))) != null, 600));
+		UILabel centre = black.transform.Find("CenterLabel").GetComponent<UILabel>();
+		Assert.True(GameHost.RunUntil(() => centre.text == "谢过掌柜，南宫离记下了去后园的路。", 300));
+		Assert.True(GameHost.RunUntil(() => !Main.taskMgr.taskStatus, 600));
+		Assert.True(GameHost.RunUntil(() => centre == null, 300));
 		Assert.Equal(new[] { "101-1010", "101-1011" }, Ids(Main.taskMgr.getTaskData().finshTask));
+		Assert.Equal(new[] { "101-1012" }, Ids(Main.taskMgr.getTaskData().taskSave));
 		FightUIInterface.uiInterface.OpenWorldMap();
 		Transform grid = GameObject.Find("WorldMapPanel").transform.Find("WorldObject/MapGrid");
 		Assert.True(grid.Find("TianRenJiaoHouYuan").gameObject.activeSelf);
