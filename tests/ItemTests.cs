@@ -105,14 +105,8 @@ public class ItemTests
 	public void TreasureBoxGivesMoneyAndItemsOnce()
 	{
 		NewGame();
-		// the scene's box (prefab: open clip, id set in the inspector), then the scene entry inits it
-		GameObject go = new GameObject("Box1");
-		go.transform.parent = GameObject.Find("10_DesignLevel/LevelFunc/Boxes").transform;
-		go.AddComponent<Animation>().AddClip(new AnimationClip(), "open");
-		HandleTreasureBox box = go.AddComponent<HandleTreasureBox>();
-		box.id = 1;
-		Main.treasureBoxManager.EnterScene();
-		box.transform.position = Main.actorMgr.GetCurControlActor().moveCtrl.GetPosition();
+		// the first scene's box 1, in reach of the birth point
+		HandleTreasureBox box = GameObject.Find("10_DesignLevel/LevelFunc/Boxes/Box1").GetComponent<HandleTreasureBox>();
 		box.mouseDown();
 		box.SendMessage("DisplayItemsOnUI");   // the open clip's animation event
 		Assert.True(GameObject.Find("PickUpItemPrompt").activeSelf);

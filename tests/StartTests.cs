@@ -30,13 +30,15 @@ public class StartTests
 	{
 		GameHost.Boot(750);
 		GameHost.Find<MainMenu>("EnterGameButtonPanel").EnterStartGame();
-		Assert.True(GameHost.RunUntil(() => Application.loadedLevelName == "TianRenJiaoZongTan", 900));
-		// The level's birth point "1", named in its inspector, before the scene is entered.
-		GameObject birth = new GameObject("BirthPos1");
-		birth.AddComponent<BirtPosCamcontr>().BirthPosName = "1";
-		birth.transform.position = new Vector3(5f, 0f, 7f);
 		Assert.True(GameHost.RunUntil(() => Main.sceneMgr.currSceneName == "TianRenJiaoZongTan" && Main.actorMgr.GetCurControlActor() != null, 900));
-		Assert.True(Vector3.Distance(new Vector3(5f, 0.1f, 7f), Main.actorMgr.GetCurControlActor().moveCtrl.GetPosition()) < 0.01f);
+		AtBirthPoint("BirthPos1");
+	}
+
+	// The hero stands on the level's birth point (raised 0.1 as ActorManager places him).
+	static void AtBirthPoint(string name)
+	{
+		Vector3 p = GameObject.Find("10_DesignLevel/LevelFunc/BirthPos/" + name).transform.position + new Vector3(0f, 0.1f, 0f);
+		Assert.True(Vector3.Distance(p, Main.actorMgr.GetCurControlActor().moveCtrl.GetPosition()) < 0.01f);
 	}
 
 	[Fact]
@@ -75,18 +77,26 @@ public class StartTests
 		return GameHost.RunUntil(() => Main.sceneMgr.currSceneName == name && Main.stateMgr.getCurrState() != GameStateManager.GameState.ChangeScene && Main.actorMgr.GetMajor() != null, 1200);
 	}
 
+	static void Through(string door)
+	{
+		GameObject.Find("10_DesignLevel/LevelFunc/Door/" + door).SendMessage("OnTriggerEnter", Main.actorMgr.GetMajor().moveCtrl.GetTransform().collider);
+	}
+
+	// The opening shows the shopkeeper; through the door to the back garden and back, each arrival at the birth point named after
+	// the scene left, and the hall still shows him.
 	[Fact]
-	public void DoorLeadsToNextSceneAndSceneRemembersNpcs()
+	public void DoorsLeadBetweenHallAndGardenAndTheHallRemembersItsNpcs()
 	{
 		NewGame();
 		Assert.False(Npc().GetObject().activeSelf);
-		GameObject door = new GameObject("Door");
-		door.AddComponent<ScreenCollider>().nextscreen = "TianRenJiaoHouYuan";
-		door.SendMessage("OnTriggerEnter", Main.actorMgr.GetMajor().moveCtrl.GetTransform().collider);
+		PlayOpening();
+		Assert.True(Npc().GetObject().activeSelf);
+		Through("DoorHouYuan");
 		Assert.True(InScene("TianRenJiaoHouYuan"));
-		Main.sceneMgr.ChangeSceneData("TianRenJiaoZongTan", new System.Collections.Generic.List<int> { 20001 }, true);
-		Main.sceneMgr.LoadScene("TianRenJiaoZongTan", "1");
+		AtBirthPoint("BirthPosZongTan");
+		Through("DoorZongTan");
 		Assert.True(InScene("TianRenJiaoZongTan"));
+		AtBirthPoint("BirthPosHouYuan");
 		Assert.True(Npc().GetObject().activeSelf);
 	}
 
