@@ -113,6 +113,7 @@ public class ItemTests
 		GameHost.PressKey(KeyCode.Space);
 		Assert.InRange(Main.itemMgr.GetMoney(), 49, 200);
 		Assert.Equal(2, Count(2001));
+		Assert.Equal(1, Count(3001));   // the hall's area map
 		box.mouseDown();
 		box.SendMessage("DisplayItemsOnUI");
 		Assert.Equal(2, Count(2001));

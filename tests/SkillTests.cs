@@ -160,6 +160,16 @@ public class SkillTests
 		Assert.Equal(0, hero.skillCtrl.GetSkillStatus(102).nLevel);
 	}
 
+	// The book 6003 from the first scene's box 2 (in reach of the birth point; its open clip's event is sent here), read.
+	static void ReadBookFromBox(Actor hero)
+	{
+		HandleTreasureBox box = GameObject.Find("10_DesignLevel/LevelFunc/Boxes/Box2").GetComponent<HandleTreasureBox>();
+		box.mouseDown();
+		box.SendMessage("DisplayItemsOnUI");
+		GameHost.PressKey(KeyCode.Space);
+		Main.itemMgr.UseItem(hero, 6003);
+	}
+
 	// Job 15 passive: the book 6003 teaches 青锋剑意 (passive 112: locks 10% MP, buff 101 attack +20); the hotbar key
 	// switches it on (the clip's hit event fires the passive), a click on its icon in the arts window switches it off.
 	[Fact]
@@ -168,8 +178,7 @@ public class SkillTests
 		GameHost.NewGame();
 		Actor hero = Main.actorMgr.GetCurControlActor();
 		int atk = Attr(hero, AttributeType.WuLiGongJi), mp = Attr(hero, AttributeType.MP);
-		Main.itemMgr.ObtainItem(6003, 1);
-		Main.itemMgr.UseItem(hero, 6003);
+		ReadBookFromBox(hero);
 		FightSkillStatus st = hero.skillCtrl.GetSkillStatus(112);
 		Assert.Equal(1, st.nLevel);
 		int slot = System.Array.FindIndex(hero.shortcutCtrl.GetShortcutList(), s => s.skillStatus == st);
@@ -196,8 +205,7 @@ public class SkillTests
 	{
 		GameHost.NewGame();
 		Actor hero = Main.actorMgr.GetCurControlActor();
-		Main.itemMgr.ObtainItem(6003, 1);
-		Main.itemMgr.UseItem(hero, 6003);
+		ReadBookFromBox(hero);
 		int atk = Attr(hero, AttributeType.WuLiGongJi);
 		hero.attrCtrl.ChangeAttribute(AttributeType.MP, 20 - Attr(hero, AttributeType.MP));
 		GameHost.PressKey(KeyCode.O);
