@@ -20,16 +20,6 @@ public class SystemTests : System.IDisposable
 		GameHost.NewGame();
 	}
 
-	// The opening talk runs on entry: take its first option, as a player would, to reach free play.
-	static void PlayOpeningTalk()
-	{
-		Assert.True(GameHost.RunUntil(() => Main.talkMgr.curID == "10102", 900));
-		GameHost.Frames(30);
-		GameObject opt = FightUIInterface.talkWindow.transform.Find("ChooseUI/ChooseGrid/Choose_0/NormalBG").gameObject;
-		UIEventListener.Get(opt).onClick(opt);
-		Assert.True(GameHost.RunUntil(() => Main.stateMgr.getCurrState() == GameStateManager.GameState.Normal, 300));
-	}
-
 	static string Ini(string section, string key) { return Main.iniHelper.ReadValue(section, key); }
 
 	[Fact]
@@ -111,18 +101,11 @@ public class SystemTests : System.IDisposable
 		Assert.Equal(KeyCode.I, m.GetInputKey(InputFunction.MapUI));
 	}
 
-	// New game with fishing spot 1 given its id before the scene is entered, as the level's inspector would.
+	// New game, in play: the first scene's fishing spot 1 by the pond.
 	static GameObject NewGameAtFishingSpot()
 	{
-		GameHost.Boot(720);
-		GameObject.Find("EnterGameButtonPanel").GetComponent<MainMenu>().EnterStartGame();
-		Assert.True(GameHost.RunUntil(() => Application.loadedLevelName == "TianRenJiaoZongTan", 900));
-		GameObject spot = GameObject.Find("10_DesignLevel/LevelFunc/AllFishPos/Fishing");
-		spot.GetComponent<FishShield>().FishingId = 1;
-		spot.transform.position = new Vector3(2, 0, 0);
-		GameObject.Find("10_DesignLevel/LevelFunc/AllFishPos/FuPiao").GetComponent<FishFuPiao>().FishingId = 1;
-		PlayOpeningTalk();
-		return spot;
+		GameHost.NewGame();
+		return GameObject.Find("10_DesignLevel/LevelFunc/AllFishPos/Fishing");
 	}
 
 	static ItemInfo Weapon() { return (ItemInfo)Main.actorMgr.GetMajor().equipCtrl.GetEquip()[BodyPart.WuQi]; }
