@@ -88,23 +88,14 @@ public class ActorTests
 		Assert.True(hero.stateCtrl.IsDead());
 	}
 
+	// LuoYingZhen: the level's slabs sink when stepped on in the order drawn at entry; a wrong step resets them all.
 	[Fact]
 	public void LuoYingZhenStonesSinkInOrderAndResetOnAWrongStep()
 	{
-		Collider feet = NewGame().GetObject().GetComponent<CharacterController>();
+		Collider feet = Enter("LuoYingZhen").GetObject().GetComponent<CharacterController>();
 		Transform root = GameObject.Find("10_DesignLevel/LevelFunc/LuoYingZhen").transform;
 		StoneMove[] steps = new StoneMove[3];
-		for (int i = 1; i <= 3; i++)
-		{
-			GameObject shiBan = new GameObject("ShiBan_" + i);
-			shiBan.transform.parent = root;
-			GameObject trigger = new GameObject("Trigger");
-			trigger.transform.parent = shiBan.transform;
-			steps[i - 1] = trigger.AddComponent<StoneMove>();
-		}
-		GameHost.Frames(1);
-		Main.leveMgr.LYZ.ClearSave();
-		Main.leveMgr.LYZ.Init();
+		for (int i = 1; i <= 3; i++) steps[i - 1] = root.Find("ShiBan_" + i + "/Trigger").GetComponent<StoneMove>();
 		LuoYingZhenData data = Main.leveMgr.LYZ.GetSaveData();
 		int first = data.dataLst.Find(d => d.id == 1).sbXuHao, second = data.dataLst.Find(d => d.id == 2).sbXuHao;
 		int wrong = 6 - first - second;
