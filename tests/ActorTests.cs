@@ -75,6 +75,20 @@ public class ActorTests
 		Assert.Equal(GameStateManager.GameState.Normal, Main.stateMgr.getCurrState());
 	}
 
+	// A foe under 30% health takes the AI table's AwayFromTarget row before its skills: it stops fighting to get away from the hero
+	// (with no ground for its rays to find, it finds no spot to run to and stands), and fights again once healed.
+	[Fact]
+	public void BadlyHurtFoeGivesUpFightingUntilHealed()
+	{
+		Actor hero = NewGame(), a = Npc(30001);
+		a.attrCtrl.ChangeAttribute(AttributeType.HP, -a.attrCtrl.GetAttribute(AttributeType.MaxHP) * 8 / 10);
+		hero.moveCtrl.SetPosition(a.moveCtrl.GetPosition() + new Vector3(0f, 0f, -1.5f));
+		Assert.True(GameHost.RunUntil(() => a.stateCtrl.IsInFight(), 300));
+		Assert.False(GameHost.RunUntil(() => a.stateCtrl.GetState() == ActorState.UseSkill, 90));
+		a.attrCtrl.ChangeAttribute(AttributeType.HP, a.attrCtrl.GetAttribute(AttributeType.MaxHP));
+		Assert.True(GameHost.RunUntil(() => a.stateCtrl.GetState() == ActorState.UseSkill, 90));
+	}
+
 	[Fact]
 	public void StoneTrapKillsOnlyTheControlledActor()
 	{

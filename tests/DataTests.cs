@@ -16,7 +16,7 @@ public class DataTests
 		Assert.Equal(2, d.teamData.GetTeamInfo(300).allTeamNPCs[0].nCount);
 		Assert.Equal("gongji_1", d.skillData.GetFightSkill(11).szAction);
 		Assert.Equal(20, d.buffData.GetBuffInfo(101).nConstantValue);
-		Assert.Equal(2001, ((AIInfo)d.aiData.GetAIList(1)[0]).nSkillID);
+		Assert.Equal(2001, ((AIInfo)d.aiData.GetAIList(1)[1]).nSkillID);
 		Assert.Equal(3, ((TalkAIInfo)d.talkAIData.GetTalkAIList(10200)[0]).talkContentItemList[0].nTalkID);
 		Assert.Equal(7001, d.dropData.GetDropInfo(30002).arrDropItemClassInfo[0].arrDropItemInfo[1].nItemID);
 		Assert.Equal("天人教总坛", d.mapData.GetMapInfo("TianRenJiaoZongTan").strDisplayName);
