@@ -33,6 +33,10 @@ public class ItemTests
 		GameHost.PressKey(KeyCode.I);
 		BagWindow bag = GameHost.Find<BagWindow>("BagPanel");
 		Assert.True(bag.gameObject.activeSelf);
+		GameObject attr = GameObject.Find("BagPanel/AttributeGrid/AttributeUI_6/BGSprite");
+		UIEventListener.Get(attr).onHover(attr, true);
+		Assert.Equal("物理攻击|招式造成的物理伤害。", GameHost.Find<UILabel>("BuffTipUI/BuffNameLabel").text + "|" + GameHost.Find<UILabel>("BuffTipUI/BuffMsgLabel").text);
+		UIEventListener.Get(attr).onHover(attr, false);
 		BagSlot(2001).SendMessage("OnDoubleClick");
 		Assert.Equal(2, Count(2001));
 		bag.OnChangeItemList(GameObject.Find("BagPanel/ArmButtonList/Button1"));

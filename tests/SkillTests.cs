@@ -42,6 +42,9 @@ public class SkillTests
 		Assert.True(GameObject.Find("AttributePanel").activeSelf);
 		Assert.Equal("lv2", GameHost.Find<UILabel>("AttributePanel/RoleLevelLabel").text);
 		Assert.Equal("12\n", GameHost.Find<UILabel>("AttributePanel/AttributeUIList/Attribute00/AttributeLabel").text);
+		GameObject bg = GameObject.Find("AttributePanel/RightAttributeUIList/Attribute01/BGSprite");
+		UIEventListener.Get(bg).onHover(bg, true);
+		Assert.Equal("闪避|躲开对手招式的机会。", GameHost.Find<UILabel>("BuffTipUI/BuffNameLabel").text + "|" + GameHost.Find<UILabel>("BuffTipUI/BuffMsgLabel").text);
 	}
 
 	[Fact]

@@ -69,8 +69,11 @@ public class SystemTests : System.IDisposable
 		FightUIInterface ui = FightUIInterface.uiInterface;
 		ui.OpenGameControlWnd();
 		GameControlSetWindow w = Get<GameControlSetWindow>(ui, "gameControlWnd");
+		UILabel tip = w.transform.Find("SetGameControlUI/TiShiLabel").GetComponent<UILabel>();
 		ClickRow(w, 24);
+		Assert.Equal("请按下新的按键", tip.text);
 		GameHost.PressKey(KeyCode.Escape);
+		Assert.Equal("点击一项即可修改按键", tip.text);
 		Assert.Equal(KeyCode.C, Main.inputMgr.GetInputKey(InputFunction.SystemUI, KeyClass.Main));
 		ClickRow(w, 24);
 		GameHost.PressKey(KeyCode.K);
