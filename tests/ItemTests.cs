@@ -35,6 +35,10 @@ public class ItemTests
 		BagWindow bag = GameHost.Find<BagWindow>("BagPanel");
 		Assert.True(bag.gameObject.activeSelf);
 		Assert.Equal("1|234", GameObject.Find("BagPanel/Money/YinLa").GetComponent<UILabel>().text + "|" + GameObject.Find("BagPanel/Money/TongLa").GetComponent<UILabel>().text);
+		GameObject attr = GameObject.Find("BagPanel/AttributeGrid/AttributeUI_6/BGSprite");
+		UIEventListener.Get(attr).onHover(attr, true);
+		Assert.Equal("物理攻击|招式造成的物理伤害。", GameHost.Find<UILabel>("BuffTipUI/BuffNameLabel").text + "|" + GameHost.Find<UILabel>("BuffTipUI/BuffMsgLabel").text);
+		UIEventListener.Get(attr).onHover(attr, false);
 		BagSlot(2001).SendMessage("OnDoubleClick");
 		Assert.Equal(2, Count(2001));
 		bag.OnChangeItemList(GameObject.Find("BagPanel/ArmButtonList/Button1"));
@@ -70,10 +74,12 @@ public class ItemTests
 	{
 		NewGame();
 		Main.itemMgr.ChangeMoney(100);
-		FightUIInterface.OpenShopWindow(20001);
-		GameHost.Frames(3);
-		GameObject b = GameObject.Find("ShopBossWnd/BtnGridListObj/Button1");
-		Assert.True(b.activeInHierarchy);
+		// The opening shows the shopkeeper: standing by him, a click on him opens his window, whose button 1 is the shop.
+		Actor npc = (Actor)Main.actorMgr.GetActorsFromID(20001)[0];
+		Main.actorMgr.GetMajor().moveCtrl.SetPosition(npc.moveCtrl.GetPosition() + new Vector3(-1f, 0f, -1.5f));
+		npc.inputCtrl.LeftClicked();
+		GameObject b = null;
+		Assert.True(GameHost.RunUntil(() => (b = GameObject.Find("ShopBossWnd/BtnGridListObj/Button1")) != null, 300));
 		UIEventListener.Get(b).onClick(b);
 		Assert.True(GameObject.Find("NpcShopPanel").activeSelf);
 		Assert.Equal("2001|4443|0", ShopSlot("TopAnchor/BuyItemUI", 0) + "|" + ShopSlot("TopAnchor/BuyItemUI", 1) + "|" + ShopSlot("TopAnchor/BuyItemUI", 2));
@@ -137,20 +143,15 @@ public class ItemTests
 	public void TreasureBoxGivesMoneyAndItemsOnce()
 	{
 		NewGame();
-		// the scene's box (prefab: open clip, id set in the inspector), then the scene entry inits it
-		GameObject go = new GameObject("Box1");
-		go.transform.parent = GameObject.Find("10_DesignLevel/LevelFunc/Boxes").transform;
-		go.AddComponent<Animation>().AddClip(new AnimationClip(), "open");
-		HandleTreasureBox box = go.AddComponent<HandleTreasureBox>();
-		box.id = 1;
-		Main.treasureBoxManager.EnterScene();
-		box.transform.position = Main.actorMgr.GetCurControlActor().moveCtrl.GetPosition();
+		// the first scene's box 1, in reach of the birth point
+		HandleTreasureBox box = GameObject.Find("10_DesignLevel/LevelFunc/Boxes/Box1").GetComponent<HandleTreasureBox>();
 		box.mouseDown();
 		box.SendMessage("DisplayItemsOnUI");   // the open clip's animation event
 		Assert.True(GameObject.Find("PickUpItemPrompt").activeSelf);
 		GameHost.PressKey(KeyCode.Space);
 		Assert.InRange(Main.itemMgr.GetMoney(), 49, 200);
 		Assert.Equal(2, Count(2001));
+		Assert.Equal(1, Count(3001));   // the hall's area map
 		box.mouseDown();
 		box.SendMessage("DisplayItemsOnUI");
 		Assert.Equal(2, Count(2001));
