@@ -94,6 +94,15 @@ public static class GameHost
 		return done();
 	}
 
+	// Opens the first scene's treasure box (in reach of the birth point; its open clip's event is sent here) and takes its loot.
+	public static void OpenBox(int id)
+	{
+		HandleTreasureBox box = Find<HandleTreasureBox>("10_DesignLevel/LevelFunc/Boxes/Box" + id);
+		box.mouseDown();
+		box.SendMessage("DisplayItemsOnUI");
+		PressKey(KeyCode.Space);
+	}
+
 	public static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 
 	public static void PressKey(KeyCode key)

@@ -26,7 +26,7 @@ public class HudTests
 		GameHost.PressKey(KeyCode.M);
 		Assert.False(Map.gameObject.activeSelf);
 		Assert.Equal("[ff0000]打开区域地图[-]", Prompt);
-		Main.itemMgr.ObtainItem(3001, 1);
+		GameHost.OpenBox(1);   // the hall's area map
 		GameHost.PressKey(KeyCode.M);
 		Assert.True(Shown("AreaMapTexture") && !Shown("WorldObject") && Mini.IsFullMiniMap());
 		Assert.Equal("天忍教总坛", Text("WorldMapPanel", "AreaMapTexture/AreaMapName"));
@@ -59,7 +59,7 @@ public class HudTests
 		GameObject houYuan = Map.transform.Find("WorldObject/MapGrid/TianRenJiaoHouYuan").gameObject;
 		UIEventListener.Get(houYuan).onClick(houYuan);
 		Assert.True(Shown("WorldObject"));
-		Main.itemMgr.ObtainItem(3002, 1);
+		GameHost.OpenBox(2);   // the back garden's area map
 		UIEventListener.Get(houYuan).onClick(houYuan);
 		GameHost.Frames(5);
 		Assert.True(Shown("AreaMapTexture") && !Shown("WorldObject"));
@@ -82,7 +82,7 @@ public class HudTests
 		Mini.VisibleMiniMap(btn);
 		Assert.False(Mini.GetMiniMapObject().activeSelf);
 		Assert.Equal("b_xl_0", btn.GetComponent<UIImageButton>().target.spriteName);
-		Main.itemMgr.ObtainItem(3001, 1);
+		GameHost.OpenBox(1);   // the hall's area map
 		GameHost.PressKey(KeyCode.M);
 		GameHost.PressKey(KeyCode.M);
 		Assert.False(Mini.GetMiniMapObject().activeSelf);

@@ -166,13 +166,10 @@ public class SkillTests
 		Assert.Equal(0, hero.skillCtrl.GetSkillStatus(102).nLevel);
 	}
 
-	// The book 6003 from the first scene's box 2 (in reach of the birth point; its open clip's event is sent here), read.
+	// The book 6003 from the first scene's box 2, read.
 	static void ReadBookFromBox(Actor hero)
 	{
-		HandleTreasureBox box = GameObject.Find("10_DesignLevel/LevelFunc/Boxes/Box2").GetComponent<HandleTreasureBox>();
-		box.mouseDown();
-		box.SendMessage("DisplayItemsOnUI");
-		GameHost.PressKey(KeyCode.Space);
+		GameHost.OpenBox(2);
 		Main.itemMgr.UseItem(hero, 6003);
 	}
 
