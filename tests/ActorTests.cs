@@ -236,16 +236,10 @@ public class ActorTests
 		Assert.True(Vector3.Distance(hero.moveCtrl.GetPosition(), p) < 0.5f);
 	}
 
-	// Part 101-1011 as a player takes it: standing by the shopkeeper, a click on him, then his window's talk button. The WuXianChi
-	// part follows it.
+	// Part 101-1011 as a player takes it, from the shopkeeper's talk button. The WuXianChi part follows it.
 	static void ShopkeeperPart()
 	{
-		Actor npc = (Actor)Main.actorMgr.GetActorsFromID(20001)[0];
-		Main.actorMgr.GetMajor().moveCtrl.SetPosition(npc.moveCtrl.GetPosition() + new Vector3(-1f, 0f, -1.5f));
-		npc.inputCtrl.LeftClicked();
-		GameObject b = null;
-		Assert.True(GameHost.RunUntil(() => (b = GameObject.Find("ShopBossWnd/BtnGridListObj/Button0")) != null, 300));
-		UIEventListener.Get(b).onClick(b);
+		GameHost.ShopkeeperButton(0);
 		Assert.True(GameHost.RunUntil(() => !Main.taskMgr.taskStatus, 600));
 	}
 

@@ -103,6 +103,19 @@ public static class GameHost
 		PressKey(KeyCode.Space);
 	}
 
+	// Standing by the shopkeeper 20001 (walking up is the click-to-move test's), a click on him opens his window; its button is
+	// pressed (0: talk, story or chat; 1: the shop).
+	public static void ShopkeeperButton(int button)
+	{
+		Actor npc = (Actor)Main.actorMgr.GetActorsFromID(20001)[0];
+		Main.actorMgr.GetMajor().moveCtrl.SetPosition(npc.moveCtrl.GetPosition() + new Vector3(-1f, 0f, -1.5f));
+		npc.inputCtrl.LeftClicked();
+		GameObject b = null;
+		if (!RunUntil(() => (b = GameObject.Find("ShopBossWnd/BtnGridListObj/Button" + button)) != null, 300))
+			throw new InvalidOperationException("the shopkeeper's window did not open");
+		UIEventListener.Get(b).onClick(b);
+	}
+
 	public static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 
 	public static void PressKey(KeyCode key)

@@ -74,13 +74,7 @@ public class ItemTests
 	{
 		NewGame();
 		Main.itemMgr.ChangeMoney(100);
-		// The opening shows the shopkeeper: standing by him, a click on him opens his window, whose button 1 is the shop.
-		Actor npc = (Actor)Main.actorMgr.GetActorsFromID(20001)[0];
-		Main.actorMgr.GetMajor().moveCtrl.SetPosition(npc.moveCtrl.GetPosition() + new Vector3(-1f, 0f, -1.5f));
-		npc.inputCtrl.LeftClicked();
-		GameObject b = null;
-		Assert.True(GameHost.RunUntil(() => (b = GameObject.Find("ShopBossWnd/BtnGridListObj/Button1")) != null, 300));
-		UIEventListener.Get(b).onClick(b);
+		GameHost.ShopkeeperButton(1);   // the opening shows him
 		Assert.True(GameObject.Find("NpcShopPanel").activeSelf);
 		Assert.Equal("2001|4443|0", ShopSlot("TopAnchor/BuyItemUI", 0) + "|" + ShopSlot("TopAnchor/BuyItemUI", 1) + "|" + ShopSlot("TopAnchor/BuyItemUI", 2));
 		ShopAlertManage alert = ShopAlertManage.myShopAlert;

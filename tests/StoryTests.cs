@@ -16,18 +16,6 @@ public class StoryTests
 
 	static List<string> Ids(List<TaskSaveData> lst) { return lst.ConvertAll(t => t.taskid + "-" + t.partid); }
 
-	// Standing by the shopkeeper (walking up is the click-to-move test's), a click on him opens his window; its button 0 is the
-	// talk (story or chat).
-	static void TalkToShopkeeper()
-	{
-		Actor npc = (Actor)Main.actorMgr.GetActorsFromID(20001)[0];
-		Main.actorMgr.GetMajor().moveCtrl.SetPosition(npc.moveCtrl.GetPosition() + new Vector3(-1f, 0f, -1.5f));
-		npc.inputCtrl.LeftClicked();
-		GameObject b = null;
-		Assert.True(GameHost.RunUntil(() => (b = GameObject.Find("ShopBossWnd/BtnGridListObj/Button0")) != null, 300));
-		UIEventListener.Get(b).onClick(b);
-	}
-
 	// Runs the talk node out and clicks option row n of the option node.
 	static void PickOption(int n)
 	{
@@ -115,17 +103,17 @@ public class StoryTests
 	{
 		NewGame();
 		PickOption(0);
-		TalkToShopkeeper();
+		GameHost.ShopkeeperButton(0);
 		Assert.True(GameHost.RunUntil(() => !Main.taskMgr.taskStatus, 600));
-		TalkToShopkeeper();
+		GameHost.ShopkeeperButton(0);
 		Assert.Contains("|总坛近来不太平啊。", Bubbles());
 		Assert.Contains("|钓鱼要有耐心。", Bubbles());
 		Assert.True(GameHost.RunUntil(() => Bubbles() == "|是啊，听说有外人闯了进来。", 200));
 		Assert.True(GameHost.RunUntil(() => Bubbles() == "", 200));
-		TalkToShopkeeper();
+		GameHost.ShopkeeperButton(0);
 		Assert.Equal("", Bubbles());
 		GameHost.Frames(330);
-		TalkToShopkeeper();
+		GameHost.ShopkeeperButton(0);
 		Assert.Equal("|总坛近来不太平啊。", Bubbles());
 	}
 
@@ -150,7 +138,7 @@ public class StoryTests
 		NewGame();
 		PickOption(0);
 		Assert.Empty(Main.SceneOpenMgr.GetOpenScenes());
-		TalkToShopkeeper();
+		GameHost.ShopkeeperButton(0);
 		Assert.Equal("10111", Main.talkMgr.curID);
 		SetBGBlock black = null;
 		Assert.True(GameHost.RunUntil(() => (black = (SetBGBlock)Object.FindObjectOfType(typeof(SetBGBlock))) != null, 600));
