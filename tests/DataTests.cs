@@ -18,7 +18,8 @@ public class DataTests
 		Assert.Equal(20, d.buffData.GetBuffInfo(101).nConstantValue);
 		Assert.Equal(2001, ((AIInfo)d.aiData.GetAIList(1)[1]).nSkillID);
 		Assert.Equal(3, ((TalkAIInfo)d.talkAIData.GetTalkAIList(10200)[0]).talkContentItemList[0].nTalkID);
-		Assert.Equal(7001, d.dropData.GetDropInfo(30002).arrDropItemClassInfo[0].arrDropItemInfo[1].nItemID);
+		DropItemClassInfo stone = d.dropData.GetDropInfo(30002).arrDropItemClassInfo[1];
+		Assert.Equal("100 7001", stone.nRate + " " + stone.arrDropItemInfo[0].nItemID);
 		Assert.Equal("天人教总坛", d.mapData.GetMapInfo("TianRenJiaoZongTan").strDisplayName);
 		Assert.Equal(301, d.neiGongData.GetNeiGongInfo(5501).buffList[0]);
 		Assert.Equal(102, d.wuGongData.GetWuGongInfo(10100).skillIDList[1]);
