@@ -154,6 +154,8 @@ public class Main : MonoBehaviour
             bUpdateMiniMap = false;
             FightUIInterface.FlushMiniMapPersonState();
         }
+        // 头顶名字血条: 选中, 悬停, 受击后 3 秒
+        FightUIInterface.UpdateXT();
     }
 
     // 场景载入后生成场景内容, 完成时由 SceneInitControl 调 EnterScene

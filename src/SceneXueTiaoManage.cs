@@ -43,10 +43,15 @@ public class SceneXueTiaoManage : MonoBehaviour
         }
     }
 
-    //刷新所有要显示的人物
+    //刷新所有要显示的人物, 已有的血条也刷新 (取消选中或受击 3 秒后隐藏)
     public void SetRoleXueTiaoStatus()
     {
-        foreach (RoleStatus status in Main.actorMgr.GetAllDisplayHPNameActors())
+        ArrayList arrDisplay = Main.actorMgr.GetAllDisplayHPNameActors();
+        foreach (OneXueTiaoClass xueTiao in xueTiaoList.Values)
+        {
+            xueTiao.SetSliderValue(xueTiao.roleStatus);
+        }
+        foreach (RoleStatus status in arrDisplay)
         {
             SetXueTiaoObjVisible(status);
         }

@@ -50,6 +50,32 @@ public class FightTests
 		Assert.Equal(CantUseSkillReason.CDTime, Hero.skillCtrl.CanUseSkill(101));
 	}
 
+	// Main's frame loop refreshes the overhead bars: shown while the foe is selected and 3 s after each hit.
+	[Fact]
+	public void TabSelectedFoeShowsItsBarWhichFollowsHitsAndHidesThreeSecondsAfterTheLast()
+	{
+		NewGame();
+		Actor foe = Foe;
+		Hero.attrCtrl.ChangeAttribute(AttributeType.WuLiMingZhong, 100);
+		foe.attrCtrl.ChangeAttribute(AttributeType.HPRecovery, -foe.attrCtrl.GetAttribute(AttributeType.HPRecovery)); // regen would count as an HP change
+		Face(Hero, foe, 1.5f);
+		Assert.True(GameHost.RunUntil(() => foe.stateCtrl.IsInFight(), 300));
+		while (Main.actorMgr.GetCurSelectedActor() != foe) GameHost.PressKey(KeyCode.Tab);
+		OneXueTiaoClass bar = null;
+		foreach (OneXueTiaoClass b in GameObject.Find("SceneXueTiaoUI").GetComponentsInChildren<OneXueTiaoClass>()) if (b.addXTObj == foe.GetObject()) bar = b;
+		Assert.True(bar.transform.Find("Obj/XueUI").gameObject.activeSelf);
+		Assert.EndsWith("天人教徒", bar.transform.Find("Obj/NameLabel").GetComponent<UILabel>().text);
+		Assert.True(Hit(Hero, 101, foe));
+		GameHost.Frames(1);
+		Assert.Equal((float)foe.attrCtrl.GetAttribute(AttributeType.HP) / foe.attrCtrl.GetAttribute(AttributeType.MaxHP), bar.transform.Find("Obj/XueUI/Foreground").GetComponent<UISprite>().fillAmount, 3);
+		float hit = Time.time;
+		GameHost.PressKey(KeyCode.Tab);
+		Assert.NotSame(foe, Main.actorMgr.GetCurSelectedActor());
+		Assert.True(bar.gameObject.activeSelf);
+		Assert.True(GameHost.RunUntil(() => !bar.gameObject.activeSelf, 300));
+		Assert.InRange(Time.time - hit, 2.9f, 3.2f);
+	}
+
 	[Fact]
 	public void CastRefusedOutOfRangeOrOnFriendAndDodgedHitShowsMiss()
 	{
