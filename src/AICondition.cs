@@ -231,10 +231,10 @@ public class AttackFriend : AICondition
     protected override bool IsActorInvalid(Actor i_actor)
     {
         bool bAttackedByFriend = false;
-        List<Actor> attackingActors = i_actor.fighter.GetAttackingActors();
-        foreach (Actor attacker in attackingActors)
+        foreach (Actor attacker in Main.actorMgr.arrFightActor)
         {
-            if (attacker != actor && attacker.attrCtrl.GetTeam() == actor.attrCtrl.GetTeam())
+            if (attacker != actor && attacker.attrCtrl.GetTeam() == actor.attrCtrl.GetTeam()
+                && attacker.fighter.GetAttackingActors().Contains(i_actor))
             {
                 bAttackedByFriend = true;
                 break;
