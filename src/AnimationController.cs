@@ -193,6 +193,7 @@ public class AnimationController
         animation.SyncLayer(-1);
         animation.Stop();
 
+        fWuLiaoTime = s_fWuLiaoTime + Random.Range(-20, 20);
         // The flag is set before the first PlayAni call because PlayAni returns immediately while
         // it is false.
         bInited = true;
