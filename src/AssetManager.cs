@@ -19,6 +19,7 @@ public class AssetManager : MonoBehaviour {
 	private static Hashtable scenePool;  //  Scene resources
 	private static Hashtable dynamicPool;  // Dynamic resources
 	
+	private List<string> loadingScenes = new List<string>();  // Scenes whose download is in progress
 	private GameObject headUI;  // For testing version
 	private GameObject loadObj;
 	
@@ -51,7 +52,8 @@ public class AssetManager : MonoBehaviour {
 			return true;
 		}
 		// Pool not have data, load it;
-		if(!scenePool.ContainsKey(name)||scenePool[name]==null){
+		if((!scenePool.ContainsKey(name)||scenePool[name]==null)&&!loadingScenes.Contains(name)){
+			loadingScenes.Add(name);
 			StartCoroutine(LoadSceneAsset(name));
 		}
 		return false;
@@ -73,6 +75,7 @@ public class AssetManager : MonoBehaviour {
 		yield return scene;
 			
 		scenePool[name]=scene.assetBundle;
+		loadingScenes.Remove(name);
 		// Raised with no null check, so a handler must be subscribed before any scene load starts.
 		SceneLoadFinish();
 	}
@@ -337,7 +340,7 @@ public class AssetManager : MonoBehaviour {
             }
             if(IsShow==false)
             {
-                normalPool[rolename]=null;
+                normalPool.Remove(rolename);
                 AssetBundle c=t.bundle;
                 // Unload(false) frees the bundle but keeps objects already instantiated from it.
                 c.Unload(false);
