@@ -436,6 +436,11 @@ public class BuffController
 		{
 			foreach( Buff buff in arrTempBuffList )
 			{
+				if( buff.buffInfo.eType2 == BuffType2.Radiance )
+				{
+					_RemoveRadianceBuff( buff );
+				}
+				
 				_RemoveBuff( buff );
 			}
 			arrTempBuffList.Clear();
