@@ -52,8 +52,7 @@ public class BuffInfo
 		eType1 = (BuffType1)GameData.ReadInt(data[i++]);
 		eType2 = (BuffType2)GameData.ReadInt(data[i++]);
 		eType3 = (BuffType3)GameData.ReadInt(data[i++]);
-		// Time is read as an integer, so fractional seconds in the table are lost.
-		fTime = GameData.ReadInt(data[i++]);
+		fTime = GameData.ReadFloat(data[i++]);
 		nInterval = GameData.ReadInt( data[i++]);
 		eAttributeType = (AttributeType)(GameData.ReadInt(data[i++]));
 		eActionType = (BuffActionType)(GameData.ReadInt(data[i++]));
