@@ -93,7 +93,6 @@ public class DiaoYuUIControl : MonoBehaviour
 			if (result == -1) {
 				// The result message is delayed 0.5 seconds by Update before DiaoYuJieGuo runs.
 				yanTime = 0.5f;
-				SendFishTishi (Localization.Localize ("GameTip-notdiaodao"));
 			} else {
 				yanTime = 0.5f;
 				// Range(0, 100) on ints yields 0 to 99 inclusive.
