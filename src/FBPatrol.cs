@@ -72,5 +72,6 @@ public class FBPatrol : AIPath
 	public void startPath() {
 		canMove = true;
 		canSearch = true;
+		HandleAnimation("xingzou", true);
 	}
 }
