@@ -317,6 +317,9 @@ public class FightSkillInfo {
 		if (i_nLevel > this.arrA.Count) {
 			return arrA[this.arrA.Count - 1];
 		}
+		if (i_nLevel == 0) {
+			return arrA[0];
+		}
 		return arrA[i_nLevel - 1];
 	}
 	
@@ -331,6 +334,9 @@ public class FightSkillInfo {
 		}
 		if (i_nLevel > this.arrB.Count) {
 			return arrB[this.arrB.Count - 1];
+		}
+		if (i_nLevel == 0) {
+			return arrB[0];
 		}
 		return arrB[i_nLevel - 1];
 	}
@@ -347,6 +353,9 @@ public class FightSkillInfo {
 		
 		if (i_nLevel > this.arrC.Count) {
 			return arrC[this.arrC.Count - 1];
+		}
+		if (i_nLevel == 0) {
+			return arrC[0];
 		}
 		return arrC[i_nLevel - 1];
 	}
