@@ -216,6 +216,10 @@ public class GameAudioManager:MonoBehaviour
 		if(preMusic.Length>0){
 			Object obj = Main.assetMgr.queryConstAsset(preMusic,ABdataType.Sound);
 			loadingBackAudio = (AudioClip)obj; //加载背景音 给全局loadingBackAudio
+			loopSource.clip = loadingBackAudio;
+			loopSource.panLevel = 0f;
+			loopSource.Play();
+			backPlaying = true;
 		}
 	}
 
