@@ -136,9 +136,18 @@ public class GameInputManager
     {
         KeyCode code;
 
-        // Only the main and mouse slots are polled here. Assist and joystick bindings have no
+        // Only the main, assist and mouse slots are polled here. Joystick bindings have no
         // effect.
         code = GetInputKey(i_inputFunc, KeyClass.Main);
+        if (code != KeyCode.None)
+        {
+            if (Input.GetKey(code))
+            {
+                return true;
+            }
+        }
+
+        code = GetInputKey(i_inputFunc, KeyClass.Assist);
         if (code != KeyCode.None)
         {
             if (Input.GetKey(code))
@@ -166,8 +175,17 @@ public class GameInputManager
     {
         KeyCode code;
 
-        // Same slot order as GetKey: main first, then mouse.
+        // Same slot order as GetKey: main first, then assist, then mouse.
         code = GetInputKey(i_inputFunc, KeyClass.Main);
+        if (code != KeyCode.None)
+        {
+            if (Input.GetKeyDown(code))
+            {
+                return true;
+            }
+        }
+
+        code = GetInputKey(i_inputFunc, KeyClass.Assist);
         if (code != KeyCode.None)
         {
             if (Input.GetKeyDown(code))
@@ -215,8 +233,8 @@ public class GameInputManager
 
     #region Load
     /// <summary>
-    /// Starts from defaults, so functions with no saved value, and every non-main slot, keep their
-    /// default keys.
+    /// Starts from defaults, so functions with no saved value, and every non-main slot whose key no
+    /// saved main key takes, keep their default keys.
     /// </summary>
     public void Load()
     {
@@ -242,9 +260,11 @@ public class GameInputManager
                 {
                     try
                     {
-                        // Stored numbers become KeyCode without passing CanUseKey or duplicate
-                        // removal.
-                        info.keyCode1 = (KeyCode)GameData.ReadInt(strMainKeyValue);
+                        // Stored numbers become KeyCode without passing CanUseKey. The key leaves
+                        // every other slot first, as SetInputKey did when it was bound.
+                        KeyCode keyCode = (KeyCode)GameData.ReadInt(strMainKeyValue);
+                        RemoveSameKeyInput(keyCode);
+                        info.keyCode1 = keyCode;
                     }
                     catch (Exception e)
                     {
