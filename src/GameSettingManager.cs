@@ -88,9 +88,12 @@ public class GameSettingManager {
     public void Init() {
          qualitySetting = GameObject.Find("MainObject").GetComponent<GameQualitySetting>();
         string strLevel = Main.iniHelper.ReadValue("Setting", "DisplayVal");
-        // int.Parse throws if the key is missing or not a number. The width and height reads below
-        // behave the same way.
-        int tempint = int.Parse(strLevel);
+        // A missing or non-numeric value is treated as out of range. A missing or non-numeric width or
+        // height below reads as 0, which the settings window takes as no resolution stored.
+        int tempint;
+        if (!int.TryParse(strLevel, out tempint)) {
+            tempint = -1;
+        }
         // Valid quality levels are 0 to 5. Anything else falls back to Unity's current level and
         // marks the setting as not chosen by the player.
         if (tempint < 0 || tempint > 5) {
@@ -103,8 +106,8 @@ public class GameSettingManager {
             qualityLevel = tempint;
         }
 
-        displayWidth = int.Parse(Main.iniHelper.ReadValue("Setting", "DmPelsWidth"));
-        displayHeight = int.Parse(Main.iniHelper.ReadValue("Setting", "DmPelsHeight"));
+        int.TryParse(Main.iniHelper.ReadValue("Setting", "DmPelsWidth"), out displayWidth);
+        int.TryParse(Main.iniHelper.ReadValue("Setting", "DmPelsHeight"), out displayHeight);
 
 		// An empty value leaves the field's default, so a missing key keeps the effect on.
 		if (Main.iniHelper.ReadValue ("Setting", "CameraEffect") != string.Empty) 
