@@ -125,6 +125,9 @@ public class HandleAutoDoor : MonoBehaviour {
 		
 		// Leaving the trigger starts closing even if the door has not finished opening; CloseDoor
 		// waits for doorOpenComplete.
-		doorUp = true;
+		if(doorDown || doorOpenComplete)
+		{
+			doorUp = true;
+		}
 	}
 }
