@@ -98,7 +98,7 @@ public class HandleShakeCamera : MonoBehaviour
 	public IEnumerator CameraShake(float shakeTime,float range)
 	{
 		timer = Time.time;
-		while(Time.time - timer <= shakeTime)
+		while(shakeTime > 0)
 		{
 			shakeTime-=Time.deltaTime;
 			if(shakeTime<=0){
