@@ -140,6 +140,7 @@ public class LabelTweenManage : MonoBehaviour
     {
         foreach (XueTiaoNpc item in xtLst)
         {
+            if (item.npcObj == null) { item.msgLst.Clear(); continue; }
             item.curTime -= Time.deltaTime;
             if (item.curTime <= 0 && item.msgLst.Count > 0)
             {
