@@ -73,8 +73,9 @@ public class LingWuBagManage : MonoBehaviour {
 			}
 		}
 		// With no matching items the page count stays 0, which makes next/previous paging do
-		// nothing, and the old slots are left shown because the page is not redrawn.
+		// nothing, and the slots are cleared.
 		if(tempItemList.Count <= 0) {
+			ClearItemData();
 			totalPageCount = 0;
 			currPageCount = 1;
 			return;
