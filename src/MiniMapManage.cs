@@ -878,6 +878,12 @@ public class MiniMapManage : MonoBehaviour {
         nguiMain.gameObject.SetActive(true);
         mapsystem.SetFullscreen(false);
         biankuangRoot.SetActive(false);
+        if (currSceneIndex != currInIndex)
+        {
+            currSceneIndex = currInIndex;
+            AddPhotoToMiniMap(currSceneIndex);
+            mapsystem.SetMapIconActive(true);
+        }
 
         mapUIObj.SetActive(flg);
         SetCameraClearFlags(false);
