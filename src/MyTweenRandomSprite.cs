@@ -55,9 +55,9 @@ public class MyTweenRandomSprite : MonoBehaviour {
     public void EndRandomSprite()
     {
         this.isPlaying = false;
-        // Zero or negative values leave the random digits showing. A '-' would otherwise give a
+        // Negative values leave the random digits showing. A '-' would otherwise give a
         // "num-" sprite name.
-        if (this.SetRandomNumber <= 0)
+        if (this.SetRandomNumber < 0)
             return;
         string numStr = this.SetRandomNumber + "";
         this.HideSprite(numStr.Length);
