@@ -148,7 +148,7 @@ public class NGUIModelInfo : MonoBehaviour {
 		if(flashModel == null)return;
 		
 		/// 更换选人界面模型大小
-		this.transform.Find("OrcModel").localScale = new Vector3(roleScaleList[index],roleScaleList[index],roleScaleList[index]);
+		modeParentObj.transform.localScale = new Vector3(roleScaleList[index],roleScaleList[index],roleScaleList[index]);
 		
 		currModel = (GameObject)GameObject.Instantiate(flashModel);
 		currModel.transform.parent = modeParentObj.transform;
