@@ -23,6 +23,8 @@ public class NGUIMovieControlWindow : MonoBehaviour
     /// </summary>
     float ftimeNow = 1f;          //视频播放开始时间
 
+    bool heldByCaller = false;
+
     public void InitAwake( MovieTexture movieObj )
     {
         movieTextrue = movieObj;
@@ -59,7 +61,7 @@ public class NGUIMovieControlWindow : MonoBehaviour
     private void Update()
     {
         // The clock only advances while the movie plays, so pausing also pauses the countdown.
-        if ( movieTextrue == null || !movieTextrue.isPlaying )
+        if ( movieTextrue == null || ( !movieTextrue.isPlaying && heldByCaller ) )
             return;       
 
         if ( currScreenWH.x != Screen.width || currScreenWH.y != Screen.height )              //屏幕分辨率变化时拉伸
@@ -73,7 +75,7 @@ public class NGUIMovieControlWindow : MonoBehaviour
         
         ftimeNow = ftimeNow + 1f * Time.deltaTime;
 
-        if ( ftimeNow >= movieTextrue.duration )
+        if ( ftimeNow >= movieTextrue.duration || !movieTextrue.isPlaying )
         {
             audioSource.audio.Stop();
             movieTextrue.Stop();
@@ -105,6 +107,7 @@ public class NGUIMovieControlWindow : MonoBehaviour
         currScreenWH = new Vector2( Screen.width, Screen.height );
         bgSp.transform.localScale = new Vector3( Screen.width + 200, Screen.height + 200, 1 );
 
+        heldByCaller = false;
         audioSource.audio.Play();
         movieTextrue.Play();        
     }
@@ -114,6 +117,7 @@ public class NGUIMovieControlWindow : MonoBehaviour
         if ( !movieTextrue.isPlaying )
             return;
 
+        heldByCaller = true;
         audioSource.audio.Pause();
         movieTextrue.Pause();        
     }
@@ -123,6 +127,7 @@ public class NGUIMovieControlWindow : MonoBehaviour
         if( !movieTextrue.isPlaying )
             return;
 
+        heldByCaller = true;
         audioSource.audio.Stop();
         movieTextrue.Stop();
     }
