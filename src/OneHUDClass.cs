@@ -3,10 +3,9 @@ using UnityEngine;
 public class OneHUDClass : MonoBehaviour 
 {
 	/// <summary>
-	/// The curve is keyed over time 0..3 with values up to 40, while the position tween below lasts
-	/// 1 second.
+	/// The curve is keyed over time 0..1 with values 0..1, matching the tween factor of the position tween.
 	/// </summary>
-	AnimationCurve offsetCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(3f, 40));
+	AnimationCurve offsetCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1f, 1f));
 	
 	private TweenPosition posTween;
 	private TweenAlpha alphaTween;
