@@ -169,6 +169,7 @@ public class OneItemDragEvent : MonoBehaviour
                     }
                     else if (!UICamera.lastHit.collider.name.Contains("OnlyArm"))
                     {
+                        mDraggedItem.enabled = true;
                         mDraggedItem = null;
                         UpdateCursor();
                     }
@@ -187,6 +188,18 @@ public class OneItemDragEvent : MonoBehaviour
                     UpdateCursor();
                     SendEvent(itemDatas.eventObj, itemDatas.itemDiscardEvent);
                 }
+                else if (UICamera.lastHit.collider.GetComponents<OneItemDragEvent>().Length == 0)
+                {
+                    mDraggedItem.enabled = true;
+                    mDraggedItem = null;
+                    UpdateCursor();
+                }
+            }
+            else if (mDraggedItem != null)
+            {
+                mDraggedItem.enabled = true;
+                mDraggedItem = null;
+                UpdateCursor();
             }
             // Cleared on every release, including the paths where no branch above matched.
             isDraging = false;
@@ -301,6 +314,10 @@ public class OneItemDragEvent : MonoBehaviour
                     itemSprite.spriteName = saveDragIcon;
                     itemSprite.enabled = true;
                     saveDragIcon = string.Empty;
+                }
+                else
+                {
+                    mDraggedItem.enabled = true;
                 }
 
             }
