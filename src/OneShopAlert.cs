@@ -130,6 +130,9 @@ public class OneShopAlert : MonoBehaviour
 				currNum = maxItemNum + string.Empty ;
 			}
 		}
+		if( string.IsNullOrEmpty(currNum) ){
+			return ;
+		}
 		inputObj.text = ( currNum );
 
 		SetScrollBarPosition(inputObj.text);
