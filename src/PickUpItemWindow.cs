@@ -201,6 +201,7 @@ public class PickUpItemWindow : MonoBehaviour
         //刷新数据 为了取新的容器里的东西
         if (tempItemDatas == null)
         {
+            tempItemDatas = new ArrayList();
             FightUIInterface.StaticSetGameState(3, false);
             return;
         }
