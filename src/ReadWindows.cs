@@ -632,6 +632,10 @@ public class ReadWindows : MonoBehaviour
                     tempUI.screneNameLa.text = Localization.Localize("SaveWindow-AutoSave");
                 }
             }
+            else if (i == 0)
+            {
+                tempUI.saveBox.enabled = true;
+            }
             if (ind >= tempSaveDatas.Count)
             {
                 tempUI.mTransObj.SetActive(false);
@@ -675,7 +679,7 @@ public class ReadWindows : MonoBehaviour
                         }
                     }
                     // Without an autosave, the first saved game on page 1 is selected instead.
-                    if (autoSaveData == null && pageIndex == 1 && i == 1)
+                    if (autoSaveData == null && pageIndex == 1 && i == 1 && saveChooseData == null)
                     {
                         OnClickSelectedSaveGame(tempUI.mTransObj);
                     }
