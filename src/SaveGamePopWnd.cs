@@ -74,8 +74,8 @@ public class SaveGamePopWnd : MonoBehaviour {
 	/// 关闭窗口响应鼠标事件
 	/// </summary>
 	public void OnClickCloseThis(){
-		// Hides the dialog without touching the background blocker, unlike CloseSaveGamePopWnd.
-		this.gameObject.SetActive(false);
+		// Hides the dialog and releases the background blocker the same way CloseSaveGamePopWnd does.
+		CloseSaveGamePopWnd();
 	}
 	
 	/// <summary>
