@@ -291,6 +291,9 @@ public class SceneObjGenerater : MonoBehaviour
 	
 	void CreateSceneRole(string name)
 	{
+		if(sceneConfig == null)
+			return;
+		
 		UnityEngine.Object obj = Main.assetMgr.queryNormalAsset(name,ABdataType.Character);
 		
 		if(obj != null)
