@@ -15,7 +15,7 @@ public class ShakeHeadTask :Task
 	public override void Exec(MainTaskNode taskNode)
 	{
 	    ArrayList aList = Main.actorMgr.GetTaskActorsFromID(int.Parse(taskNode.npcid));
-		Actor a = (Actor)aList[0];
+		Actor a = (aList != null && aList.Count > 0) ? (Actor)aList[0] : null;
 		if (a != null)
 		{
 			Transform[] trans = a.moveCtrl.GetTransform().GetComponentsInChildren<Transform>();
@@ -43,7 +43,10 @@ public class ShakeHeadTask :Task
 		    // an input of -400 stays negative.
 		    newNpc.localAngle = (taskNode.shakeAngle + 360)%360;
 
-		    npcList.Add(newNpc);
+		    if (npcNeck != null)
+		    {
+		        npcList.Add(newNpc);
+		    }
 		}
 	    Finish(taskNode.id, string.Empty);
 	}
@@ -59,7 +62,7 @@ public class ShakeHeadTask :Task
 		{
 			// A neck is removed once it is within 0.1 degrees of its target; the loop breaks right
 			// away because the list was changed.
-			if (Mathf.Abs(item.npcNeck.localEulerAngles.x - item.localAngle) < 0.1f)
+			if (Mathf.Abs(Mathf.DeltaAngle(item.npcNeck.localEulerAngles.x, item.localAngle)) < 0.1f)
 			{
 				npcList.Remove(item);				
 				if (npcList.Count == 0)
