@@ -56,9 +56,9 @@ public class ShopTitleManage : MonoBehaviour
 				uIImageButton.GetComponent<BoxCollider>().enabled = false;
 				uIImageButton.enabled = false;
 				uIImageButton.target.spriteName = uIImageButton.pressedSprite;
-				// The 6 is subtracted from the current y, so pressing the same tab twice would
-				// lower it twice; disabling its collider above keeps it from being clicked again.
-				uIImageButton.transform.localPosition = new Vector3(uIImageButton.transform.localPosition.x, uIImageButton.transform.localPosition.y - 6f, uIImageButton.transform.localPosition.z);
+				// The 6 is subtracted from the shared base y, so pressing the same tab twice leaves
+				// it in place; disabling its collider above keeps it from being clicked again.
+				uIImageButton.transform.localPosition = new Vector3(uIImageButton.transform.localPosition.x, saveOldPos - 6f, uIImageButton.transform.localPosition.z);
 				currBtn = uIImageButton;
 				currSp = uISprite;
 				uISprite.gameObject.SetActive(true);
