@@ -214,9 +214,13 @@ public class ShortcutController
 		if( i_nShortcutIndex < 0 || i_nShortcutIndex > aShortcutItems.Length - 1 )
 			return false;
 		
+		FightSkillStatus skillStatus = actor.skillCtrl.GetSkillStatus( i_nSkillID );
+		if( skillStatus == null )
+			return false;
+		
 		aShortcutItems[i_nShortcutIndex].eType			= ShortcutType.Skill;
 		
-		aShortcutItems[i_nShortcutIndex].skillStatus	= actor.skillCtrl.GetSkillStatus( i_nSkillID );
+		aShortcutItems[i_nShortcutIndex].skillStatus	= skillStatus;
 		aShortcutItems[i_nShortcutIndex].bUsed			= true;
 		
 		return true;
@@ -232,8 +236,12 @@ public class ShortcutController
 		if( i_nShortcutIndex < 0 || i_nShortcutIndex > aShortcutItems.Length - 1 )
 			return;
 
+		Item item = Main.itemMgr.GetItem( i_nItemID );
+		if( item == null )
+			return;
+
 		aShortcutItems[i_nShortcutIndex].eType	= ShortcutType.Item;
-		aShortcutItems[i_nShortcutIndex].item	= Main.itemMgr.GetItem( i_nItemID );
+		aShortcutItems[i_nShortcutIndex].item	= item;
 		aShortcutItems[i_nShortcutIndex].bUsed	= true;
 	}
 	
