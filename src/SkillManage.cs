@@ -441,6 +441,8 @@ public class SkillManage : MonoBehaviour {
             } else if (!zsData.CanStudy()) {
                 //需要等级
                 uiZsData.zsState = Localization.Localize("NewZhaoShiUI-BuNengXue");
+            } else {
+                uiZsData.zsState = GetSkillState(zsData.nLevel);
             }
             // States are compared as localized strings, so these checks depend on every key
             // resolving to a distinct text. Dragging is off for unlearned moves and for any hero
