@@ -13,7 +13,7 @@ public class TabControl : MonoBehaviour {
 	void Awake() {
 		var comps = GetComponentsInChildren<UIInput>();
 
-		if(inputObjs != null) {
+		if(inputObjs != null && inputObjs.Length > 0) {
 			comps = inputObjs;
 		}
 
@@ -28,7 +28,7 @@ public class TabControl : MonoBehaviour {
 			posYList.Add(comp.transform.localPosition.y);
 		}
 	
-		if(inputObjs == null) {
+		if(inputObjs == null || inputObjs.Length == 0) {
 			inputList = SortArray(inputList);
 		}
 
@@ -84,7 +84,7 @@ public class TabControl : MonoBehaviour {
 	/// </summary>
 	void OnKeyTab(GameObject go, KeyCode key) {
 		if(key == KeyCode.Tab) {
-			if(inputObjs != null) {
+			if(inputObjs != null && inputObjs.Length > 0) {
 				for(var i = 0; i < inputObjs.Length; ++i) {
 					if(go.GetInstanceID() == inputObjs[i].gameObject.GetInstanceID()) {
 						tabCount = i;
