@@ -64,7 +64,6 @@ public class OneTaskConditionData
         finishZhiTaskId = data[5].ToString();
         npcId = data[6].ToString();
         sceneName = data[7].ToString();
-        // The last column is read as an integer, so any fractional part cannot be kept.
-        gaiLv = GameData.ReadInt(data[8].ToString());
+        gaiLv = GameData.ReadFloat(data[8].ToString());
     }
 }
