@@ -110,7 +110,7 @@ public class UIProgressNum : MonoBehaviour {
 				
 				currValue = rs.nLockMP;
 				
-				foregroundValue = 1f - ((rs.nMP/(float)rs.nMaxMP)*(rs.nLockMP/(float)rs.nMaxMP));
+				foregroundValue = rs.nMP/(float)rs.nMaxMP;
 				
 				cForeground.fillAmount = rs.nMP/(float)rs.nMaxMP;
 			} else {
