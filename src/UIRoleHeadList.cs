@@ -180,7 +180,7 @@ public class UIRoleHeadList : MonoBehaviour {
 		
 		// The list needs at least minors + 1 slots; minors fill slots 1..n.
 		ShowRoleVisible(minors.Count + 1);
-		UIActorRole obj = (UIActorRole)arrActorList[chooseRoleIndex];
+		UIActorRole obj = (UIActorRole)arrActorList[0];
 		obj.iconHead.hoverSprite = GetSpriteName(mainRole.szName) + "_1.PNG";
 		obj.iconHead.normalSprite = GetSpriteName(mainRole.szName) + "_0.PNG";
 		obj.iconHead.pressedSprite = GetSpriteName(mainRole.szName) + "_2.PNG";
