@@ -30,6 +30,7 @@ public class ItemTests
 		NewGame();
 		Main.itemMgr.ObtainItem(2001, 3);
 		Main.itemMgr.ObtainItem(1001, 1);
+		Main.itemMgr.ObtainItem(1101, 1);
 		Main.itemMgr.ChangeMoney(1234 - Main.itemMgr.GetMoney());
 		GameHost.PressKey(KeyCode.I);
 		BagWindow bag = GameHost.Find<BagWindow>("BagPanel");
@@ -42,6 +43,10 @@ public class ItemTests
 		BagSlot(2001).SendMessage("OnDoubleClick");
 		Assert.Equal(2, Count(2001));
 		bag.OnChangeItemList(GameObject.Find("BagPanel/ArmButtonList/Button1"));
+		Drag(BagSlot(1101), GameObject.Find("BagPanel/ItemList").transform);   // the robe released over no slot: the drag ends
+		Assert.True(BagSlot(1101).transform.Find("ItemSprite").GetComponent<UISprite>().enabled);
+		Assert.NotEqual(UIDragMouseState.MouseDrag, OneItemDragEvent.mouseState);
+		Assert.DoesNotContain("Exception:", GameHost.Log);
 		OneItemDragEvent arm = GameObject.Find("BagPanel/EquipUI/OnlyArm0").GetComponent<OneItemDragEvent>();
 		Drag(BagSlot(1001), GameObject.Find("BagPanel/EquipUI/OnlyArm2").transform);   // not the robe's slot
 		Assert.Equal(1, Count(1001));
@@ -79,6 +84,9 @@ public class ItemTests
 		Assert.Equal("2001|4443|0", ShopSlot("TopAnchor/BuyItemUI", 0) + "|" + ShopSlot("TopAnchor/BuyItemUI", 1) + "|" + ShopSlot("TopAnchor/BuyItemUI", 2));
 		ShopAlertManage alert = ShopAlertManage.myShopAlert;
 		alert.SetBuyAlert(2001, "2001", 99, 20, "G金创药");
+		GameObject input = GameObject.Find("ShopAlertManage/ShopBuyAlert/Input");
+		foreach (string key in new[] { "\b", "a", "3" }) UIEventListener.Get(input).onInput(input, key);   // a letter in the emptied box is ignored
+		Assert.Equal(3, OneShopAlert.itemNumber);
 		SlideCount("ShopBuyAlert", 3, 99);
 		alert.SureBuyAlert();
 		Assert.Equal(40, Main.itemMgr.GetMoney());

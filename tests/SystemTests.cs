@@ -105,12 +105,34 @@ public class SystemTests : System.IDisposable
 	{
 		GameHost.Boot(720);
 		GameInputManager m = Main.inputMgr;
+		Input.SetKey(KeyCode.UpArrow, true);
+		GameHost.Frames(1);
+		Assert.True(m.GetKey(InputFunction.Up));   // the arrows are the moves' second keys
+		Input.SetKey(KeyCode.UpArrow, false);
 		Assert.True(m.SetInputKey(InputFunction.MapUI, KeyCode.I));
 		Assert.Equal(KeyCode.None, m.GetInputKey(InputFunction.ItemUI));
 		Assert.Equal(KeyCode.I, m.GetInputKey(InputFunction.MapUI));
 		Assert.False(m.SetInputKey(InputFunction.MapUI, KeyCode.Escape));
 		Assert.False(m.SetInputKey(InputFunction.None, KeyCode.Z));
 		Assert.Equal(KeyCode.I, m.GetInputKey(InputFunction.MapUI));
+		Assert.True(m.SetInputKey(InputFunction.Jump, KeyCode.UpArrow));
+		GameHost.Boot(720);   // the saved key leaves the default it took
+		Input.SetKey(KeyCode.UpArrow, true);
+		GameHost.Frames(1);
+		Assert.True(Main.inputMgr.GetKey(InputFunction.Jump));
+		Assert.False(Main.inputMgr.GetKey(InputFunction.Up));
+		Input.SetKey(KeyCode.UpArrow, false);
+	}
+
+	[Fact]
+	public void BootWithoutQualityOrResolutionInTheIniFallsBackAndLoadsTheRest()
+	{
+		string ini = Path.Combine(GameHost.DataPath, "Config/Setting.ini");
+		File.WriteAllLines(ini, System.Array.FindAll(File.ReadAllLines(ini), l => !l.StartsWith("DisplayVal") && !l.StartsWith("DmPels")));
+		GameHost.Boot(720);
+		Assert.DoesNotContain("Exception:", GameHost.Log);
+		Assert.Equal(QualitySettings.GetQualityLevel().ToString(), Ini("Setting", "DisplayVal"));
+		Assert.Equal(KeyCode.C, Main.inputMgr.GetInputKey(InputFunction.SystemUI, KeyClass.Main));
 	}
 
 	// New game, in play: the first scene's fishing spot 1 by the pond.
