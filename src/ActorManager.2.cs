@@ -16,14 +16,14 @@ public class ActorManager
 	public static int s_nTerrainLayer = 30;
 	
 	// layer mask
-	public static LayerMask s_TerrainLayerMask = (int) (1 << s_nTerrainLayer | 1 << s_nBuildingLayer); 
+	public static LayerMask s_TerrainLayerMask = 1 << s_nTerrainLayer | 1 << s_nBuildingLayer; 
 	/// <summary>
 	/// Layers 16, 18 and 26 have no named constant here.
 	/// </summary>
-	public static LayerMask s_BlockLayerMask = (int) (1 << 16 | 1 << 18 | 1 << s_nTranLayer | 1 << 26 | 1 << s_nRoofLayer | 1 << s_nPlantLayer);
-	public static LayerMask s_ClickLayerMask = (int) (1 << s_nItemLayer | 1 << s_nNPCLayer | 1 << s_nNoColliderLayer);
-    public static LayerMask s_ItemLayerMask = (int) (1 << s_nItemLayer); 
-	public static LayerMask s_RightClickLayerMask = (int) (1 << s_nNPCLayer | 1 << s_nNoColliderLayer);
+	public static LayerMask s_BlockLayerMask = 1 << 16 | 1 << 18 | 1 << s_nTranLayer | 1 << 26 | 1 << s_nRoofLayer | 1 << s_nPlantLayer;
+	public static LayerMask s_ClickLayerMask = 1 << s_nItemLayer | 1 << s_nNPCLayer | 1 << s_nNoColliderLayer;
+    public static LayerMask s_ItemLayerMask = 1 << s_nItemLayer; 
+	public static LayerMask s_RightClickLayerMask = 1 << s_nNPCLayer | 1 << s_nNoColliderLayer;
 	
 	// panel folder
 	private Actor major;
