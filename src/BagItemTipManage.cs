@@ -133,9 +133,6 @@ public class BagItemTipManage:MonoBehaviour
                  // 如果两个都显示
                  if (tip0.tipObj.activeSelf && tip1.tipObj.activeSelf)
                 {
-                    float zzz = Mathf.Max(tip1.autoScaleTipObj.bgSpriteTrans.localPosition.y, tip0.autoScaleTipObj.bgSpriteTrans.localPosition.y);
-                    float sacle = Mathf.Max(tip1.autoScaleTipObj.bgSpriteTrans.localScale.y, tip0.autoScaleTipObj.bgSpriteTrans.localScale.y);
-
                     if (tip0.autoScaleTipObj.bgSpriteTrans.localScale.y > tip1.autoScaleTipObj.bgSpriteTrans.localScale.y)
                     {
                         tip1.autoScaleTipObj.bgSpriteTrans.localScale = tip0.autoScaleTipObj.bgSpriteTrans.localScale;
