@@ -18,9 +18,9 @@ public class MainGameCamera : MonoBehaviour
     public float distance = 10.0f;
 
     /// <summary>
-    /// The line-of-sight test hits only layers 27 to 30.
+    /// The line-of-sight test hits only the roof, building, plant and terrain layers.
     /// </summary>
-    LayerMask cameraLayer = 1 << 27 | 1 << 28 | 1 << 29 | 1 << 30;
+    LayerMask cameraLayer = 1 << ActorManager.s_nRoofLayer | 1 << ActorManager.s_nBuildingLayer | 1 << ActorManager.s_nPlantLayer | 1 << ActorManager.s_nTerrainLayer;
 
     public void Init()
     {
