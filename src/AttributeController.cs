@@ -903,27 +903,27 @@ public class AttributeController
 		// Each derived stat is the table base plus stat^1.3 (or ^1.35) times a coefficient,
 		// truncated. For example, TiZhi 100 adds about 100^1.35 * 0.35, which is 175. These
 		// entries are expected to already exist in the table.
-		attribute6.SetBaseValue(fightCharacter.GetAttributeValue(12) + (int)(Mathf.Pow((float)attribute, 0.35f) * 0.35f * (float)attribute));
+		attribute6.SetBaseValue(fightCharacter.GetAttributeValue((int)AttributeType.MaxHP) + (int)(Mathf.Pow((float)attribute, 0.35f) * 0.35f * (float)attribute));
 		attribute6 = (Attribute)this.htAttribute[AttributeType.WuLiGongJi];
-		attribute6.SetBaseValue(fightCharacter.GetAttributeValue(16) + (int)(Mathf.Pow((float)attribute2, 0.3f) * 0.3f * (float)attribute2));
+		attribute6.SetBaseValue(fightCharacter.GetAttributeValue((int)AttributeType.WuLiGongJi) + (int)(Mathf.Pow((float)attribute2, 0.3f) * 0.3f * (float)attribute2));
 		attribute6 = (Attribute)this.htAttribute[AttributeType.WuLiFangYu];
-		attribute6.SetBaseValue(fightCharacter.GetAttributeValue(17) + (int)(Mathf.Pow((float)attribute3, 0.3f) * 0.3f * (float)attribute3));
+		attribute6.SetBaseValue(fightCharacter.GetAttributeValue((int)AttributeType.WuLiFangYu) + (int)(Mathf.Pow((float)attribute3, 0.3f) * 0.3f * (float)attribute3));
 		attribute6 = (Attribute)this.htAttribute[AttributeType.YinXingNeiGongShangHai];
-		attribute6.SetBaseValue(fightCharacter.GetAttributeValue(18) + (int)(Mathf.Pow((float)attribute4, 0.3f) * 0.3f * (float)attribute4));
+		attribute6.SetBaseValue(fightCharacter.GetAttributeValue((int)AttributeType.YinXingNeiGongShangHai) + (int)(Mathf.Pow((float)attribute4, 0.3f) * 0.3f * (float)attribute4));
 		attribute6 = (Attribute)this.htAttribute[AttributeType.YangXingNeiGongShangHai];
-		attribute6.SetBaseValue(fightCharacter.GetAttributeValue(19) + (int)(Mathf.Pow((float)attribute4, 0.3f) * 0.3f * (float)attribute4));
+		attribute6.SetBaseValue(fightCharacter.GetAttributeValue((int)AttributeType.YangXingNeiGongShangHai) + (int)(Mathf.Pow((float)attribute4, 0.3f) * 0.3f * (float)attribute4));
 		attribute6 = (Attribute)this.htAttribute[AttributeType.DuXingNeiGongShangHai];
-		attribute6.SetBaseValue(fightCharacter.GetAttributeValue(20) + (int)(Mathf.Pow((float)attribute4, 0.3f) * 0.3f * (float)attribute4));
+		attribute6.SetBaseValue(fightCharacter.GetAttributeValue((int)AttributeType.DuXingNeiGongShangHai) + (int)(Mathf.Pow((float)attribute4, 0.3f) * 0.3f * (float)attribute4));
 		attribute6 = (Attribute)this.htAttribute[AttributeType.HunYuanNeiGongShangHai];
-		attribute6.SetBaseValue(fightCharacter.GetAttributeValue(21) + (int)(Mathf.Pow((float)attribute4, 0.3f) * 0.3f * (float)attribute4));
+		attribute6.SetBaseValue(fightCharacter.GetAttributeValue((int)AttributeType.HunYuanNeiGongShangHai) + (int)(Mathf.Pow((float)attribute4, 0.3f) * 0.3f * (float)attribute4));
 		attribute6 = (Attribute)this.htAttribute[AttributeType.YinXingNeiGongFangYu];
-		attribute6.SetBaseValue(fightCharacter.GetAttributeValue(23) + (int)(Mathf.Pow((float)attribute5, 0.3f) * 0.3f * (float)attribute5));
+		attribute6.SetBaseValue(fightCharacter.GetAttributeValue((int)AttributeType.YinXingNeiGongFangYu) + (int)(Mathf.Pow((float)attribute5, 0.3f) * 0.3f * (float)attribute5));
 		attribute6 = (Attribute)this.htAttribute[AttributeType.YangXingNeiGongFangYu];
-		attribute6.SetBaseValue(fightCharacter.GetAttributeValue(24) + (int)(Mathf.Pow((float)attribute5, 0.3f) * 0.3f * (float)attribute5));
+		attribute6.SetBaseValue(fightCharacter.GetAttributeValue((int)AttributeType.YangXingNeiGongFangYu) + (int)(Mathf.Pow((float)attribute5, 0.3f) * 0.3f * (float)attribute5));
 		attribute6 = (Attribute)this.htAttribute[AttributeType.DuXingNeiGongFangYu];
-		attribute6.SetBaseValue(fightCharacter.GetAttributeValue(25) + (int)(Mathf.Pow((float)attribute5, 0.3f) * 0.3f * (float)attribute5));
+		attribute6.SetBaseValue(fightCharacter.GetAttributeValue((int)AttributeType.DuXingNeiGongFangYu) + (int)(Mathf.Pow((float)attribute5, 0.3f) * 0.3f * (float)attribute5));
 		attribute6 = (Attribute)this.htAttribute[AttributeType.HunYuanNeiGongFangYu];
-		attribute6.SetBaseValue(fightCharacter.GetAttributeValue(26) + (int)(Mathf.Pow((float)attribute5, 0.3f) * 0.3f * (float)attribute5));
+		attribute6.SetBaseValue(fightCharacter.GetAttributeValue((int)AttributeType.HunYuanNeiGongFangYu) + (int)(Mathf.Pow((float)attribute5, 0.3f) * 0.3f * (float)attribute5));
 	}
 
 	private void SetNameHPDisplay(RoleStatus i_roleStatus)
