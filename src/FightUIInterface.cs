@@ -1247,7 +1247,7 @@ public class FightUIInterface : MonoBehaviour
         {
             CloseWindows(false);
             SetGameState(0);
-            this.netShop.Open(1);
+            this.netShop.Open(netShopNpcID);
             MiniMapManage.SetMimiMapVisible(true);
             mainWindow.Close();
             Actor actor = Main.actorMgr.GetCurControlActor();
@@ -1985,7 +1985,7 @@ public class FightUIInterface : MonoBehaviour
     private static IEnumerator DelayOpenNpcTlakWnd()
     {
         yield return new WaitForEndOfFrame();
-        if (saveNPCID == 1)
+        if (saveNPCID == netShopNpcID)
         {
             uiInterface.talkShopWnd.OpenNetShop(saveNPCID);
         }
