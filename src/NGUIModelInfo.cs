@@ -242,13 +242,13 @@ public class NGUIModelInfo : MonoBehaviour {
            if (item.eBodyPart == BodyPart.ShiZhuang)
 		   {
 				int index = -1;
-				// Items 8006, 8007 and 8008 map straight to outfit slots; any other outfit uses
-				// slot 1 and swaps its texture.
-				if (item.nID == 8006)
+				// The two suits and the white outfit map straight to outfit slots; any other
+				// outfit uses slot 1 and swaps its texture.
+				if (item.nID == EquipController.s_nXiZhuangID1)
 					index = 2;
-				else if (item.nID == 8007)
+				else if (item.nID == EquipController.s_nXiZhuangID2)
 					index = 3;
-				else if (item.nID == 8008)
+				else if (item.nID == EquipController.s_nBaiZhuangID)
 					index = 0;
 
 				if (index > -1)
