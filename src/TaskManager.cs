@@ -670,8 +670,9 @@ public class TaskManager
             }
         }
 
-        // Only big task ids up to 500 refresh the condition state of the active entries.
-        if (GameData.ReadInt(thisTask.bigTaskData.id) <= 500)
+        // Only big task ids up to zhiTaskIdMax (main and side tasks) refresh the condition state
+        // of the active entries.
+        if (GameData.ReadInt(thisTask.bigTaskData.id) <= TaskConfigure.zhiTaskIdMax)
         {
             //将当前任务状态更新。如果已经存在，就会更新；如果不存在，就会加入。
             checkCondition.CheckPastTask(cunTaskData);
