@@ -509,21 +509,21 @@ public class BagItemManage : MonoBehaviour
         int i = 0;
         for (int num = 0; num < itemList.Count; ++num)
         {
-            int tempStartIndex = startIndex + (int)num;
+            int tempStartIndex = startIndex + num;
 
-            OneItemDragEvent oneItem = (OneItemDragEvent)itemList[(int)num];
+            OneItemDragEvent oneItem = (OneItemDragEvent)itemList[num];
 
             GameUIItemDate itemUI = oneItem.GetItemData();
             // Each slot is reset to its stored position, which undoes any leftover row-change
             // offset.
-            itemUI.posTween.transform.localPosition = (Vector3)oldPosList[(int)num];
+            itemUI.posTween.transform.localPosition = (Vector3)oldPosList[num];
 
             if (tempStartIndex >= currItemTypeTotal.Count)
             {
                 itemUI.iconSp.enabled = false;
                 continue;
             }
-            Item item = (Item)currItemTypeTotal[(int)tempStartIndex];
+            Item item = (Item)currItemTypeTotal[tempStartIndex];
             itemUI.imgNumObj.SetShowNumber(item.nNum);
             itemUI.iconSp.color = Color.white;
 

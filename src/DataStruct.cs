@@ -14,7 +14,7 @@ public class NPCDialogData : ScriptableObject
     {
         for( int i = 0; i < i_dtData.Rows.Count; ++i )
         {
-            DataRow dataRow = i_dtData.Rows[i] as DataRow;
+            DataRow dataRow = i_dtData.Rows[i];
             NPCDialog dialog = new NPCDialog();
             dialog.getData( dataRow.ItemArray );
             // Rows with an empty id are dropped. There is no lookup table, so duplicates stay in
@@ -133,7 +133,7 @@ public class DropData : ScriptableObject
     {
         for( int i = 0; i < i_dtData.Rows.Count; ++i )
         {
-            DataRow dataRow = i_dtData.Rows[i] as DataRow;
+            DataRow dataRow = i_dtData.Rows[i];
             DropInfo dropInfo = new DropInfo();
             dropInfo.getData( dataRow.ItemArray );
             if ( dropInfo.nID == 0 )
@@ -176,7 +176,7 @@ public class EffectData:ScriptableObject
     {
         for (int i = 0; i < i_dtData.Rows.Count; ++i)
         {
-            DataRow dataRow = i_dtData.Rows[i] as DataRow;
+            DataRow dataRow = i_dtData.Rows[i];
             RoleEffectInfo roleEffect = new RoleEffectInfo();
             roleEffect.getData(dataRow.ItemArray);
             allEffectData.Add(roleEffect);
@@ -336,7 +336,7 @@ public class FightNPCData : ScriptableObject
     {
         for( int i = 0; i < i_dtData.Rows.Count; ++i )
         {
-            DataRow dataRow = i_dtData.Rows[i] as DataRow;
+            DataRow dataRow = i_dtData.Rows[i];
             FightCharacter fightCharacter = new FightCharacter();
             fightCharacter.getData( dataRow.ItemArray );
             if ( fightCharacter.nID == 0 )
@@ -419,7 +419,7 @@ public class FightTeamData : ScriptableObject
     {
         for( int i = 0; i < i_dtData.Rows.Count; ++i )
         {
-            DataRow dataRow = i_dtData.Rows[i] as DataRow;
+            DataRow dataRow = i_dtData.Rows[i];
             FightTeamInfo fightNpc = new FightTeamInfo();
             fightNpc.getData( dataRow.ItemArray );
             if ( fightNpc.nID == 0 )
@@ -607,7 +607,7 @@ public class GameNPCData : ScriptableObject
     {
         for( int i = 0; i < i_dtData.Rows.Count; ++i )
         {
-            DataRow dataRow = i_dtData.Rows[i] as DataRow;
+            DataRow dataRow = i_dtData.Rows[i];
             NPCInfo npcInfo = new NPCInfo();
             npcInfo.getData( dataRow.ItemArray );
             if ( npcInfo.nID == 0 )
@@ -833,7 +833,7 @@ public class ItemData : ScriptableObject
     {
         for (int i = 0; i < i_dtData.Rows.Count; ++i)
         {
-            DataRow dataRow = i_dtData.Rows[i] as DataRow;
+            DataRow dataRow = i_dtData.Rows[i];
             ItemInfo itemInfo = new ItemInfo();
             itemInfo.getData(dataRow.ItemArray);
             if (itemInfo.nID == 0)
@@ -884,7 +884,7 @@ public class MapData:ScriptableObject
     {
         for (int i = 0; i < i_dtData.Rows.Count; ++i)
         {
-            DataRow dataRow = i_dtData.Rows[i] as DataRow;
+            DataRow dataRow = i_dtData.Rows[i];
             MapInfo mapInfo = new MapInfo();
             mapInfo.getData(dataRow.ItemArray);
             // Rows without a map name are skipped, because the name is the lookup key.
@@ -955,7 +955,7 @@ public class NPCSoundData:ScriptableObject
     {
         for (int i = 0; i < i_dtData.Rows.Count; ++i)
         {
-            DataRow dataRow = i_dtData.Rows[i] as DataRow;
+            DataRow dataRow = i_dtData.Rows[i];
             NPCSound npcSound = new NPCSound();
             npcSound.getData(dataRow.ItemArray);
             if (npcSound.strResourceID == null ||
@@ -1026,7 +1026,7 @@ public class NeiGongData : ScriptableObject
     {
         for( int i = 0; i < i_dtData.Rows.Count; ++i )
         {
-            DataRow dataRow = i_dtData.Rows[i] as DataRow;
+            DataRow dataRow = i_dtData.Rows[i];
             NeiGongInfo neigong = new NeiGongInfo();
             neigong.getData( dataRow.ItemArray );
 			if ( neigong.nID == 0 )
@@ -1118,7 +1118,7 @@ public class RealizationData : ScriptableObject
     {
         for( int i = 0; i < i_dtData.Rows.Count; ++i )
         {
-            DataRow dataRow = i_dtData.Rows[i] as DataRow;
+            DataRow dataRow = i_dtData.Rows[i];
             RealizationInfo realizationInfo = new RealizationInfo();
             realizationInfo.getData( dataRow.ItemArray );
             // Rows with item id 0 are dropped. Several rows may share an item id and are tried in

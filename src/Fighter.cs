@@ -1216,7 +1216,7 @@ public class Fighter
 						{
 							for( int i = 0; i < effect.Length; i++ )
 							{
-								NcCurveAnimation curveAnimationEffect = (NcCurveAnimation)effect[i];
+								NcCurveAnimation curveAnimationEffect = effect[i];
 								curveAnimationEffect.ResetAnimation();
 							}
 						}

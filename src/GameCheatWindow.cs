@@ -146,7 +146,7 @@ public class GameCheatWindow : MonoBehaviour
 		string StrInput = Input.inputString;   //一次放一个字
 		for(int i = 0; i < StrInput.Length; i++)
 		{
-			char str = (char)StrInput[i];
+			char str = StrInput[i];
 			//不是数字
 			if(! char.IsNumber(str))
 			{

@@ -180,7 +180,7 @@ public class LangXieShan
 			string csPos="4."+(i+2);
 			Transform chuansongtr=(Transform)ChuanSongDianObjHs[csPos];
 			int random=Random.Range(0,txlst.Count);
-			Transform tr=(Transform)txlst[random];
+			Transform tr=txlst[random];
 			// Lowered 0.7495 units below the portal point.
 			tr.position=chuansongtr.position-new Vector3(0,0.7495f,0);
 			txlst.RemoveAt(random);

@@ -115,10 +115,10 @@ public class LingWuBagManage : MonoBehaviour {
 			Item temp = tempItemList[ig] as Item;
 			iDate.itemID = temp.itemInfo.nID;
 			iDate.itemIcon = temp.itemInfo.szIcon;
-			iDate.itemNum = (int)temp.nNum;
+			iDate.itemNum = temp.nNum;
 			iDate.itemName = temp.itemInfo.szName;
 			iDate.iconSp.spriteName = BagItemManage.CheckAtlasIcon(temp.itemInfo.szIcon , "1150");
-			iDate.imgNumObj.SetShowNumber((int)temp.nNum);
+			iDate.imgNumObj.SetShowNumber(temp.nNum);
 			iDate.iconSp.MakePixelPerfect();
 			iDate.isHaveItem = true;
 			iDate.iconSp.enabled = iDate.isHaveItem;

@@ -17,10 +17,10 @@ public class LingWuSureWindow : MonoBehaviour
     void Awake()
     {
         thisObj = this;
-        itemSp = transform.Find("ItemIconUI/ItemSprite").GetComponent<UISprite>() as UISprite;
-        skillSp = transform.Find("SkillIconUI/SkillSprite").GetComponent<UISprite>() as UISprite;
+        itemSp = transform.Find("ItemIconUI/ItemSprite").GetComponent<UISprite>();
+        skillSp = transform.Find("SkillIconUI/SkillSprite").GetComponent<UISprite>();
         skillObj = transform.gameObject;
-        myBox = transform.Find("BGSprite").GetComponent<BoxCollider>() as BoxCollider;
+        myBox = transform.Find("BGSprite").GetComponent<BoxCollider>();
 
         skillObj.SetActive(false);
         isInit = true;

@@ -23,9 +23,9 @@ public class NeiGongTipManage : MonoBehaviour
         tipObj = this;
 
         UIFont trueType = (UIFont)Resources.Load("SimFont/HeiTi", typeof(UIFont));
-        attributeLa = transform.Find("HurtAttributeLabel").GetComponent<UILabel>() as UILabel;
-        neiGongTypeLa = transform.Find("NeiGongTypeLabel").GetComponent<UILabel>() as UILabel;
-        neiGongNameLa = transform.Find("NeiGongNameUI").GetComponent<UILabel>() as UILabel;
+        attributeLa = transform.Find("HurtAttributeLabel").GetComponent<UILabel>();
+        neiGongTypeLa = transform.Find("NeiGongTypeLabel").GetComponent<UILabel>();
+        neiGongNameLa = transform.Find("NeiGongNameUI").GetComponent<UILabel>();
         attributeLa.font = trueType;
         neiGongTypeLa.font = trueType;
         neiGongNameLa.font = trueType;

@@ -11,7 +11,7 @@ public class NumberSpriteManage : MonoBehaviour {
 		tmpObj.transform.parent = gameObject.transform;
 		tmpObj.transform.localPosition = obj.transform.localPosition;
 		tmpObj.transform.localScale = new Vector3(1, 1, 1);
-		CreateNumberScript script = tmpObj.GetComponent<CreateNumberScript>() as CreateNumberScript;
+		CreateNumberScript script = tmpObj.GetComponent<CreateNumberScript>();
 		
 		script.TweenDuration = MoveTime;
 		if(isMiss)

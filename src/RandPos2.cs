@@ -214,7 +214,7 @@ public class RandPos2 : MonoBehaviour
                 else if (prePosY <= (minPosY + 0.25f))
                 {
                     float ranpo = Random.value;
-                    if (ranpo < (float)(4f / 10))
+                    if (ranpo < 4f / 10)
                     {
                         curPosY = Random.Range(0, maxPosY);
                     }

@@ -264,7 +264,7 @@ public class ShopItemManage : MonoBehaviour
         tempDate.mBodyPart = info.eBodyPart;
         tempDate.doubleTipViewOrder = currUIWindow;
         tempDate.nActorID = info.nActorID;
-        tempDate.eSexType = (SexType)info.eSexType;
+        tempDate.eSexType = info.eSexType;
         return FightUIInterface.nullItem;
     }
 
@@ -343,7 +343,7 @@ public class ShopItemManage : MonoBehaviour
             tempDragEvent.isCanDrag = true;
             tempDate.itemUIType = itemUIType;
             tempDate.nActorID = tempInfo.nActorID;
-            tempDate.eSexType = (SexType)tempInfo.eSexType;
+            tempDate.eSexType = tempInfo.eSexType;
             if (itemUIType == "buy")
             {
                 tempDate.itemPrice = tempInfo.nBuyPrice;

@@ -552,7 +552,7 @@ public class SkillManage : MonoBehaviour {
             Item ditem = item.Value;
             // The move counts as enlightenable if any carried RealizeSkill item has realize info
             // for this hero and move.
-            if (ditem.eType == ItemType.RealizeSkill && (object)Main.actorMgr.GetRealizeSkillInfo(UIRoleHeadList.currHeroID, zsData.zsID, ditem.nID) != null) {
+            if (ditem.eType == ItemType.RealizeSkill && Main.actorMgr.GetRealizeSkillInfo(UIRoleHeadList.currHeroID, zsData.zsID, ditem.nID) != null) {
                 return true;
             }
         }

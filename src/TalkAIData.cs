@@ -57,8 +57,8 @@ public class TalkAIInfo {
 		nActorID = GameData.ReadInt (data [i++]);
 		talkAIItem.nTalkAIActorID = GameData.ReadInt (data [i++]);
 		talkAIItem.eTalkAIType = (TalkAIType)GameData.ReadInt (data[i++]);
-		talkAIItem.nValue1 = (int)GameData.ReadInt (data[i++]);
-		talkAIItem.nValue2 = (int)GameData.ReadInt (data[i++]);
+		talkAIItem.nValue1 = GameData.ReadInt (data[i++]);
+		talkAIItem.nValue2 = GameData.ReadInt (data[i++]);
 		nStartTaskID = GameData.ReadInt (data [i++]);
 		nEndTaskID = GameData.ReadInt (data [i++]);
 		string strCondition = data [i++].ToString();
