@@ -87,8 +87,6 @@ public class Actor
         }
         else if (bBeControlled)
         {
-            // fBeginTime is read but never used afterwards.
-            float fBeginTime = Time.realtimeSinceStartup;
             attrCtrl.Update(); 
             moveCtrl.Update();
             stateCtrl.Update();
@@ -104,7 +102,6 @@ public class Actor
         }
         else if (attrCtrl.GetCharacterType() == FightCharacterType.Minor)
         {
-            float fBeginTime = Time.realtimeSinceStartup;
             attrCtrl.Update();
             moveCtrl.Update();
             stateCtrl.Update();

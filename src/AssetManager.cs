@@ -365,8 +365,6 @@ public class AssetManager : MonoBehaviour {
 	//-------------------------------Preload Resources-------------------------------------
 	public void PreDelResource(string resname)
     {
-		ABdata ui;
-		AssetBundle bb;
 	}
 	
 	//----------动态加载类资源的删除

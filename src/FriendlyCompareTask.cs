@@ -15,7 +15,6 @@ public class FriendlyCompareTask : Task
         foreach (FriendsValue fri in _lstfri)
         {
             bool IsHaoGan = true;
-            FriendsValue fv = fri;
             foreach (Requirement re in fri.requirement)
             {
                 int nfir = Main.actorMgr.GetFavorability(TaskConfigure.GetFavorabilityType(re.firistid));
@@ -41,7 +40,7 @@ public class FriendlyCompareTask : Task
 
             if (IsHaoGan)
             {
-                Main.taskMgr.GoNext(taskNode.id, fv.nxtnodeid, false);
+                Main.taskMgr.GoNext(taskNode.id, fri.nxtnodeid, false);
                 return;
             }
 

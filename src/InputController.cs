@@ -428,10 +428,9 @@ public class InputController
         Collider[] array = Physics.OverlapSphere(b, 0.5f, ActorManager.s_ItemLayerMask.value);
         if (array != null && array.Length > 0)
         {
-            Collider[] array2 = array;
-            for (int i = 0; i < array2.Length; i++)
+            for (int i = 0; i < array.Length; i++)
             {
-                Collider collider = array2[i];
+                Collider collider = array[i];
                 DropItem component = collider.transform.GetComponent<DropItem>();
                 if (component != null)
                 {

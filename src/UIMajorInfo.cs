@@ -47,10 +47,9 @@ public class UIMajorInfo : MonoBehaviour
 		// object leaves its field null and later calls throw.
 		Transform[] componentsInChildren = base.transform.GetComponentsInChildren<Transform>();
 		this.ngMsgObj = new UINeiGongMessage();
-		Transform[] array = componentsInChildren;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < componentsInChildren.Length; i++)
 		{
-			Transform transform = array[i];
+			Transform transform = componentsInChildren[i];
 			if (!(transform.name == "ItemContainer"))
 			{
 				if (!(transform.name == "HeroLifeUIAnchor"))
@@ -215,8 +214,7 @@ public class UIMajorInfo : MonoBehaviour
 	/// </summary>
 	public void SetDaoJuLanPosition(string windowName)
 	{
-		string text;
-		switch (text = windowName)
+		switch (windowName)
 		{
 		case "wugong":
 			itemContainer.parent.GetComponent<UIAnchor>().side = UIAnchor.Side.Center;
@@ -473,8 +471,7 @@ public class UIMajorInfo : MonoBehaviour
 
 	public void ChangePlayerMsg(string objType, RoleStatus i_rs, float changeValue)
 	{
-		string text;
-		switch (text = objType)
+		switch (objType)
 		{
 		case "PlayerName":
 			break;
