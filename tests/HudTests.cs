@@ -2,7 +2,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Jobs 26-27: world map, area map and minimap; HUD (hero, teammates, boss, overhead bars, prompts, pop-up).
+// World map, area map and minimap; HUD (hero, teammates, boss, overhead bars, prompts, pop-up).
 public class HudTests
 {
 	static T Get<T>(object o, string field)

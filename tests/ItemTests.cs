@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 10 (bag), 11 (NPC shop), 13 (hotbar), 29 (treasure boxes), run from a new game.
+// Bag, NPC shop, hotbar and treasure boxes, run from a new game.
 public class ItemTests
 {
 	// New game, with the opening story's potions dropped so that the bag starts without 2001.

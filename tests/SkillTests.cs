@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Jobs 14 (attributes, exp), 15 (martial/inner arts window), 16 (move enlightenment), 35 (cheat panel).
+// Attributes and exp, martial/inner arts window, move enlightenment, cheat panel.
 public class SkillTests
 {
 	const string Grid = "WuGongPanel/Left/WuGongUI/";
@@ -173,7 +173,7 @@ public class SkillTests
 		Main.itemMgr.UseItem(hero, 6003);
 	}
 
-	// Job 15 passive: the book 6003 teaches 青锋剑意 (passive 112: locks 10% MP, buff 101 attack +20); the hotbar key
+	// Passive art: the book 6003 teaches 青锋剑意 (passive 112: locks 10% MP, buff 101 attack +20); the hotbar key
 	// switches it on (the clip's hit event fires the passive), a click on its icon in the arts window switches it off.
 	[Fact]
 	public void PassiveSkillOnByHotbarOffByArtsWindow()

@@ -154,7 +154,7 @@ public class StoryTests
 		Assert.False(grid.Find("HuaBeiGuanDao").gameObject.activeSelf);
 	}
 
-	// Job 19 chat window: scene entry (Main.EnterScene → FightUIInterface.PlaySceneNameTween) opens it, a server line
+	// Chat window: scene entry (Main.EnterScene → FightUIInterface.PlaySceneNameTween) opens it, a server line
 	// (FightUIInterface.GetServerChatMessage) shows in it, and while its input is selected the window keys are ignored
 	// until the collapse button (OpenAndCloseChatControl) folds it and drops the selection.
 	[Fact]

@@ -3,10 +3,10 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Jobs 23-28: settings, key bindings, audio, maps, HUD, fishing.
+// Settings, key bindings, audio and fishing.
 public class SystemTests : System.IDisposable
 {
-	// The settings jobs read and write the ini of the test copy: each test starts from the shipped one and leaves it so.
+	// The settings tests read and write the ini of the test copy: each test starts from the shipped one and leaves it so.
 	public SystemTests() { GameHost.RestoreSettings(); }
 	public void Dispose() { GameHost.RestoreSettings(); }
 
