@@ -28,7 +28,6 @@ public class shakeInfo
 public class HandleShakeCamera : MonoBehaviour
 {
 	private Matrix4x4 oProjection;
-	private float timer;
 	private float shakeTime;
 	//抖动的实现
 	public static bool isshakeCamera = false;
@@ -97,7 +96,6 @@ public class HandleShakeCamera : MonoBehaviour
 	}
 	public IEnumerator CameraShake(float shakeTime,float range)
 	{
-		timer = Time.time;
 		while(shakeTime > 0)
 		{
 			shakeTime-=Time.deltaTime;
