@@ -82,8 +82,10 @@ public class FishManager
                 CloneCutCamera = Object.Instantiate(CutCameraObj) as GameObject;
                 CutCamare tmp = CloneCutCamera.GetComponent<CutCamare>();
 
-                SetFishPos();
-                tmp.Init(curFuPiaoTr, curFuPiaoCs.CameraHeight, curFuPiaoCs.CameraDistance);
+                if (SetFishPos())
+                {
+                    tmp.Init(curFuPiaoTr, curFuPiaoCs.CameraHeight, curFuPiaoCs.CameraDistance);
+                }
             }
             
         }

@@ -73,10 +73,9 @@ public class HandleRollingStone : MonoBehaviour
                 animations["Take 001"].speed = 1;
                 animations.Play("Take 001");
                 isBone = true;
+                // Queued once per stop, so no later Reset lands during the next roll.
+                StartCoroutine( Reset());
             }
-           // This runs every frame until the reset lands, so several Reset coroutines can be
-           // queued during one WaitTime.
-           StartCoroutine( Reset());
         }
     }
     //碰撞

@@ -479,9 +479,7 @@ public class StateController
         //已死亡
         if (IsDead())
         {
-            // A death during a jump ends in Stand, not Death, and this still returns true.
-            _SetState(ActorState.Stand);
-            return true;
+            return false;
         }
 
         //跳起后如果被冰封，状态切换为冰封状态

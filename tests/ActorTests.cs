@@ -36,6 +36,14 @@ public class ActorTests
 		Assert.Equal(ActorState.Jump, hero.stateCtrl.GetState());
 		Assert.Equal(mp - cost, hero.attrCtrl.GetAttribute(AttributeType.MP));
 		Assert.True(GameHost.RunUntil(() => hero.stateCtrl.GetState() == ActorState.Stand, 120));
+		// Death in mid-air: the landing leaves the hero dead.
+		Input.SetKey(KeyCode.Space, true);
+		GameHost.Frames(1);
+		Input.SetKey(KeyCode.Space, false);
+		Assert.Equal(ActorState.Jump, hero.stateCtrl.GetState());
+		hero.stateCtrl.Dead();
+		GameHost.Frames(120);
+		Assert.True(hero.stateCtrl.IsDead());
 	}
 
 	[Fact]
@@ -100,6 +108,26 @@ public class ActorTests
 		Assert.False(Npc(10200).stateCtrl.IsDead());
 		stone.SendMessage("OnTriggerEnter", hero.GetObject().GetComponent<CharacterController>());
 		Assert.True(hero.stateCtrl.IsDead());
+	}
+
+	// Rolling stone: it rolls to its end point, breaks, and after one second starts again from the top, once.
+	[Fact]
+	public void RollingStoneRollsToItsEndAndRestartsOnce()
+	{
+		NewGame();
+		GameObject trap = new GameObject("gunshi");
+		Transform stone = new GameObject("stone").transform, end = new GameObject("endPos").transform;
+		stone.parent = end.parent = trap.transform;
+		Animation breakClip = new GameObject("dg_gunshi").AddComponent<Animation>();
+		breakClip.AddClip(new AnimationClip(), "Take 001");
+		breakClip.transform.parent = stone;
+		new GameObject("rollingPos").transform.parent = stone;
+		end.position = new Vector3(-5f, 0f, 0f);
+		trap.AddComponent<HandleRollingStone>();
+		Assert.True(GameHost.RunUntil(() => stone.position.x < -2.9f, 150));
+		Assert.True(GameHost.RunUntil(() => stone.position.x == 0f, 60));
+		GameHost.Frames(45);
+		Assert.True(stone.position.x < -1.2f);
 	}
 
 	// LuoYingZhen: the level's slabs sink when stepped on in the order drawn at entry; a wrong step resets them all.

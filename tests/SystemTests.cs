@@ -170,6 +170,19 @@ public class SystemTests : System.IDisposable
 		Assert.Equal(GameStateManager.GameState.Normal, Main.stateMgr.getCurrState());
 	}
 
+	// A spot whose float is missing still takes the player in; leaving ends the session for the next test.
+	[Fact]
+	public void FishingAtASpotWithoutAFloatStillStarts()
+	{
+		GameObject spot = NewGameAtFishingSpot();
+		Main.fishMgr.FuPiaoHs.Clear();
+		spot.SendMessage("OnTriggerEnter", Main.actorMgr.GetMajor().GetObject().GetComponent<Collider>());
+		PopUpWindowManage.popObj.SureExitGame(null);
+		Assert.True(Main.fishMgr.FishState);
+		Assert.Equal(100, Weapon().nID);
+		Get<GameObject>(FightUIInterface.uiInterface, "diaoyuObj").transform.Find("Bottom/diaoyuUI/EventReceive").GetComponent<DiaoYuUIControl>().LiKai();
+	}
+
 	[Fact]
 	public void EveryFishingRollFromZeroTo99FallsInALootBand()
 	{
